@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+public class ButtonSound : MonoBehaviour, IPointerClickHandler
+{
+
+    /// <summary>
+    /// Plays the click effect only when sound effects are on, through whichever scene's audio
+    /// system exists.
+    /// </summary>
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (!GameCache.FXOn)
+            return;
+        if(UIRoot.Instance != null)
+        {
+            AudioClip _audio = ABLoader.LoadFx(this, "70004");
+            GameUI.PlaySound(_audio);
+        }
+        else if(FightScene.instance != null)
+        {
+            Fight_SoundManger.instance.SubFx("70004");
+        }
+    }
+}

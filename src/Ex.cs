@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+public static class Ex
+{
+    public static void Post<T>(this MonoBehaviour mono, string path, Dictionary<string, string> value, CallBack<ResultDTO<T>> callback, ErrorCallBack errorCallBack = null, bool load = true,string s = null)
+    {
+        if (load)
+        {
+            mono.StartCoroutine(NetIO.Post<T>(path, value, callback, delegate { NetWait.Instance.Close(); }, errorCallBack,s));
+        }
+        else
+        {
+            
+            mono.StartCoroutine(NetIO.Post<T>(path, value, callback, null, errorCallBack ,s));
+        }
+
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpriteLoad : MonoBehaviour
+{
+    public Sprite[] sprites;
+}
