@@ -4,7 +4,6 @@ using System.Collections.Generic;
 /// <summary>
 /// Called with the column's colId when that column settles.
 /// </summary>
-public delegate void ColStop(int col);
 
 /// <summary>
 /// One spinning reel: state 1 speeds up, 2 spins until data arrives, 3 slows down, 4 waits for the

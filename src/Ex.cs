@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 public static class Ex
 {
-    public static void Post<T>(this MonoBehaviour mono, string path, Dictionary<string, string> value, CallBack<ResultDTO<T>> callback, ErrorCallBack errorCallBack = null, bool load = true,string s = null)
+    public static void Post<T>(this MonoBehaviour mono, string path, Dictionary<string, string> value, CallBack<ResultDTO<T>> callback = null, ErrorCallBack errorCallBack = null, bool load = true,string s = null)
     {
         if (load)
         {

@@ -185,7 +185,7 @@ public class FightScene : MonoBehaviour
     /// <summary>
     /// resu is true when reviving; background music is then left as it was rather than restarted.
     /// </summary>
-    public void readyOver(bool resu)
+    public void readyOver(bool resu = false)
     {
         FightState.instance.touchState = TouchState.None;
         FightState.instance.gameState = GameState.Run;

@@ -231,6 +231,14 @@ public class Clothesandwing
     public int price;//价格
     public int priceType;//1为蘑菇2为金币
     public int number;
+    /// <summary>
+    /// Model name (see Tool.getHomeResoucePath).
+    /// </summary>
+    public string pic;
+    /// <summary>
+    /// Part under Resources/PlayerModels/role&lt;role&gt;/, or "1" for none (LoadModel).
+    /// </summary>
+    public string path;
 }
 
 //商店免费道具配置

@@ -13,7 +13,7 @@ internal class LoadModel : MonoBehaviour
     /// Spawns one costume part per frame so a long list does not stall a single frame.
     /// </summary>
     IEnumerator load() {
-        foreach (Clothesandwing c in GameData.clothesAndwing.Values) {
+        foreach (Clothesandwing c in GameData.goods.Values) {
             string path = c.path;
             // A path of "1" marks an entry with no model to load.
             if (path == "1") {

@@ -11,6 +11,10 @@ public class MainScene : MonoBehaviour
     private Text candy;
     [SerializeField]
     private Transform modelParent;
+    /// <summary>
+    /// Bones that LoadModel attaches costume parts to.
+    /// </summary>
+    public Transform spine, arm_l, arm_r, thigh_l, thigh_r;
     [SerializeField]
     private GameObject FirstPayButton;
     [SerializeField]

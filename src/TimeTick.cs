@@ -203,7 +203,7 @@ public class TimeTick : MonoBehaviour
 
     public void LoadAllModel()
     {
-        foreach (Clothesandwing fs in GameData.clothes.Values)
+        foreach (Clothesandwing fs in GameData.goods.Values)
         {
             ABLoader.LoadModel(this, Tool.getHomeResoucePath(fs.pic));
         }
@@ -397,7 +397,7 @@ public class LocalServer : MonoBehaviour
         string temp = PlayerPrefs.GetString(name);
         return JsonProcess.decode<T>(temp);
     }
-    public void SetModel(string name, object value)
+    public void SetModel<T>(string name, T value)
     {
         string temp = JsonProcess.encode(value);
         PlayerPrefs.SetString(name, temp);

@@ -10,6 +10,14 @@ public static class Tool
 {
     public const int LANDSCAPE = 0;
     public const int PORTRAIT = 1;
+    /// <summary>
+    /// Currency ids: piece is the note, candy the candy (as ItemCode.Note and ItemCode.Candy).
+    /// </summary>
+    public enum GoodsID { piece = 30007, candy = 30008 }
+    /// <summary>
+    /// The model name ABLoader.LoadModel loads for a Clothesandwing.pic.
+    /// </summary>
+    public static string getHomeResoucePath(string pic) { return pic; }
     public static RewardDTO[] nowData;
     private static readonly System.Random random = new System.Random();
     public static string[] xing = new string[] {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemBeHit : MonoBehaviour
+{
+    public GameItem item;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemMoveToPlayer : MonoBehaviour
+{
+    public void Open(Transform player, GameItem item)
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LightMapSet : MonoBehaviour
+{
+    public Renderer[] renders;
+    public Vector4[] lightMapScale;
+
+    public void Init(bool first)
+    {
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A new start of the game in this process: the engine stand-in and every static of the game's
+/// scripts set back as at launch, with the player's data in the given folder.
+/// </summary>
+public static class Start
+{
+    public static string Repo
+    {
+        get
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "src", "Game.csproj"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+    }
+
+    public static string NewFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    public static void Fresh(string persistentDataPath, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+    {
+        Engine.Reset();
+        foreach (Type t in typeof(GameCache).Assembly.GetTypes())
+        {
+            if (t.IsGenericTypeDefinition || t.TypeInitializer == null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Length == 0) continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer == null) continue;
+            var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            rerun.Invoke(null, null);
+        }
+        Engine.Configure(Path.Combine(Repo, "Assets"), persistentDataPath, platform);
+    }
+}
