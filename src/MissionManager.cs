@@ -8,6 +8,11 @@ public class MissionManager : MonoBehaviour
     public Mission[] DayMissions = new Mission[0];
     public List<int> OverAchievemnets = new List<int>();
 
+    void Awake()
+    {
+        instance = this;
+    }
+
     public void Init()
     {
     }

@@ -56,7 +56,7 @@ public class SetupMusic :AceUnityTool.engineEx.UI.layout.UIChild
             audio.Pause();
             GameCache.MusicOn = false;
         }
-
+        PlayerPrefs.SetInt("MusicOn", GameCache.MusicOn ? 1 : 0);
     }
     public void ClickEffect()
     {
@@ -73,6 +73,7 @@ public class SetupMusic :AceUnityTool.engineEx.UI.layout.UIChild
             effect.interactable = false;
             GameCache.FXOn = false;
         }
+        PlayerPrefs.SetInt("FXOn", GameCache.FXOn ? 1 : 0);
     }
     public override void Open()
     {

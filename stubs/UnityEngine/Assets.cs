@@ -1,8 +1,8 @@
 // Stand-in of the Unity engine: assets, Resources, AssetBundle and WWW. A bundle or a Resources view
 // is a UTF-8 text file in the stand-in's own plain format: as a TextAsset it is its whole text; asked
 // for GameObjects, Sprites, AudioClips or Texture2Ds, each non-empty line is one asset: its name, then
-// (for a GameObject) its scripts and any array field with its length ("CJChild cols=3"). Art is a
-// blank placeholder of that name.
+// (for a GameObject) its scripts and any array field with its length ("CJChild cols=3") or plain
+// field with its value ("GameItem type=Block"). Art is a blank placeholder of that name.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -13,15 +13,7 @@ using Xunit;
 /// </summary>
 public static class Start
 {
-    public static string Repo
-    {
-        get
-        {
-            string dir = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "src", "Game.csproj"))) dir = Path.GetDirectoryName(dir);
-            return dir;
-        }
-    }
+    public static string Repo { get { return Program.Repo(); } }
 
     public static string NewFolder()
     {
