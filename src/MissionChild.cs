@@ -70,7 +70,7 @@ public class MissionChild : UIChild
     public void refreshTip(bool reset) {
 
         List<Mission> achiList = MissionManager.instance.AchievementMissions;
-        if (achiList[0].Complete) {
+        if (achiList.Count > 0 && achiList[0].Complete) {
             tipachi.SetActive(true);
         } else {
             tipachi.SetActive(false);
