@@ -24,6 +24,10 @@ public static class Start
 
     public static void Fresh(string persistentDataPath, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
+        // No test reaches the fixed server address: unless a test starts the server stand-in and
+        // points the setting at it, posts go to a closed port on this machine.
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") == null)
+            Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:9/");
         Engine.Reset();
         foreach (Type t in typeof(GameCache).Assembly.GetTypes())
         {
