@@ -43,4 +43,20 @@ public static class Start
         }
         Engine.Configure(Path.Combine(Repo, "Assets"), persistentDataPath, platform);
     }
+
+    /// <summary>A new start of the player, as the host makes it, up to the login button.</summary>
+    public static void Boot(string persistentDataPath, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+    {
+        Fresh(persistentDataPath, platform);
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadFirstScene(Scenes.Boot);
+        Engine.Run(600, () => LoginScene.instance.login.activeSelf);
+    }
+
+    /// <summary>The player's tap on the login button, then a few frames of the scene it opens.</summary>
+    public static void Login()
+    {
+        LoginScene.instance.RandLogin();
+        Engine.Run(5);
+    }
 }
