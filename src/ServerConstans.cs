@@ -5,7 +5,7 @@ public class ServerConstans
     /// <summary>
     /// Request paths passed to NetIO.Post are appended directly, so this must end with a slash.
     /// </summary>
-    public readonly static string GAME_SERVER_ADDRESS = "http://203.0.113.10:8080/KittyServerNew/";
+    public readonly static string GAME_SERVER_ADDRESS = System.Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") ?? "http://203.0.113.10:8080/KittyServerNew/";
 }
 
 /// <summary>
