@@ -29,6 +29,7 @@ public static class Start
         if (Environment.GetEnvironmentVariable("GAME_SERVER_ADDRESS") == null)
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:9/");
         Engine.Reset();
+        Engine.SceneLoader = null;
         foreach (Type t in typeof(GameCache).Assembly.GetTypes())
         {
             if (t.IsGenericTypeDefinition || t.TypeInitializer == null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Length == 0) continue;
