@@ -29,17 +29,40 @@ public static class Scenes
                     "ImageShow ImageShow");
                 break;
             case "run":
+                // The run ("run", and "Run" as the races and PK load it): the HUD's pages that
+                // its scripts find by type (results, chests, PK result, race panel with its four
+                // rows) and the player with its controller, animator and item effects.
                 Engine.Spawn(
                     "GameSetting GameSetting",
                     "FightState FightState",
-                    "FightScene FightScene",
-                    "Player PlayerController_Fight ItemEffectManger",
+                    "FightScene FightScene FlyTrigger=@FlyTrigger musicTrigger=@MusicTrigger",
+                    "FlyTrigger FreshTrigger type=5 BoxCollider",
+                    "MusicTrigger FreshTrigger type=4 BoxCollider",
+                    "Player PlayerController_Fight CharacterController PlayerAnimator ItemEffectManger",
                     "Speed SpeedScript",
                     "Record GameRecord",
                     "Sound Fight_SoundManger",
-                    "Camera CameraMove",
+                    "Camera CameraMove PlayerStart",
+                    "BackGround BackGroundObj",
                     "PresetPool PresetPool",
-                    "Fight_UI Fight_UI",
+                    "ItemFly ItemFlyManager",
+                    "Fight_UI Fight_UI useitems=3 worldWait=@WorldWait",
+                    "Win Fight_WinPage",
+                    "-Resurgence Fight_Resurgence",
+                    "-Pause Fight_PausePage",
+                    "-WorldWait",
+                    "Touch TouchInput",
+                    "Tip Fight_Tip",
+                    "MissionTip Fight_MissionTip",
+                    "GetItem Fight_GetItem",
+                    "World Fight_UIWorld grid=4",
+                    "AI1 Fight_AI colors=2",
+                    "AI2 Fight_AI colors=2",
+                    "AI3 Fight_AI colors=2",
+                    "AI4 Fight_AI colors=2",
+                    "Friend Fight_Friend rankitems=2",
+                    "TipMessage TipMessage",
+                    "ImageShow ImageShow",
                     "NetWait NetWait");
                 break;
         }

@@ -113,7 +113,7 @@ public class MissionManager : MonoBehaviour
         SortAchievements();
         if (Fight_MissionTip.instance != null)
         {
-            Fight_MissionTip.instance.gameObject.SetActive(true);
+            Fight_MissionTip.instance.Open(m);
         }
         else if (MainScene.Instance != null)
         {

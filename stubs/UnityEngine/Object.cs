@@ -63,7 +63,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeField = true, asset, keep;
+        internal bool activeField = true, asset, keep, blank;
         internal int building;
         readonly Transform trans;
         public string tag = "Untagged";

@@ -1,0 +1,208 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// J3, J6-J9: each kind of run started from its screen, played in the frame loop to its end. What
+/// the engine stand-in does not do is called as the engine would: the start animation's last event
+/// (PlayerStart.OverCB), the player's trigger with an item (PlayerController_Fight.OnTriggerEnter)
+/// and the end of an animation (AnimationCallBack.AnimotionCB).
+/// </summary>
+public class RunTests
+{
+    static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    }
+
+    /// <summary>A start and a login to the lobby, with the player's notes and high score.</summary>
+    static void Lobby(int note, int highScore = 0)
+    {
+        Start.Boot(Start.NewFolder());
+        Start.Login();
+        GameCache.user.Note = note;
+        GameCache.user.HighScore = highScore;
+        LocalServer.Instance.SetModel("User", GameCache.user);
+    }
+
+    /// <summary>Frames until the run is built and its loading page closes, then the start animation ends.</summary>
+    static void Ready()
+    {
+        Engine.Run(600, () => Fight_UI.instance != null && !Fight_UI.instance.initPage.gameObject.activeSelf);
+        Engine.Call(Object.FindObjectOfType<PlayerStart>(), "OverCB", null);
+        Assert.Equal(GameState.Run, FightState.instance.gameState);
+    }
+
+    /// <summary>
+    /// Frames of the run. The fly trigger, which the road puts where a level's ground ends, fires
+    /// when the player reaches it.
+    /// </summary>
+    static void Play(int frames, System.Func<bool> until = null)
+    {
+        Transform player = PlayerController_Fight.instance.transform;
+        Transform fly = Field<Transform>(FightScene.instance, "FlyTrigger");
+        Engine.Run(frames, () =>
+        {
+            if (fly.position.z > 0 && player.position.z >= fly.position.z)
+                Engine.Call(fly.GetComponent<FreshTrigger>(), "OnTriggerEnter", PlayerController_Fight.instance.controller);
+            return until != null && until();
+        });
+    }
+
+    /// <summary>The player runs on into the next item of this type placed on the road ahead.</summary>
+    static void Hit(GameItemType type)
+    {
+        Transform player = PlayerController_Fight.instance.transform;
+        System.Func<GameItem> next = () => Object.FindObjectsOfType<GameItem>()
+            .Where(i => i.type == type && i.transform.position.z >= player.position.z).OrderBy(i => i.transform.position.z).FirstOrDefault();
+        Play(3000, () => !FightState.instance.fly && next() != null);
+        GameItem item = next();
+        Play(300, () => player.position.z >= item.transform.position.z);
+        Engine.Call(PlayerController_Fight.instance, "OnTriggerEnter", item.GetComponent<Collider>());
+    }
+
+    /// <summary>Dies on a block; the death plays, then the revive page (or a race's wait) opens.</summary>
+    static Fight_Resurgence Die()
+    {
+        Hit(GameItemType.Block);
+        Assert.Equal(GameState.Dead, FightState.instance.gameState);
+        Play(25);
+        return Field<Fight_Resurgence>(Fight_UI.instance, "resurgencePage");
+    }
+
+    static Fight_WinPage Win { get { return Field<Fight_WinPage>(Fight_UI.instance, "winPage"); } }
+
+    [Fact]
+    public void J6_J7_ARunFromThePreRunScreenScoresAndItsResultsCreditIt()
+    {
+        Lobby(1000, 10);
+        UIRoot.Instance.Open(UICode.FIGHT_READY);
+        Engine.Run(2);
+        Object.FindObjectsOfType<FightReadyBuy>().First(b => Field<Shop>(b, "shop").objId == 30005).Buy();
+        Assert.Equal(500, GameCache.user.Note);
+        Object.FindObjectOfType<FightReadyChild>().EnterFight();
+        Ready();
+        Assert.Equal(1, GameCache.FightType);
+        Play(300);
+        FightState state = FightState.instance;
+        Assert.InRange(state.GamePoint, 290, 310);
+        Fight_UI.instance.Pause();
+        Fight_PausePage pause = Field<Fight_PausePage>(Fight_UI.instance, "pausePage");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal("180m", Field<Text>(pause, "mi").text);
+        pause.Continue();
+        Field<AnimationCallBack>(Fight_UI.instance, "acstart").AnimotionCB();
+        Assert.Equal(GameState.Run, state.gameState);
+        Hit(GameItemType.Candy);
+        Assert.Equal(1, state.candy);
+
+        Fight_Resurgence revive = Die();
+        Assert.True(revive.gameObject.activeSelf);
+        revive.dead();
+        int score = (int)state.GamePoint;
+        Assert.True(Win.gameObject.activeSelf);
+        Assert.Equal(500 + score / 64, GameCache.user.Note);
+        Assert.Equal(1, GameCache.user.Candy);
+        Assert.Equal(score, GameCache.user.HighScore);
+        User saved = LocalServer.Instance.GetModel<User>("User");
+        Assert.Equal(new[] { 500 + score / 64, 1, score }, new[] { saved.Note, saved.Candy, saved.HighScore });
+        Assert.Equal(1, GameCache.items[30005].Count);
+
+        Win.BackToMain();
+        Engine.Run(3);
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J7_ReviveCosts600Then1200DoublingUpTo4800()
+    {
+        Lobby(20000);
+        UIRoot.Instance.Open(UICode.FIGHT_READY);
+        Engine.Run(2);
+        Object.FindObjectOfType<FightReadyChild>().EnterFight();
+        Ready();
+        int note = 20000;
+        foreach (int cost in new[] { 600, 1200, 2400, 4800, 4800 })
+        {
+            Play(600, () => !FightState.instance.Invincible);
+            Play(30);
+            Fight_Resurgence revive = Die();
+            Assert.Equal("X" + cost, Field<Text>(revive, "require").text);
+            revive.resugence();
+            Assert.Equal(note -= cost, GameCache.user.Note);
+            Assert.Equal(GameState.Run, FightState.instance.gameState);
+        }
+        Assert.Equal(note, LocalServer.Instance.GetModel<User>("User").Note);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J3_TheTutorialEndsWithNewguindSetAndTheLobby()
+    {
+        Start.Boot(Start.NewFolder());
+        TimeTick.instance.enterNew = true;
+        Start.Login();
+        Assert.Equal(5, GameCache.FightType);
+        Ready();
+        Assert.NotNull(Fight_Guind.instance);
+        Hit(GameItemType.GuindOver);
+        Assert.Equal(1, GameCache.user.newguind);
+        Assert.Equal(1, LocalServer.Instance.GetModel<User>("User").newguind);
+        Field<AnimationCallBack>(Fight_Guind.instance, "acb").AnimotionCB();
+        Engine.Run(3);
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.Equal(1, GameCache.FightType);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J8_APkAbove5000PointsPaysThePkBonusToTheWinner()
+    {
+        Lobby(0);
+        UIRoot.Instance.Open(UICode.Friends);
+        Engine.Run(2);
+        FreeOrPk.instance.data(new User { id = 77, name = "mimi", head = 1, HighScore = 3000 });
+        FreeOrPk.instance.PK();
+        Engine.Run(3);
+        Assert.Equal("Run", Application.loadedLevelName);
+        Ready();
+        Play(20000, () => FightState.instance.GamePoint > 5000);
+        Die().dead();
+        int score = (int)FightState.instance.GamePoint;
+        MonoBehaviour friend = Field<MonoBehaviour>(Win, "friend");
+        Assert.True(Field<GameObject>(friend, "win").activeSelf);
+        string bonus = Field<Text>(friend, "Add").text;
+        Assert.Equal(score / 64 + (bonus == "500" ? 500 : 0), GameCache.user.Note);
+        Assert.Equal(bonus == "3" ? 3 : 0, GameCache.user.Candy);
+        Assert.Equal(score, GameCache.user.HighScore);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J9_ARaceChargesItsFeeAndRanksTheRivals()
+    {
+        Lobby(600);
+        UIRoot.Instance.Open(UICode.PVP);
+        Engine.Run(2);
+        Object.FindObjectOfType<PVPChild>().Fight(1);
+        Assert.Equal(100, GameCache.user.Note);
+        Engine.Run(3);
+        Assert.Equal(3, GameCache.FightType);
+        Ready();
+        Play(200);
+        Fight_Resurgence revive = Die();
+        Assert.True(Fight_UI.instance.worldWait.activeSelf);
+        Fight_UI.instance.dead();
+        Assert.False(revive.gameObject.activeSelf);
+        Assert.True(Win.gameObject.activeSelf);
+        var users = Fight_UIWorld.users;
+        Assert.Equal(users.OrderByDescending(u => u.gamePoint), users);
+        int place = users.FindIndex(u => u.uid == GameCache.user.id) + 1;
+        Assert.Equal(place, FightState.instance.rank);
+        Assert.Equal(100 + (int)FightState.instance.GamePoint / 64 + GameData.noteMatch[place - 1].reward, GameCache.user.Note);
+        Assert.Empty(Engine.Errors);
+    }
+}
