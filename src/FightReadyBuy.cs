@@ -71,7 +71,8 @@ public class FightReadyBuy : MonoBehaviour {
 		this.id = id;
 	}
 	public void Buy(){		
-		// Only gold and candy prices are bought here; type 2 does nothing in this method.
+		// Gold and candy prices are paid here; a real-money price (type 2) places an order that
+		// TimeTick.PayOver credits once it is paid.
 		if (shop.type == 1||shop.type==3) {
 			if (shop.type == 1) {
 				//金币不够
@@ -101,6 +102,8 @@ public class FightReadyBuy : MonoBehaviour {
 			count.text=Tool.GetString ("已拥有：{0}",GameCache.items [shop.objId].Count);
 			LocalServer.Instance.SetModel ("User", GameCache.user);
 			SDKUnityCore.DP_BuyCurrency ("金币",1,shop.name,shop.price);
+		} else if (shop.type == 2) {
+			TimeTick.instance.PayOrder(shop.price, shop.id, shop.name, PayCallBacks);
 		}
 	}
 

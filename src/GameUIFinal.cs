@@ -35,4 +35,5 @@ public class UICode
     public const int FIRST = 12;
     public const int Gift = 13;
     public const int GameTips = 14;
+    public const int InfoPanel = 15;
 }

@@ -33,6 +33,7 @@ public class PayGrid: MonoBehaviour{
         }
     }
     public void Buy(){
+        TimeTick.instance.PayOrder(p.price, p.id, p.name, PayCallBack);
     }
     /// <summary>
     /// After a payment, refreshes the currency displays and shows notice 0.

@@ -73,6 +73,7 @@ public class SpecialPayGrid : MonoBehaviour
     }
     public void Buy()
     {
+        TimeTick.instance.PayOrder(tj.xianjia, tj.id, tj.name, PayCallBack);
     }
 
     private void PayCallBack()

@@ -214,7 +214,10 @@ public class TimeTick : MonoBehaviour
         LoadAllModel();
     }
 
-
+    /// <summary>
+    /// Keeps the order's id in OderMaps for PayOver and hands the order to the billing SDK, which
+    /// answers later: PayOver once it is paid.
+    /// </summary>
     public void PayOrder(int price, int dataId, string product_name, CallBack cb)
     {
         this.priceNew = price;
@@ -226,8 +229,12 @@ public class TimeTick : MonoBehaviour
         post.Add("app_version_code", "36");
         post.Add("app_user_id", GameCache.user.id.ToString());
         post.Add("app_pay_id", orderID);
+        post.Add("amount", price.ToString());
+        post.Add("product_name", product_name);
         try
         {
+            OderMaps[orderID] = dataId;
+            SDKUnityCore.pay(JsonProcess.encode(post));
         }
         catch (Exception e)
         {

@@ -18,5 +18,5 @@ public enum UIType
     FIRST = UICode.FIRST,
     Gift = UICode.Gift,
     TITLE_LOGIN = UICode.GameTips,
-    InfoPanel = 15,
+    InfoPanel = UICode.InfoPanel,
 }

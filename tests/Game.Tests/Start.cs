@@ -30,6 +30,8 @@ public static class Start
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:9/");
         Engine.Reset();
         Engine.SceneLoader = null;
+        // The platform first: static constructors read it (SDKUnityCore takes the activity on Android).
+        Engine.Configure(Path.Combine(Repo, "Assets"), persistentDataPath, platform);
         foreach (Type t in typeof(GameCache).Assembly.GetTypes())
         {
             if (t.IsGenericTypeDefinition || t.TypeInitializer == null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Length == 0) continue;
@@ -42,7 +44,6 @@ public static class Start
             il.Emit(OpCodes.Ret);
             rerun.Invoke(null, null);
         }
-        Engine.Configure(Path.Combine(Repo, "Assets"), persistentDataPath, platform);
     }
 
     /// <summary>A new start of the player, as the host makes it, up to the login button.</summary>
