@@ -15,8 +15,4 @@ public class InfoPanel : UIChild
         info.text = data as string;
         SetIndex();
     }
-    public void CloseClick()
-    {
-        UIRoot.Instance.Close(Code);
-    }
 }
