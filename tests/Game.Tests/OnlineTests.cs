@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,54 +6,43 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The online jobs against the game server stand-in, started here on a free loopback port with
-/// GAME_SERVER_ADDRESS pointing at it.
+/// J2, J4, J15, J16, J17: the online jobs through the host's scenes and shipped views, against the
+/// game server stand-in started here on a free loopback port. Each player is a data folder; the
+/// test switches players by quitting and starting the game on the other folder.
 /// </summary>
 public class OnlineTests : IDisposable
 {
     readonly GameServer server = new GameServer(GameServer.FreePort());
-    readonly string dir = Start.NewFolder();
+    readonly string amy = Start.NewFolder(), bob = Start.NewFolder();
 
     public OnlineTests()
     {
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", server.Address);
-        Boot();
     }
 
     public void Dispose()
     {
         server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", null);
     }
 
-    /// <summary>A start with the list rows the screens load (views built here until they ship).</summary>
-    void Boot()
+    /// <summary>The player of that folder starts the game and logs in: the lobby.</summary>
+    static User Play(string dir)
     {
-        Start.Fresh(dir);
-        string views = Path.Combine(dir, "Assets", "Resources", "UIPrefab");
-        Directory.CreateDirectory(views);
-        foreach (string v in new[] { "RankGrid", "FriendsRankGird", "FriendsAddGird", "AgreeGrid", "MessgerGiftGird" })
-            File.WriteAllText(Path.Combine(views, v + ".txt"), v + " " + v);
-        Engine.Configure(Path.Combine(dir, "Assets"), dir, RuntimePlatform.LinuxPlayer);
-        Engine.Spawn("Game TimeTick LocalServer NetWait MissionManager ImageShow TipMessage");
-        MissionManager.instance = Object.FindObjectOfType<MissionManager>();
-        Engine.Frame();
-    }
-
-    static User Login(string platformid, string name, int score)
-    {
-        As(new User { platformid = platformid, name = name, head = 1, HighScore = score, nextrankTime = DateTime.Now.ToString() });
-        TimeTick.instance.SaveToServer(null);
-        Engine.Run(2);
+        Application.Quit();
+        Start.Boot(dir);
+        Start.Login();
+        Assert.Empty(Engine.Errors);
         return GameCache.user;
     }
 
-    /// <summary>The game as that player's device would have it.</summary>
-    static void As(User u)
+    /// <summary>A lobby button opens its screen.</summary>
+    static T Open<T>(Action click) where T : Component
     {
-        GameCache.user = u;
-        GameCache.friends.Clear();
-        GameCache.send.Clear();
+        click();
+        Engine.Run(5);
+        return Object.FindObjectOfType<T>();
     }
 
     static T Part<T>(Component screen, string field) where T : Component
@@ -68,135 +56,119 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void FirstLoginPostsOnceAndKeepsTheServerId()
+    public void J2_FirstLoginPostsOnceAndKeepsTheServerId()
     {
-        Engine.Spawn("Login LoginScene")[0].GetComponent<LoginScene>().RandLogin();
-        Engine.Run(2);
-        int id = GameCache.user.id;
+        int id = Play(amy).id;
         Assert.True(id > 0);
-        Application.Quit();
-
-        Boot();
-        Engine.Spawn("Login LoginScene")[0].GetComponent<LoginScene>().RandLogin();
-        Engine.Run(2);
-        Assert.Equal(id, GameCache.user.id);
-        Assert.Equal(new[] { "login 0" }, server.Posts);
-        Assert.Empty(Engine.Errors);
+        Assert.Equal(id, Play(amy).id);
+        Assert.Equal(new[] { "login 0" }, Posts("login"));
     }
 
     [Fact]
-    public void FriendsAddAgreeGiftOnceADayClaimAndDelete()
+    public void J16_FriendsAddAgreeGiftOnceADayClaimAndDelete()
     {
-        User bob = Login("b", "bob", 300), amy = Login("a", "amy", 500);
-        FriendsRankChild ui = Engine.Spawn("UI_9 FriendsRankChild")[0].GetComponent<FriendsRankChild>();
-        ui.Open();
-        Engine.Run(3);
-        Assert.True(ui.transform.Find("noFriends").gameObject.activeSelf);
+        int b = Play(bob).id, a = Play(amy).id;
+        FriendsRankChild ui = Open<FriendsRankChild>(MainScene.Instance.FriendsClick);
+        Assert.Empty(ui.list);
         ui.FriendAddOpen();
-        Engine.Run(3);
+        Engine.Run(5);
         FriendsAddGird found = Object.FindObjectOfType<FriendsAddGird>();
-        Assert.Equal(bob.id, found.dt.id);
+        Assert.Equal(b, found.dt.id);
         found.AddFriend();
 
-        As(bob);
-        AgreePanel agree = Engine.Spawn("Agree AgreePanel")[0].GetComponent<AgreePanel>();
-        agree.open();
-        Engine.Run(2);
-        Object.FindObjectOfType<AgreeGrid>().agree();
-        ui.Open();
-        Engine.Run(4);
-        Assert.True(ui.list.ContainsKey(amy.id));
-        ui.list[amy.id].OpenPk();
+        Play(bob);
+        ui = Open<FriendsRankChild>(MainScene.Instance.FriendsClick);
+        ui.MessgerOpen();
+        Engine.Run(5);
+        Object.FindObjectOfType<MessgerGird>().agree();
+        ui.friendOpen();
+        Engine.Run(5);
+        ui.list[a].OpenPk();
         FreeOrPk.instance.FreeSet();
         FreeOrPk.instance.FreeSet();
         Engine.Run(2);
         Assert.Equal(new[] { "sendFriend 0", "sendFriend -2" }, Posts("sendFriend"));
 
-        As(amy);
+        Play(amy);
+        int count = GameCache.items[30004].Count;
+        ui = Open<FriendsRankChild>(MainScene.Instance.FriendsClick);
+        Assert.Equal(new[] { b }, ui.list.Keys);
         ui.MessgerOpen();
-        Engine.Run(3);
+        Engine.Run(5);
         Object.FindObjectOfType<MessgerGiftGird>().Lingqu();
         Engine.Run(2);
-        Assert.Equal(1, GameCache.items[30004].Count);
-        ui.Open();
-        Engine.Run(4);
-        Assert.True(ui.list.ContainsKey(bob.id));
-        ui.list[bob.id].OpenPk();
+        Assert.Equal(count + 1, GameCache.items[30004].Count);
+        ui.friendOpen();
+        Engine.Run(5);
+        ui.list[b].OpenPk();
+        FreeOrPk.instance.DeleteFriend();
         FreeOrPk.instance.Yes();
-        ui.Open();
-        Engine.Run(4);
         Assert.Empty(ui.list);
-        Assert.True(ui.transform.Find("noFriends").gameObject.activeSelf);
+        Play(bob);
+        ui = Open<FriendsRankChild>(MainScene.Instance.FriendsClick);
+        Assert.Empty(ui.list);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void WorldRankByScoreAndTheRankRewardOnceADay()
+    public void J15_WorldRankByHighScoreAndTheRankRewardOnceADay()
     {
-        Login("b", "bob", 800);
-        User amy = Login("a", "amy", 500);
-        GameData.item[30007] = new Item { id = 30007, name = "note" };
-        for (int i = 0; i < 4; i++)
-            GameData.WorldrankList.Add(new RankingAward { id = i, Ranking = i, rewardID = 30007, reward = 100 * i });
-        Engine.Spawn("Reward RewardPanel");
-        RankChild rank = Engine.Spawn("UI_1 RankChild")[0].GetComponent<RankChild>();
-        rank.Open();
-        Engine.Run(4);
+        Play(amy);
+        // Bob's first login does not reach the server; his run's record goes up with his next login.
+        Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "http://127.0.0.1:9/");
+        Play(bob).HighScore = 800;
+        LocalServer.Instance.SetModel("User", GameCache.user);
+        Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", server.Address);
+        Play(bob);
+
+        User me = Play(amy);
+        int note = me.Note;
+        RankChild rank = Open<RankChild>(MainScene.Instance.RankClick);
         Assert.Equal("2", Part<Text>(rank, "myRank").text);
         RankGrid[] rows = Object.FindObjectsOfType<RankGrid>().OrderBy(r => Part<Text>(r, "idTxt").text).ToArray();
-        Assert.Equal(new[] { "bob", "amy" }, rows.Select(r => Part<Text>(r, "nameTxt").text));
-        Assert.True(Part<Button>(rows[1], "lingqu").gameObject.activeSelf);
+        Assert.Equal(new[] { "800", "0" }, rows.Select(r => Part<Text>(r, "scoreTxt").text));
         Assert.False(Part<Button>(rows[0], "lingqu").gameObject.activeSelf);
+        Assert.True(Part<Button>(rows[1], "lingqu").gameObject.activeSelf);
         rows[1].ClickLingqu();
         rows[1].ClickLingqu();
-        Assert.Equal(200, amy.Note);
+        Assert.Equal(note + GameData.WorldrankList.First(w => w.Ranking >= 2).reward, me.Note);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void GiftCodePaysOnceAndRefusesUsedUnknownAndEmptyCodes()
+    public void J17_GiftCodePaysOnceAndRefusesUsedUnknownAndEmptyCodes()
     {
-        User amy = Login("a", "amy", 500);
-        GiftCode gift = Engine.Spawn("UI_13 GiftCode")[0].GetComponent<GiftCode>();
-        gift.Open();
+        User me = Play(amy);
+        int note = me.Note, candy = me.Candy;
+        GiftCode gift = Open<GiftCode>(MainScene.Instance.Gift);
         foreach (string code in new[] { "WELCOME", "WELCOME", "NOSUCH", " " })
         {
             Part<InputField>(gift, "inputText").text = code;
             gift.Lingqu();
             Engine.Run(2);
         }
-        Assert.Equal(1000, amy.Note);
-        Assert.Equal(10, amy.Candy);
+        Assert.Equal(note + 1000, me.Note);
+        Assert.Equal(candy + 10, me.Candy);
         Assert.Equal(new[] { "getGift 0", "getGift -2", "getGift -1" }, Posts("getGift"));
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void LobbyInboxPollLightsTheFriendBadge()
+    public void J4_LobbyInboxPollLightsTheFriendBadge()
     {
-        User bob = Login("b", "bob", 300), amy = Login("a", "amy", 500);
-        As(bob);
-        bob.role = 101;
-        bob.wing = 10001;
-        bob.nextSignTime = DateTime.Now.AddDays(1).ToString();
-        GameCache.roles[101] = new Role { roleId = 101, suit = 11001 };
-        PlayerPrefs.SetString("Tips", "seen");
-        ABLoader.path = dir + "/";
-        Directory.CreateDirectory(dir + "/model");
-        File.WriteAllText(dir + "/model/act_101_11001.a_mod", "act_101_11001 ModelInit");
-        File.WriteAllText(dir + "/model/10001.a_mod", "10001");
-        MainScene main = Engine.Spawn("Main MainScene")[0].GetComponent<MainScene>();
-        Engine.Run(2);
-        Assert.False(main.friendTips.activeSelf);
+        int b = Play(bob).id;
+        GameTips.instance.Close();
+        Engine.Run(5);
+        Assert.False(MainScene.Instance.friendTips.activeSelf);
 
-        As(amy);
-        AddFriendPanel add = Engine.Spawn("Add AddFriendPanel")[0].GetComponent<AddFriendPanel>();
-        Part<InputField>(add, "searchIF").text = bob.id.ToString();
-        add.addSearch();
-        As(bob);
-        Engine.Run(61 * 30, () => main.friendTips.activeSelf);
-        Assert.True(main.friendTips.activeSelf);
-        Assert.Equal(2, Posts("getFriendMessage").Length);
+        Play(amy);
+        FriendsRankChild ui = Open<FriendsRankChild>(MainScene.Instance.FriendsClick);
+        ui.FriendAddOpen();
+        Engine.Run(5);
+        Object.FindObjectOfType<FriendsAddGird>().AddFriend();
+
+        Play(bob);
+        Assert.True(MainScene.Instance.friendTips.activeSelf);
         Assert.Empty(Engine.Errors);
     }
 }
