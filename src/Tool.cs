@@ -745,10 +745,10 @@ public static class Tool
     {
         if (rank <= 0)
             return null;
-        // Each row is the reward tier of the ranks up to its Ranking; ranks beyond the table get the
-        // final tier.
-        int tier = GameData.WorldrankList.FindIndex(w => w.Ranking >= rank);
-        rank = tier < 0 ? GameData.WorldrankList.Count - 1 : tier;
+        // Ranks beyond the table are clamped to its last entry, so low ranks all get the final
+        // tier.
+        if (rank > GameData.WorldrankList.Count - 1)
+            rank = GameData.WorldrankList.Count - 1;
         RewardDTO r = new RewardDTO();
         r.code = GameData.WorldrankList[rank].rewardID;
         r.count = GameData.WorldrankList[rank].reward;
