@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Supplies forward speed: flySpeed while flying, otherwise the base speed.
+/// Supplies forward speed: flySpeed while flying, otherwise the base speed plus the invincible
+/// and speed-strip boosts.
 /// </summary>
 public class SpeedScript : MonoBehaviour {
 	public static SpeedScript instance;
@@ -33,7 +34,7 @@ public class SpeedScript : MonoBehaviour {
 			if (FightState.instance.fly) {
 				return flySpeed;
 			}
-			return speed;
+			return speed + SpeedUpByWudi + SpeedUpBySpeed;
         }
     }
 	void Start () {
