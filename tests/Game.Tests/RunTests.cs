@@ -51,13 +51,16 @@ public class RunTests
         });
     }
 
-    /// <summary>The player runs on into the next item of this type placed on the road ahead.</summary>
+    /// <summary>
+    /// The player runs on into the next item of this type placed on the road ahead (on the ground
+    /// and with no invincibility left).
+    /// </summary>
     static void Hit(GameItemType type)
     {
         Transform player = PlayerController_Fight.instance.transform;
         System.Func<GameItem> next = () => Object.FindObjectsOfType<GameItem>()
             .Where(i => i.type == type && i.transform.position.z >= player.position.z).OrderBy(i => i.transform.position.z).FirstOrDefault();
-        Play(3000, () => !FightState.instance.fly && next() != null);
+        Play(3000, () => !FightState.instance.fly && !FightState.instance.Invincible && next() != null);
         GameItem item = next();
         Play(300, () => player.position.z >= item.transform.position.z);
         Engine.Call(PlayerController_Fight.instance, "OnTriggerEnter", item.GetComponent<Collider>());
@@ -85,13 +88,15 @@ public class RunTests
         Object.FindObjectOfType<FightReadyChild>().EnterFight();
         Ready();
         Assert.Equal(1, GameCache.FightType);
-        Play(300);
+        Hit(GameItemType.Note);
         FightState state = FightState.instance;
-        Assert.InRange(state.GamePoint, 290, 310);
+        Assert.InRange(state.GamePoint, 13, 14);
+        Play(300);
+        Assert.InRange(state.GamePoint, 312, 314);
         Fight_UI.instance.Pause();
         Fight_PausePage pause = Field<Fight_PausePage>(Fight_UI.instance, "pausePage");
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal("180m", Field<Text>(pause, "mi").text);
+        Assert.Equal(2400 / 5 - (int)PlayerController_Fight.instance.transform.position.z / 5 + "m", Field<Text>(pause, "mi").text);
         pause.Continue();
         Field<AnimationCallBack>(Fight_UI.instance, "acstart").AnimotionCB();
         Assert.Equal(GameState.Run, state.gameState);
@@ -127,7 +132,6 @@ public class RunTests
         int note = 20000;
         foreach (int cost in new[] { 600, 1200, 2400, 4800, 4800 })
         {
-            Play(600, () => !FightState.instance.Invincible);
             Play(30);
             Fight_Resurgence revive = Die();
             Assert.Equal("X" + cost, Field<Text>(revive, "require").text);
