@@ -48,6 +48,7 @@ public static class Scenes
                     "ItemFly ItemFlyManager",
                     "Fight_UI Fight_UI useitems=3 worldWait=@WorldWait effectGridPreset=@EffectGrid",
                     "Win Fight_WinPage",
+                    "-Reward Fight_Reward",
                     "-Resurgence Fight_Resurgence",
                     "-Pause Fight_PausePage",
                     "-WorldWait",

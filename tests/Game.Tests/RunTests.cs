@@ -91,8 +91,11 @@ public class RunTests
         Hit(GameItemType.Note);
         FightState state = FightState.instance;
         Assert.InRange(state.GamePoint, 13, 14);
+        Hit(GameItemType.Candy);
+        Assert.Equal(1, state.candy);
+        float point = state.GamePoint;
         Play(300);
-        Assert.InRange(state.GamePoint, 312, 314);
+        Assert.InRange(state.GamePoint - point, 299, 301);
         Fight_UI.instance.Pause();
         Fight_PausePage pause = Field<Fight_PausePage>(Fight_UI.instance, "pausePage");
         Assert.Equal(0, Time.timeScale);
@@ -100,8 +103,6 @@ public class RunTests
         pause.Continue();
         Field<AnimationCallBack>(Fight_UI.instance, "acstart").AnimotionCB();
         Assert.Equal(GameState.Run, state.gameState);
-        Hit(GameItemType.Candy);
-        Assert.Equal(1, state.candy);
 
         Fight_Resurgence revive = Die();
         Assert.True(revive.gameObject.activeSelf);
