@@ -30,7 +30,7 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
     List<REChild> childs = new List<REChild>();
 
     /// <summary>
-    /// Only true with more than three children; with it false, OnDrag, OnBeginDrag and OnEndDrag
+    /// Only true with more than three children; with it false, Focus, OnDrag, OnBeginDrag and OnEndDrag
     /// return early and nothing scrolls.
     /// </summary>
     bool CheckCicle =false;//是否开启边界检测计算
@@ -263,7 +263,7 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
     /// <param name="index"></param>
     public void Focus(int index)
     {
-        if (index >= childs.Count)
+        if (index >= childs.Count || !CheckCicle)
         {
             return;
         }
