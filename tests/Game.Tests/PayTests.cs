@@ -1,114 +1,124 @@
+using System;
+using System.Linq;
 using UCPay;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
-/// J18, J19: real-money buys on Android place an order with the billing stand-in, which never pays;
-/// the test completes an order itself through TimeTick.PayOver, as the SDK's success callback would.
+/// J18, J19: real-money buys from the lobby's screens after a boot and a guest login. On a device the
+/// Android boot copies the data out of the APK (jar:file:// streaming assets), which this machine has
+/// not, so the game boots on the desktop platform and runs on Android from the lobby on: the taps reach
+/// the billing stand-in, which never pays; the test completes an order itself through TimeTick.PayOver,
+/// as the SDK's success callback would.
 /// </summary>
 public class PayTests
 {
-    /// <summary>A new start on Android with TimeTick, LocalServer, ImageShow, a new player and a note pack.</summary>
-    static void Boot()
+    static string Lobby()
     {
-        Start.Fresh(Start.NewFolder(), RuntimePlatform.Android);
+        string dir = Start.NewFolder();
+        Start.Boot(dir);
+        Start.Login();
+        Start.Platform(RuntimePlatform.Android);
         PaySdk.Orders.Clear();
-        Engine.Spawn("TimeTick TimeTick", "LocalServer LocalServer", "ImageShow ImageShow");
-        Engine.Frame();
-        GameCache.user = new User();
-        GameData.pay[20001] = new Pay { id = 20001, name = "音符", price = 6, count = 6000, type = 1 };
+        return dir;
     }
 
-    static T[] Shown<T>(Component ui) where T : Component
+    /// <summary>A lobby button opens its screen: the rows (or the screen) it shows.</summary>
+    static T[] Open<T>(Action click) where T : Component
     {
-        Engine.Frame();
-        return ui.GetComponentsInChildren<T>();
+        click();
+        Engine.Run(3);
+        return Object.FindObjectsOfType<T>();
+    }
+
+    static bool Reward(Component screen)
+    {
+        return screen.transform.Find("rewardBtn").gameObject.activeSelf;
+    }
+
+    static bool DoubleScore(FightReadyBuy row)
+    {
+        return row.transform.Find("nameTxt").GetComponent<Text>().text == "双倍积分";
     }
 
     static User Saved { get { return LocalServer.Instance.GetModel<User>("User"); } }
 
     static void PayLast()
     {
-        TimeTick.instance.PayOver("207", PaySdk.Orders[PaySdk.Orders.Count - 1]["app_pay_id"]);
+        TimeTick.instance.PayOver("207", PaySdk.Orders.Last()["app_pay_id"]);
+        Engine.Run(3);
     }
 
     [Fact]
-    public void PayRowsPlaceUnpaidOrdersThatOnlyPayOverCredits()
+    public void J18_PayRowsPlaceUnpaidOrdersThatOnlyPayOverCredits()
     {
-        Boot();
-        GameData.sp[20101] = new Tejia { id = 20101, name = "音符,蘑菇,滑板", jiangli = "30007,30008,30010", number = "100,2,1", jiage = 12, xianjia = 6 };
-        PayChild shop = Engine.Spawn("UI_5 PayChild")[0].GetComponent<PayChild>();
-        shop.Open(1);
-        Shown<PayGrid>(shop)[0].Buy();
-        Assert.Single(PaySdk.Orders);
-        Assert.Equal("6", PaySdk.Orders[0]["amount"]);
-        Assert.Equal("音符", PaySdk.Orders[0]["product_name"]);
+        string dir = Lobby();
+        User u = GameCache.user;
+        int candy = u.Candy, note = u.Note;
+        Open<PayGrid>(MainScene.Instance.AddCandy)[0].Buy();
+        Assert.Equal("36", PaySdk.Orders.Single()["amount"]);
+        Assert.Equal("糖果x10", PaySdk.Orders[0]["product_name"]);
         Engine.Run(90);
-        Assert.Equal(0, GameCache.user.Note + GameCache.user.payCount);
+        Assert.Equal(candy, u.Candy);
+        Assert.Equal(0, u.payCount);
 
         PayLast();
-        Assert.Equal(6000, Saved.Note);
-        Assert.Equal(6, Saved.payCount);
+        Assert.Equal(candy + 10, Saved.Candy);
+        Assert.Equal(36, Saved.payCount);
 
-        shop.LBClick();
-        Shown<SpecialPayGrid>(shop)[0].Buy();
-        Assert.Equal(6000, GameCache.user.Note);
+        PayChild shop = Object.FindObjectOfType<PayChild>();
+        Open<SpecialPayGrid>(shop.LBClick)[0].Buy();
+        Assert.Equal(note, u.Note);
         PayLast();
-        Assert.Equal(6100, Saved.Note);
-        Assert.Equal(2, Saved.Candy);
-        Assert.Equal(12, Saved.payCount);
-        shop.LBClick();
-        Assert.Empty(Shown<SpecialPayGrid>(shop));
+        Assert.Equal(note + 1000, Saved.Note);
+        Assert.Equal(candy + 15, Saved.Candy);
+        Assert.Equal(42, Saved.payCount);
+        Assert.Equal(8, Open<SpecialPayGrid>(shop.LBClick).Length);
+        Assert.Empty(Engine.Errors);
+
+        Application.Quit();
+        Start.Boot(dir);
+        Start.Login();
+        Assert.Equal(42, GameCache.user.payCount);
+        Assert.Equal(new[] { 20101 }, GameCache.onceBuy);
     }
 
     [Fact]
-    public void FirstPayRewardUnlocksAfterAPaidOrderAndIsClaimedOnce()
+    public void J19_FirstPayRewardUnlocksAfterAPaidOrderAndIsClaimedOnce()
     {
-        Boot();
-        FirstPayPanel panel = Engine.Spawn("UI_6 FirstPayPanel")[0].GetComponent<FirstPayPanel>();
-        GameObject reward = panel.transform.FindChild("rewardBtn").gameObject;
-        reward.SetActive(false);
-        panel.Open();
-        Assert.False(reward.activeSelf);
+        Lobby();
+        int note = GameCache.user.Note;
+        FirstPayPanel panel = Open<FirstPayPanel>(MainScene.Instance.FirstPayPanel)[0];
+        Assert.False(Reward(panel));
+        Open<PayGrid>(MainScene.Instance.AddYinfu)[0].Buy();
+        Assert.False(Reward(Open<FirstPayPanel>(MainScene.Instance.FirstPayPanel)[0]));
 
-        PayGrid row = Engine.Spawn("PayGrid PayGrid")[0].GetComponent<PayGrid>();
-        row.set(20001, null);
-        row.Buy();
-        panel.Open();
-        Assert.False(reward.activeSelf);
         PayLast();
-        panel.Open();
-        Assert.True(reward.activeSelf);
+        Assert.True(Reward(Open<FirstPayPanel>(MainScene.Instance.FirstPayPanel)[0]));
+        Assert.False(Reward(Open<FirstPayChild>(MainScene.Instance.FirstPay)[0]));
         panel.RewardClick();
         panel.RewardClick();
-        Assert.Equal(16000, Saved.Note);
+        Assert.Equal(note + 11000, Saved.Note);
         Assert.Equal(28, GameCache.items[30010].Count);
         Assert.Equal(1, Saved.firstReward);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void PaidBoostGivesDoubleScoreOnlyOncePaid()
     {
-        Boot();
-        GameData.item[30003] = new Item { id = 30003, name = "双倍积分", description = "" };
-        GameData.shop[20202] = new Shop { id = 20202, name = "双倍积分", objId = 30003, type = 2, price = 10 };
-        GameCache.user.role = 101;
-        GameCache.user.wing = 12001;
-        GameCache.roles[101] = new Role { suit = 11001 };
-        GameData.goods[11001] = new Clothesandwing();
-        GameData.goods[12001] = new Clothesandwing();
-        AssetBundleManager.modelMap["act_101_11001"] = Engine.Spawn("act_101_11001 ModelInit")[0];
-        AssetBundleManager.modelMap["12001"] = Engine.Spawn("12001")[0];
-        MissionManager.instance = Engine.Spawn("MissionManager MissionManager")[0].GetComponent<MissionManager>();
-        FightReadyChild ready = Engine.Spawn("UI_4 FightReadyChild jiacheng=3")[0].GetComponent<FightReadyChild>();
-        ready.Open();
-
-        Shown<FightReadyBuy>(ready)[0].Buy();
-        Assert.Equal("10", PaySdk.Orders[0]["amount"]);
+        Lobby();
+        Open<FightReadyBuy>(MainScene.Instance.PlayClick).Single(DoubleScore).Buy();
+        Assert.Equal("10", PaySdk.Orders.Single()["amount"]);
+        Engine.Run(90);
         Assert.Equal(0, GameCache.user.doubleGold);
+
         PayLast();
         Assert.Equal(1, Saved.doubleGold);
         Assert.Equal(10, Saved.payCount);
-        Assert.Empty(Shown<FightReadyBuy>(ready));
+        Assert.DoesNotContain(Object.FindObjectsOfType<FightReadyBuy>(), DoubleScore);
+        Assert.Empty(Engine.Errors);
     }
 }

@@ -37,13 +37,28 @@ public static class Start
             if (t.IsGenericTypeDefinition || t.TypeInitializer == null && t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Length == 0) continue;
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (t.TypeInitializer == null) continue;
-            var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
-            ILGenerator il = rerun.GetILGenerator();
-            il.Emit(OpCodes.Call, t.TypeInitializer);
-            il.Emit(OpCodes.Ret);
-            rerun.Invoke(null, null);
+            if (t.TypeInitializer != null) Rerun(t);
         }
+    }
+
+    /// <summary>Runs the type's static constructor again.</summary>
+    static void Rerun(Type t)
+    {
+        var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+        ILGenerator il = rerun.GetILGenerator();
+        il.Emit(OpCodes.Call, t.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        rerun.Invoke(null, null);
+    }
+
+    /// <summary>
+    /// The running game on another platform, with the same folders, as if it had been launched there:
+    /// the static constructor that reads the platform runs again (SDKUnityCore takes the activity).
+    /// </summary>
+    public static void Platform(RuntimePlatform platform)
+    {
+        Engine.Configure(Application.dataPath, Application.persistentDataPath, platform);
+        Rerun(typeof(SDKUnityCore));
     }
 
     /// <summary>A new start of the player, as the host makes it, up to the login button.</summary>
