@@ -31,13 +31,12 @@ public static class Scenes
             case "run":
                 // The run ("run", and "Run" as the races and PK load it): the HUD's pages that
                 // its scripts find by type (results, chests, PK result, race panel with its four
-                // rows) and the player with its controller, animator and item effects.
+                // rows), the player with its controller and animator, and the triggers the road
+                // moves to where a flight starts and where the ground music starts again.
                 Engine.Spawn(
                     "GameSetting GameSetting",
                     "FightState FightState",
-                    "FightScene FightScene FlyTrigger=@FlyTrigger musicTrigger=@MusicTrigger",
-                    "FlyTrigger FreshTrigger type=5 BoxCollider",
-                    "MusicTrigger FreshTrigger type=4 BoxCollider",
+                    "FightScene FightScene FlyTrigger=FreshTrigger FlyTrigger.type=5 musicTrigger=FreshTrigger musicTrigger.type=4",
                     "Player PlayerController_Fight CharacterController PlayerAnimator",
                     "Speed SpeedScript",
                     "Record GameRecord",
@@ -46,23 +45,15 @@ public static class Scenes
                     "BackGround BackGroundObj",
                     "PresetPool PresetPool",
                     "ItemFly ItemFlyManager",
-                    "Fight_UI Fight_UI useitems=3 worldWait=@WorldWait effectGridPreset=@EffectGrid",
+                    "Fight_UI Fight_UI useitems=3 resurgencePage.activeSelf=False pausePage.activeSelf=False worldWait.activeSelf=False effectGridPreset=Fight_EffectGrid effectGridPreset.activeSelf=False",
                     "Win Fight_WinPage",
-                    "-Reward Fight_Reward",
-                    "-Resurgence Fight_Resurgence",
-                    "-Pause Fight_PausePage",
-                    "-WorldWait",
-                    "-EffectGrid Fight_EffectGrid",
+                    "Reward Fight_Reward",
+                    "Friend Fight_Friend rankitems=2",
+                    "World Fight_UIWorld grid=4 grid.colors=2",
                     "Touch TouchInput",
                     "Tip Fight_Tip",
                     "MissionTip Fight_MissionTip",
                     "GetItem Fight_GetItem",
-                    "World Fight_UIWorld grid=4",
-                    "AI1 Fight_AI colors=2",
-                    "AI2 Fight_AI colors=2",
-                    "AI3 Fight_AI colors=2",
-                    "AI4 Fight_AI colors=2",
-                    "Friend Fight_Friend rankitems=2",
                     "TipMessage TipMessage",
                     "ImageShow ImageShow",
                     "NetWait NetWait");

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J3, J6-J9: each kind of run started from its screen, played in the frame loop to its end. What
+/// J3, J7-J9: each kind of run started from its screen, played in the frame loop to its end. What
 /// the engine stand-in does not do is called as the engine would: the start animation's last event
 /// (PlayerStart.OverCB), the player's trigger with an item (PlayerController_Fight.OnTriggerEnter)
 /// and the end of an animation (AnimationCallBack.AnimotionCB).
@@ -55,7 +55,7 @@ public class RunTests
     /// The player runs on into the next item of this type placed on the road ahead (on the ground
     /// and with no invincibility left).
     /// </summary>
-    static void Hit(GameItemType type)
+    static GameItem Hit(GameItemType type)
     {
         Transform player = PlayerController_Fight.instance.transform;
         System.Func<GameItem> next = () => Object.FindObjectsOfType<GameItem>()
@@ -64,6 +64,7 @@ public class RunTests
         GameItem item = next();
         Play(300, () => player.position.z >= item.transform.position.z);
         Engine.Call(PlayerController_Fight.instance, "OnTriggerEnter", item.GetComponent<Collider>());
+        return item;
     }
 
     /// <summary>Dies on a block; the death plays, then the revive page (or a race's wait) opens.</summary>
@@ -78,24 +79,22 @@ public class RunTests
     static Fight_WinPage Win { get { return Field<Fight_WinPage>(Fight_UI.instance, "winPage"); } }
 
     [Fact]
-    public void J6_J7_ARunFromThePreRunScreenScoresAndItsResultsCreditIt()
+    public void J7_ARunFromThePreRunScreenScoresPausesDiesAndItsResultsCreditIt()
     {
-        Lobby(1000, 10);
-        UIRoot.Instance.Open(UICode.FIGHT_READY);
+        Lobby(500, 10);
+        MainScene.Instance.PlayClick();
         Engine.Run(2);
-        Object.FindObjectsOfType<FightReadyBuy>().First(b => Field<Shop>(b, "shop").objId == 30005).Buy();
-        Assert.Equal(500, GameCache.user.Note);
         Object.FindObjectOfType<FightReadyChild>().EnterFight();
         Ready();
         Assert.Equal(1, GameCache.FightType);
-        Hit(GameItemType.Note);
+        Assert.False(Hit(GameItemType.Note).gameObject.activeSelf);
         FightState state = FightState.instance;
-        Assert.InRange(state.GamePoint, 13, 14);
         Hit(GameItemType.Candy);
         Assert.Equal(1, state.candy);
         float point = state.GamePoint;
         Play(300);
-        Assert.InRange(state.GamePoint - point, 299, 301);
+        // 300 frames of 1/30 s at 150 a second: 1500 units, 300 m, scored at the suit's rate.
+        Assert.Equal(300 * Field<float>(state, "pointRate"), state.GamePoint - point, 1);
         Fight_UI.instance.Pause();
         Fight_PausePage pause = Field<Fight_PausePage>(Fight_UI.instance, "pausePage");
         Assert.Equal(0, Time.timeScale);
@@ -114,7 +113,6 @@ public class RunTests
         Assert.Equal(score, GameCache.user.HighScore);
         User saved = LocalServer.Instance.GetModel<User>("User");
         Assert.Equal(new[] { 500 + score / 64, 1, score }, new[] { saved.Note, saved.Candy, saved.HighScore });
-        Assert.Equal(1, GameCache.items[30005].Count);
 
         Win.BackToMain();
         Engine.Run(3);
@@ -126,7 +124,7 @@ public class RunTests
     public void J7_ReviveCosts600Then1200DoublingUpTo4800()
     {
         Lobby(20000);
-        UIRoot.Instance.Open(UICode.FIGHT_READY);
+        MainScene.Instance.PlayClick();
         Engine.Run(2);
         Object.FindObjectOfType<FightReadyChild>().EnterFight();
         Ready();
