@@ -173,6 +173,9 @@ public class RunTests
         Assert.Equal("Run", Application.loadedLevelName);
         Ready();
         Play(20000, () => FightState.instance.GamePoint > 5000);
+        // The daily mission "run 500 m in a run" completed on the way: its tip shows in the run.
+        Assert.True(Fight_MissionTip.instance.gameObject.activeSelf);
+        Assert.Equal(GameData.taskMap[40001].description, Field<Text>(Fight_MissionTip.instance, "des").text);
         Die().dead();
         int score = (int)FightState.instance.GamePoint;
         MonoBehaviour friend = Field<MonoBehaviour>(Win, "friend");
