@@ -12,13 +12,13 @@ using Xunit;
 /// </summary>
 public class RunTests
 {
-    static T Field<T>(object o, string name)
+    internal static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     }
 
     /// <summary>A start and a login to the lobby, with the player's notes and high score.</summary>
-    static void Lobby(int note, int highScore = 0)
+    internal static void Lobby(int note, int highScore = 0)
     {
         Start.Boot(Start.NewFolder());
         Start.Login();
@@ -28,7 +28,7 @@ public class RunTests
     }
 
     /// <summary>Frames until the run is built and its loading page closes, then the start animation ends.</summary>
-    static void Ready()
+    internal static void Ready()
     {
         Engine.Run(600, () => Fight_UI.instance != null && !Fight_UI.instance.initPage.gameObject.activeSelf);
         Engine.Call(Object.FindObjectOfType<PlayerStart>(), "OverCB", null);
