@@ -21,7 +21,7 @@ public class MissionTests
         GameData.taskMap.Add(2, new Task { id = 2, typeO = 2, typeT = (int)TaskType.Tarven, tId = -1, number = 1, objId = 30007, num = 100, description = "draw" });
         GameData.taskMap.Add(3, new Task { id = 3, typeO = 2, typeT = (int)TaskType.Tarven, tId = -1, number = 10, objId = 30007, num = 100, description = "draws" });
         GameData.lotteryYF.Add(new Lottery { itemId = 30005, count = 1, gailv = 10000 });
-        GameCache.user = LocalServer.Instance.GetModel<User>("User") ?? new User { name = "kitty", role = 101, wing = 10001 };
+        GameCache.user = LocalServer.Instance.GetModel<User>("User") ?? new User { name = "amy", role = 101, wing = 10001 };
         LocalServer.Instance.SetModel("User", GameCache.user);
         GameCache.items.Add(30004, LocalServer.Instance.GetModel<UserItem>("Item_30004") ?? new UserItem { id = 30004, itemId = 30004 });
         TimeTick.instance.Init(day);
