@@ -3,64 +3,64 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
+/// <summary>
+/// J13 after a boot and a guest login: lottery draws on the lobby's lottery screen move the daily
+/// mission 40004 (1 draw) and the achievements 41004-41006 (1, 2, 10 draws); the claims are made
+/// on the lobby's mission screen.
+/// </summary>
 public class MissionTests
 {
-    const string Day = "2024-05-01 10:00:00", NextDay = "2024-05-02 09:00:00";
-
-    /// <summary>
-    /// A start up to TimeTick.Init after login: boot objects, the task rows (1 daily: run 200 m for
-    /// 2 × item 30004; 2 and 3 achievements: 1 and 10 lottery draws for 100 notes) and the player
-    /// as LoginScene makes or restores it.
-    /// </summary>
-    static MissionManager Login(string dir, string day)
+    static MissionManager Login(string dir)
     {
-        Start.Fresh(dir);
-        Engine.Spawn("TimeTick TimeTick LocalServer MissionManager", "Ui TipMessage ImageShow");
-        Engine.Frame();
-        GameData.taskMap.Add(1, new Task { id = 1, typeO = 1, typeT = (int)TaskType.Run, tId = -1, number = 200, objId = 30004, num = 2, description = "run" });
-        GameData.taskMap.Add(2, new Task { id = 2, typeO = 2, typeT = (int)TaskType.Tarven, tId = -1, number = 1, objId = 30007, num = 100, description = "draw" });
-        GameData.taskMap.Add(3, new Task { id = 3, typeO = 2, typeT = (int)TaskType.Tarven, tId = -1, number = 10, objId = 30007, num = 100, description = "draws" });
-        GameData.lotteryYF.Add(new Lottery { itemId = 30005, count = 1, gailv = 10000 });
-        GameCache.user = LocalServer.Instance.GetModel<User>("User") ?? new User { name = "amy", role = 101, wing = 10001 };
-        LocalServer.Instance.SetModel("User", GameCache.user);
-        GameCache.items.Add(30004, LocalServer.Instance.GetModel<UserItem>("Item_30004") ?? new UserItem { id = 30004, itemId = 30004 });
-        TimeTick.instance.Init(day);
+        Start.Boot(dir);
+        Start.Login();
         return MissionManager.instance;
     }
 
-    [Fact]
-    public void J13_PlayMovesMissionsAndACompleteOnePaysOnce()
+    /// <summary>Free draws taken one by one, each waited for until its reel stops.</summary>
+    static void Draw(int times)
     {
-        MissionManager mm = Login(Start.NewFolder(), Day);
-        GameRecord rec = Engine.Spawn("Rec GameRecord")[0].GetComponent<GameRecord>();
-        rec.UpRunDis(150);
-        Mission run = mm.DayMissions[0];
-        Assert.Equal(150, run.Count);
-        Assert.False(mm.chekDaycom());
-        rec.UpRunDis(120);
-        Assert.True(run.Complete && mm.chekDaycom());
-        Tool.choujiang(1);
-        Assert.True(mm.checkAchcom());
-        Assert.Equal(new[] { 2, 3 }, mm.AchievementMissions.Select(m => m.task.id));
-        Assert.Equal(1, mm.AchievementMissions[1].Count);
+        GameCache.user.LotteryCount = times;
+        MainScene.Instance.RewardClick();
+        Engine.Run(2);
+        CJChild lottery = Object.FindObjectOfType<CJChild>();
+        Button one = lottery.transform.FindChild("one").GetComponent<Button>();
+        for (int i = 0; i < times; i++)
+        {
+            lottery.oneClick(0);
+            Engine.Run(1000, () => one.interactable);
+        }
+        lottery.BackClick();
+    }
 
-        MissionGrid grid = Engine.Spawn("Grid MissionGrid")[0].GetComponent<MissionGrid>();
-        grid.transform.FindChild("lingqu").gameObject.AddComponent<Button>(); // the prefab's claim button
-        grid.Open(run);
+    static Mission Get(MissionManager mm, int id)
+    {
+        return mm.DayMissions.Concat(mm.AchievementMissions).SingleOrDefault(m => m.task.id == id);
+    }
+
+    [Fact]
+    public void J13_DrawsMoveMissionsACompleteOnePaysOnce()
+    {
+        MissionManager mm = Login(Start.NewFolder());
+        Draw(2);
+        Assert.True(Get(mm, 40004).Complete);
+        Assert.Equal(new[] { 41004, 41005 }, mm.AchievementMissions.Where(m => m.Complete).Select(m => m.task.id));
+        Assert.Equal(2, Get(mm, 41006).Count);
+
+        MainScene.Instance.MissionClick();
+        Engine.Run(2);
+        MissionChild screen = MissionChild.instance;
+        screen.Refresh(1); // the achievements tab
+        Engine.Run(5);
+        MissionGrid grid = screen.list.Select(g => g.GetComponent<MissionGrid>())
+            .Single(g => g.transform.FindChild("instroduce").GetComponent<Text>().text == GameData.taskMap[41005].description);
         grid.Click();
+        grid.Click(); // a double tap, before the list is built again
         Assert.Equal(2, GameCache.items[30004].Count);
         Assert.Equal(2, LocalServer.Instance.GetModel<UserItem>("Item_30004").Count);
-        Assert.Empty(mm.DayMissions);
-        grid.Click();
-        Assert.Equal(2, GameCache.items[30004].Count);
         Assert.Equal("提交出错", Object.FindObjectOfType<TipMessage>().transform.FindChild("tip").GetComponent<Text>().text);
-
-        grid.Open(mm.AchievementMissions[0]);
-        grid.Click();
-        Assert.Equal(100, GameCache.user.Note);
-        Assert.Equal(new[] { 2 }, mm.OverAchievemnets);
-        Assert.Equal(0.5f, mm.GetAchiRate());
-        Assert.False(mm.checkAchcom());
+        Assert.Equal(new[] { 41005 }, mm.OverAchievemnets);
+        Assert.Equal(1f / GameData.taskMap.Values.Count(t => t.typeO != 1), mm.GetAchiRate());
         Assert.Empty(Engine.Errors);
     }
 
@@ -68,24 +68,20 @@ public class MissionTests
     public void J13_ProgressKeptAcrossStartsDailyResetsOnANewDayAchievementsDoNot()
     {
         string dir = Start.NewFolder();
-        MissionManager mm = Login(dir, Day);
-        Engine.Spawn("Rec GameRecord")[0].GetComponent<GameRecord>().UpRunDis(150);
-        Tool.choujiang(2);
-        RewardDTO got = null;
-        mm.SendToServer(2, r => got = r);
-        Assert.Equal(30007, got.code);
+        Login(dir);
+        Draw(1);
         Application.Quit();
 
-        mm = Login(dir, Day);
-        Assert.Equal(150, mm.DayMissions[0].Count);
-        Assert.Equal(2, mm.AchievementMissions.Single().Count);
-        Assert.Equal(0.5f, mm.GetAchiRate());
+        MissionManager mm = Login(dir);
+        Assert.True(Get(mm, 40004).Complete);
+        Assert.Equal(1, Get(mm, 41006).Count);
+        PlayerPrefs.SetString(StringConst.daymissions, System.DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
         Application.Quit();
 
-        mm = Login(dir, NextDay);
-        Assert.Equal(0, mm.DayMissions[0].Count);
-        Assert.Equal(2, mm.AchievementMissions.Single().Count);
-        Assert.Equal(new[] { 2 }, mm.OverAchievemnets);
+        mm = Login(dir);
+        Assert.Equal(0, Get(mm, 40004).Count);
+        Assert.True(Get(mm, 41004).Complete);
+        Assert.Equal(1, Get(mm, 41006).Count);
         Assert.Empty(Engine.Errors);
     }
 }
