@@ -91,7 +91,7 @@ public class PVPChild : UIChild
 			}
 			break;
 		case 2:
-			if (GameCache.user.Candy < 1) {
+			if (GameCache.user.Candy < 2) {
 				ImageShow.instance.Open (9);
 			} else {
 				GameCache.FightType = 4;

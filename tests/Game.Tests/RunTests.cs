@@ -211,4 +211,24 @@ public class RunTests
         Assert.Equal(100 + (int)FightState.instance.GamePoint / 64 + GameData.noteMatch[place - 1].reward, GameCache.user.Note);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void J9_ACandyRaceTakesTwoCandyAndNeverMore()
+    {
+        Lobby(0);
+        UIRoot.Instance.Open(UICode.PVP);
+        Engine.Run(2);
+        PVPChild pvp = Object.FindObjectOfType<PVPChild>();
+        GameCache.user.Candy = 1;
+        pvp.Fight(2);
+        Engine.Run(1);
+        Assert.Equal(1, GameCache.user.Candy);
+        Assert.Equal("main", Application.loadedLevelName);
+        GameCache.user.Candy = 2;
+        pvp.Fight(2);
+        Assert.Equal(0, GameCache.user.Candy);
+        Engine.Run(1);
+        Assert.Equal(4, GameCache.FightType);
+        Assert.Equal("Run", Application.loadedLevelName);
+    }
 }
