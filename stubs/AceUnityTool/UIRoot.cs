@@ -22,7 +22,6 @@ public class UIRoot : MonoBehaviour
 {
     static UIRoot instance;
     readonly Dictionary<int, AceUnityTool.engineEx.UI.layout.UIChild> screens = new Dictionary<int, AceUnityTool.engineEx.UI.layout.UIChild>();
-    readonly Dictionary<int, int> parents = new Dictionary<int, int>();
     readonly List<int> history = new List<int>();
 
     /// <summary>The UI root of the scene (found when first asked, so it does not depend on Awake).</summary>
@@ -75,6 +74,5 @@ public class UIRoot : MonoBehaviour
     {
         child.Code = code;
         screens[code] = child;
-        parents[code] = parent;
     }
 }

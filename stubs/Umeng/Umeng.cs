@@ -20,7 +20,6 @@ namespace Umeng
         public enum BonusSource { 玩家赠送 = 1, 排行奖励, 抽奖 }
         public static void StartLevel(string level) { Analytics.Record("StartLevel " + level); }
         public static void FinishLevel(string level) { Analytics.Record("FinishLevel " + level); }
-        public static void FailLevel(string level) { Analytics.Record("FailLevel " + level); }
         public static void Buy(string item, int amount, double price) { Analytics.Record("Buy " + item + " x" + amount + " " + price); }
         public static void Use(string item, int amount, double price) { Analytics.Record("Use " + item + " x" + amount + " " + price); }
         public static void Bonus(double coin, BonusSource source) { Analytics.Record("Bonus " + coin + " " + source); }

@@ -15,10 +15,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string content;
-        public TextAsset() : this("") { }
         internal TextAsset(string text) { content = text; }
         public string text { get { return content; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
     }
     public class Texture : Object
     {
@@ -26,41 +24,20 @@ namespace UnityEngine
     }
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null; }
-        public void Apply() { }
     }
     public class Sprite : Object
     {
         public Texture2D texture = new Texture2D();
         public Rect rect { get { return new Rect(0, 0, texture.width, texture.height); } }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
     }
     public class AudioClip : Object
     {
         public float length = 1;
     }
     public class Font : Object { }
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
-        public Shader shader;
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { mainTexture = source.mainTexture; color = source.color; shader = source.shader; name = source.name; }
-        public void SetFloat(string prop, float v) { props[prop] = v; }
-        public float GetFloat(string prop) { return props.TryGetValue(prop, out object v) ? (float)v : 0; }
-        public void SetColor(string prop, Color c) { props[prop] = c; }
-        public void SetTexture(string prop, Texture t) { props[prop] = t; }
-        public void SetTextureOffset(string prop, Vector2 offset) { props[prop + "_ST"] = offset; }
-        public Vector2 mainTextureOffset;
     }
 
     /// <summary>One file of the stand-in's plain format, with the assets made from it.</summary>
@@ -70,7 +47,6 @@ namespace UnityEngine
         readonly Dictionary<Type, Object[]> loaded = new Dictionary<Type, Object[]>();
         internal AssetBundle(string text) { content = text; }
         public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(Encoding.UTF8.GetString(binary)); }
-        public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? new AssetBundle(File.ReadAllText(path)) : null; }
 
         public T[] LoadAllAssets<T>() where T : Object { return LoadAllAssets(typeof(T)).Cast<T>().ToArray(); }
         public Object[] LoadAllAssets(Type type)
@@ -94,9 +70,6 @@ namespace UnityEngine
             if (o is Sprite s) s.texture.name = name;
             return o;
         }
-        public T LoadAsset<T>(string name) where T : Object { return LoadAllAssets<T>().FirstOrDefault(a => a.name == name); }
-        public Object LoadAsset(string name) { return LoadAsset<GameObject>(name); }
-        public string[] GetAllAssetNames() { return LoadAllAssets<Object>().Select(a => a.name).ToArray(); }
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects) foreach (Object[] all in loaded.Values) foreach (Object o in all) Engine.DestroyNow(o);
@@ -130,7 +103,6 @@ namespace UnityEngine
         internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public Dictionary<string, string> headers { get { return new Dictionary<string, string>(); } }
     }
 
     /// <summary>file:// and http:// URLs are read for real, at once (the form is posted); any other URL is an error.</summary>
@@ -144,7 +116,6 @@ namespace UnityEngine
         public float progress { get { return 1; } }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
         public AssetBundle assetBundle { get { return bytes == null ? null : AssetBundle.CreateFromMemoryImmediate(bytes); } }
-        public Texture2D texture { get { return new Texture2D(); } }
 
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)

@@ -13,12 +13,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return time; } }
         internal static void Advance(float step)
         {
             frameCount++;
@@ -42,12 +39,9 @@ namespace UnityEngine
         public static string dataPath { get { return dataPathField; } }
         public static string persistentDataPath { get { return persistentDataPathField; } }
         public static string streamingAssetsPath { get { return dataPathField + "/StreamingAssets"; } }
-        public static string temporaryCachePath { get { return persistentDataPathField; } }
         public static RuntimePlatform platform { get { return platformField; } }
-        public static bool isMobilePlatform { get { return platformField == RuntimePlatform.Android || platformField == RuntimePlatform.IPhonePlayer; } }
         public static string version = "1.0";
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
         public static string loadedLevelName { get { return loadedLevelNameField; } }
         public static void LoadLevel(string name) { Engine.LoadLevel(name); }
         public static AsyncOperation LoadLevelAsync(string name)
@@ -60,7 +54,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
             Engine.QuitRequested = true;
         }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
         internal static void Log(string condition, string stack, LogType type) { logMessageReceived?.Invoke(condition, stack, type); }
         internal static void ClearLogCallbacks() { logMessageReceived = null; }
     }
@@ -70,46 +63,25 @@ namespace UnityEngine
         static void Write(LogType type, object message, string stack)
         {
             string text = message == null ? "Null" : message.ToString();
-            Engine.Logs.Add(type + ": " + text);
-            if (Engine.Logs.Count > 5000) Engine.Logs.RemoveAt(0);
             Engine.LogHandler?.Invoke((type == LogType.Log ? "" : type + ": ") + text);
             Application.Log(text, stack, type);
         }
         public static void Log(object message) { Write(LogType.Log, message, ""); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message, ""); }
-        public static void LogError(object message) { Write(LogType.Error, message, ""); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogException(Exception ex) { Write(LogType.Exception, ex.GetType().Name + ": " + ex.Message, ex.StackTrace ?? ""); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 d) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319 }
 
-    /// <summary>Keys and the mouse as a test or the host presses them; a press lasts one frame.</summary>
+    /// <summary>Keys as a test or the host presses them; a press lasts one frame.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
-        public static Vector3 mousePosition;
-        public static int touchCount { get { return 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
         /// <summary>Presses a key for the next frame (what the player's keyboard or back button would do).</summary>
         public static void Press(KeyCode key) { down.Add(key); held.Add(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetKey(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKey(k); }
-        public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string name) { return 0; }
         internal static void EndFrame() { down.Clear(); held.Clear(); }
-        internal static void Clear() { EndFrame(); }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -118,9 +90,7 @@ namespace UnityEngine
         public static int width = 1280, height = 720, sleepTimeout;
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
-        public static float dpi = 160;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
     /// <summary>Kept in PlayerPrefs.json under persistentDataPath; written on Save and on quit.</summary>
     public static class PlayerPrefs
@@ -139,8 +109,6 @@ namespace UnityEngine
             System.IO.File.WriteAllText(File, JsonConvert.SerializeObject(prefs));
         }
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
-        public static void DeleteAll() { prefs.Clear(); }
         public static void SetInt(string key, int value) { prefs[key] = (long)value; }
         public static void SetFloat(string key, float value) { prefs[key] = (double)value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
@@ -159,13 +127,11 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
-        public float distance;
+        public Vector3 point;
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
@@ -175,12 +141,7 @@ namespace UnityEngine
     {
         internal static readonly List<string> Layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "LeftBlock", "music", "musicClip", "Block" };
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
     }
 
     public sealed class LightmapData
