@@ -258,6 +258,8 @@ public class TimeTick : MonoBehaviour
                     GameCache.user.Note += 5000;
                     GameCache.user.payCount += GameData.shop[20201].price;
                     payPrice = GameData.shop[20201].price;
+                    GameCache.onceBuy.Add(30001);
+                    LocalServer.Instance.SetModel("onceBuy_new", GameCache.onceBuy.ToArray());
                 }
                 else if (id == 20202)
                 {

@@ -43,6 +43,11 @@ public class PayTests
         return row.transform.Find("nameTxt").GetComponent<Text>().text == "双倍积分";
     }
 
+    static bool NewPlayerPack(FightReadyBuy row)
+    {
+        return row.transform.Find("nameTxt").GetComponent<Text>().text == "新手礼包";
+    }
+
     static User Saved { get { return LocalServer.Instance.GetModel<User>("User"); } }
 
     static void PayLast()
@@ -107,9 +112,9 @@ public class PayTests
     }
 
     [Fact]
-    public void PaidBoostGivesDoubleScoreOnlyOncePaid()
+    public void PaidBoostGivesDoubleScoreOnlyOncePaidNewPlayerPackIsSoldOnce()
     {
-        Lobby();
+        string dir = Lobby();
         Open<FightReadyBuy>(MainScene.Instance.PlayClick).Single(DoubleScore).Buy();
         Assert.Equal("10", PaySdk.Orders.Single()["amount"]);
         Engine.Run(90);
@@ -119,6 +124,18 @@ public class PayTests
         Assert.Equal(1, Saved.doubleGold);
         Assert.Equal(10, Saved.payCount);
         Assert.DoesNotContain(Object.FindObjectsOfType<FightReadyBuy>(), DoubleScore);
+
+        int note = Saved.Note;
+        Object.FindObjectsOfType<FightReadyBuy>().Single(NewPlayerPack).Buy();
+        PayLast();
+        Assert.Equal(note + 5000, Saved.Note);
+        Assert.DoesNotContain(Object.FindObjectsOfType<FightReadyBuy>(), NewPlayerPack);
+        Assert.Empty(Engine.Errors);
+
+        Application.Quit();
+        Start.Boot(dir);
+        Start.Login();
+        Assert.Empty(Open<FightReadyBuy>(MainScene.Instance.PlayClick).Where(r => NewPlayerPack(r) || DoubleScore(r)));
         Assert.Empty(Engine.Errors);
     }
 }
