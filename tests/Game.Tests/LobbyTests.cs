@@ -151,13 +151,17 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J14_SignInPaysTheDaysRewardOnceUntilTheNextMidnight()
+    public void J14_SignInPaysTheDaysRewardOnceUntilTheNextMidnightAndMarksOnlyThatDayReceived()
     {
         Login(Start.NewFolder());
         MainScene.Instance.SignClick();
         Engine.Run(2);
+        System.Func<int[]> received = () => Object.FindObjectsOfType<signGirds>().Where(d => d.alreadyReceive.gameObject.activeSelf).Select(d => d.id).ToArray();
+        Assert.Equal(7, Object.FindObjectsOfType<signGirds>().Length);
+        Assert.Empty(received());
         Sign day1 = GameData.signMap[70001]; // 500 notes
         SignManagerTest.instance.ClickSign();
+        Assert.Equal(new[] { 70001 }, received());
         Assert.Equal(day1.number, GameCache.user.Note);
         Assert.Equal(1, GameCache.user.signCount);
         Assert.Equal(System.DateTime.Today.AddDays(1), System.Convert.ToDateTime(GameCache.user.nextSignTime));
