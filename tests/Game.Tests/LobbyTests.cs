@@ -99,8 +99,15 @@ public class LobbyTests
         Assert.Equal("tip_9", Toasts().Last());
         Assert.Equal(violin.number, GameCache.items[30010].Count);
 
-        music.pageimages[0].GetComponent<InstrumentsGird>().Click();
-        MusicDes.instance.TogetherItem();
+        InstrumentsGird tile = music.pageimages[0].GetComponent<InstrumentsGird>();
+        Assert.False(tile.musicParent.activeInHierarchy);
+        tile.Click();
+        MusicDes panel = tile.musicParent.GetComponent<MusicDes>();
+        Assert.True(panel.gameObject.activeInHierarchy);
+        Assert.Equal(violin.name, panel.Name.text);
+        Assert.Equal("/" + violin.number, Text(panel, "tallSuiPian"));
+        panel.TogetherItem();
+        Assert.True(panel.transform.FindChild("yihecheng").gameObject.activeSelf);
         Assert.Equal(0, GameCache.items[30010].Count);
         Assert.Equal(1, GameCache.items[75002].Count);
         Assert.Equal(1, LocalServer.Instance.GetModel<UserItem>("Item_75002").Count);
