@@ -108,6 +108,20 @@ public class PayTests
         Assert.Equal(note + 11000, Saved.Note);
         Assert.Equal(28, GameCache.items[30010].Count);
         Assert.Equal(1, Saved.firstReward);
+
+        // The gift pack (36 more paid): its suit 11005 is worn from the wardrobe.
+        Open<PayGrid>(MainScene.Instance.AddCandy)[0].Buy();
+        PayLast();
+        FirstPayChild gift = Open<FirstPayChild>(MainScene.Instance.FirstPay)[0];
+        Assert.True(Reward(gift));
+        gift.RewardClick();
+        PlayerChild wardrobe = Open<PlayerChild>(MainScene.Instance.PlayerClick)[0];
+        wardrobe.rs.Focus(4); // role 101's fifth suit
+        Engine.Run(1);
+        Assert.Equal(11005, wardrobe.suit);
+        Assert.Contains(wardrobe.GetComponentsInChildren<ModelInit>(), m => m.name.StartsWith("act_101_11005"));
+        wardrobe.BackClick();
+        Assert.Equal(11005, LocalServer.Instance.GetModel<Role>("Role_101").suit);
         Assert.Empty(Engine.Errors);
     }
 
