@@ -42,6 +42,7 @@ public class MissionTests
     public void J13_DrawsMoveMissionsACompleteOnePaysOnce()
     {
         MissionManager mm = Login(Start.NewFolder());
+        Assert.DoesNotContain(mm.DayMissions.Concat(mm.AchievementMissions), m => m.taskType == TaskType.Buy); // nothing reports a buy
         Draw(2);
         Assert.True(Get(mm, 40004).Complete);
         Assert.Equal(new[] { 41004, 41005 }, mm.AchievementMissions.Where(m => m.Complete).Select(m => m.task.id));
