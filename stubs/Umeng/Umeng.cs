@@ -1,13 +1,11 @@
-// Stand-in of the Umeng analytics SDK: each call is recorded and logged; nothing is sent.
-using System.Collections.Generic;
+// Stand-in of the Umeng analytics SDK: each call is logged; nothing is sent.
 
 namespace Umeng
 {
     public static class Analytics
     {
-        public static readonly List<string> Events = new List<string>();
         public static string AppKey = "", ChannelId = "";
-        internal static void Record(string e) { Events.Add(e); UnityEngine.Debug.Log("[analytics] " + e); }
+        internal static void Record(string e) { UnityEngine.Debug.Log("[analytics] " + e); }
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { Record("start " + appKey + " " + channelId); }
         public static void SetLogEnabled(bool value) { }
         public static void onResume(string appKey, string channelId) { Record("resume"); }

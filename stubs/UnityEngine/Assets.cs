@@ -106,10 +106,9 @@ namespace UnityEngine
     }
 
     /// <summary>file:// and http:// URLs are read for real, at once (the form is posted); any other URL is an error.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        public string url { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public bool isDone { get { return true; } }
@@ -120,7 +119,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, (WWWForm)null) { }
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             try
             {
                 if (url.StartsWith("file://"))
@@ -144,6 +142,5 @@ namespace UnityEngine
                 error = ex.InnerException?.Message ?? ex.Message;
             }
         }
-        public void Dispose() { }
     }
 }

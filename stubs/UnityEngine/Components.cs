@@ -49,9 +49,8 @@ namespace UnityEngine
         public bool enabled = true;
         public int lightmapIndex = -1, sortingOrder;
         public Vector4 lightmapScaleOffset;
-        public Material sharedMaterial { get { return mat; } set { mat = value; } }
-        public Material material { get { return mat ?? (mat = new Material { name = name }); } set { mat = value; } }
-        public Material[] materials { get { return new[] { material }; } set { mat = value.Length > 0 ? value[0] : null; } }
+        public Material sharedMaterial { get { return mat; } }
+        public Material material { get { return mat ?? (mat = new Material { name = name }); } }
     }
     public class SpriteRenderer : Renderer
     {
@@ -59,21 +58,19 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    /// <summary>The legacy animation component: keeps the clip asked for; plays nothing.</summary>
+    /// <summary>The legacy animation component: plays nothing.</summary>
     public class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
-        public void Stop() { isPlaying = false; }
+        public bool Play() { return true; }
+        public void Stop() { }
     }
 
     public class Collider : Component
     {
-        public bool enabled = true, isTrigger;
+        public bool enabled = true;
     }
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
     }
     public class CharacterController : Collider
     {
@@ -85,7 +82,7 @@ namespace UnityEngine
             return CollisionFlags.None;
         }
     }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0 }
 
     public class Camera : Behaviour
     {

@@ -11,24 +11,20 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         internal static void Advance(float step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
-            realtimeSinceStartup += step;
             deltaTime = step * timeScale;
             time += deltaTime;
         }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
+        internal static void Reset() { time = deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum LogType { Log = 3, Exception }
 
     public static class Application
     {
@@ -70,7 +66,7 @@ namespace UnityEngine
         public static void LogException(Exception ex) { Write(LogType.Exception, ex.GetType().Name + ": " + ex.Message, ex.StackTrace ?? ""); }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319 }
+    public enum KeyCode { Escape = 27, S = 115 }
 
     /// <summary>Keys as a test or the host presses them; a press lasts one frame.</summary>
     public static class Input
@@ -84,7 +80,7 @@ namespace UnityEngine
         internal static void EndFrame() { down.Clear(); held.Clear(); }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight, AutoRotation }
     public static class Screen
     {
         public static int width = 1280, height = 720, sleepTimeout;
@@ -125,15 +121,13 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     /// <summary>No physics: rays hit nothing (the tests call the scripts' trigger callbacks).</summary>

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
     }
 }
 
@@ -68,15 +67,10 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
     }
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        /// <summary>A tap: calls the listeners when the button can be pressed.</summary>
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (interactable && isActiveAndEnabled) onClick.Invoke();
-        }
     }
     public class Scrollbar : Selectable
     {
