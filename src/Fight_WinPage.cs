@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -5,9 +6,10 @@ using UnityEngine.UI;
 /// The results page. When the run ends (Open) the run is credited to the player once and saved:
 /// the notes earned (the score / 64, as the PK page counts them), the candy, lottery tickets and
 /// instrument fragments picked up, a race's prize for the place reached (match table), and the
-/// score as the high score when it beats it. The chests picked up are opened first (Fight_Reward,
-/// which comes back to Openself); a friend PK ends on its own page (Fight_Friend). From here the
-/// player buys boosts (the item page comes back here) or goes back to the lobby.
+/// score as the high score when it beats it; the score goes to the server (fightOver), which keeps
+/// each player's best. The chests picked up are opened first (Fight_Reward, which comes back to
+/// Openself); a friend PK ends on its own page (Fight_Friend). From here the player buys boosts
+/// (the item page comes back here) or goes back to the lobby.
 /// </summary>
 public class Fight_WinPage : MonoBehaviour
 {
@@ -88,6 +90,10 @@ public class Fight_WinPage : MonoBehaviour
         }
         LocalServer.Instance.SetModel("User", GameCache.user);
         GameData.MoneyRefresh();
+        // The page is still hidden here, so the post runs on the run's state.
+        Dictionary<string, string> data = new Dictionary<string, string>();
+        data.Add("score", ((int)state.GamePoint).ToString());
+        state.Post<object>(Mapping.ACCOUNT, data, null, null, false);
         reward.Open(state.rewardIndex);
     }
 
@@ -101,14 +107,20 @@ public class Fight_WinPage : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows what the run brought; a PK shows its result against the friend's score instead.
+    /// Shows what the run brought; a PK shows its result against the friend's score instead, and
+    /// sends it to that friend's inbox: the player's name and 成功 (won) or 失败 (lost).
     /// </summary>
     public void Openself()
     {
         FightState state = FightState.instance;
         if (GameCache.FightType == 2)
         {
-            friend.Open((int)state.GamePoint > GameCache.Fight_Friend.HighScore);
+            bool win = (int)state.GamePoint > GameCache.Fight_Friend.HighScore;
+            friend.Open(win);
+            Dictionary<string, string> data = new Dictionary<string, string>();
+            data.Add("uid", GameCache.Fight_Friend.id.ToString());
+            data.Add("message", GameCache.user.name + (win ? "成功" : "失败"));
+            state.Post<object>(Mapping.sendFriendMessage, data, null, null, false);
             return;
         }
         point.text = ((int)state.GamePoint).ToString();

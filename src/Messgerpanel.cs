@@ -58,10 +58,6 @@ public class Messgerpanel : MonoBehaviour
         LocalServer.Instance.SetModel("User", GameCache.user);
     }
 
-    /// <summary>
-    /// pkList and PKPool are not cleared here, so challenge rows from an earlier open stay and a
-    /// repeated message key makes Add throw.
-    /// </summary>
     public void clear() {
         foreach (MessgerGird go in list.Values) {
             Messgerpool.Destory(go.gameObject);
@@ -72,6 +68,11 @@ public class Messgerpanel : MonoBehaviour
             MessgerGiftPool.Destory(go.gameObject);
         }
         giftList.Clear();
+
+        foreach (PKGird go in pkList.Values) {
+            PKPool.Destory(go.gameObject);
+        }
+        pkList.Clear();
     }
 
     public void GetFriendMessage() {
@@ -147,10 +148,8 @@ public class Messgerpanel : MonoBehaviour
                 dic.Add("id", key.ToString());
 
                 // This batch claim posts the key under "id" while a single claim posts "uid".
-                Ex.Post<RewardDTO>(this, Mapping.getPresent, dic, null);
-                MessgerGiftPool.Destory(giftList[key].gameObject);
+                Ex.Post<RewardDTO>(this, Mapping.getPresent, dic, giftList[key].Back);
             }
-            giftList.Clear();
         } else {
             MessgerGiftPool.Destory(giftList[id].gameObject);
             giftList.Remove(id);

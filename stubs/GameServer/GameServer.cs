@@ -1,8 +1,9 @@
 // Stand-in of the game server that the game's NetIO.Post talks to. It listens on 127.0.0.1, takes
 // the url-encoded forms the game posts (always with platformId) on the paths of Mapping.cs, and
 // answers each with the ResultDTO envelope {state, result} (state 0 = success) from its own
-// in-memory store of players, friendships, friend requests, daily gifts and used gift codes, built
-// up by what the game posts. The gift codes and the daily friend present are in gifts.json.
+// in-memory store of players (with their best score), friendships, friend requests, daily gifts,
+// PK results and used gift codes, built up by what the game posts. The gift codes and the daily
+// friend present are in gifts.json.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -30,6 +31,11 @@ public class GameServer
         /// <summary>Unclaimed presents, one per sender (a second one adds to the count).</summary>
         public Dictionary<int, Present> presents = new Dictionary<int, Present>();
         public HashSet<string> usedCodes = new HashSet<string>();
+        /// <summary>
+        /// PK results sent to me ("name成功"/"name失败") and the day each came. getFriendMessage hands
+        /// that day's ones each time: the lobby's poll asks it too, for its badge, before the inbox.
+        /// </summary>
+        public Dictionary<string, DateTime> messages = new Dictionary<string, DateTime>();
     }
 
     public class Present { public int friendid, code, count; }
@@ -154,7 +160,8 @@ public class GameServer
             return true;
         }
         string[] paths = { "worldRank", "friendRank", "getSendedList", "sendFriend", "deleteFriend", "recommend", "addFriend",
-            "getAddFriend", "agreeFriend", "disagree", "getFriendMessage", "getPresent", "reName", "getGift" };
+            "getAddFriend", "agreeFriend", "disagree", "getFriendMessage", "getPresent", "reName", "getGift",
+            "fightOver", "sendFriendMessage" };
         if (!paths.Contains(path))
             return false;
         if (me == null)
@@ -224,7 +231,7 @@ public class GameServer
                 result = new
                 {
                     applys = me.requests.Select(ById).Select(Show).ToArray(),
-                    messages = new string[0],
+                    messages = me.messages.Where(m => m.Value == today).Select(m => m.Key).ToArray(),
                     rewards = me.presents.Values.ToArray()
                 };
                 break;
@@ -237,6 +244,17 @@ public class GameServer
                 break;
             case "reName":
                 me.name = form["name"];
+                break;
+            case "fightOver":
+                int score;
+                int.TryParse(form["score"], out score);
+                me.highScore = Math.Max(me.highScore, score);
+                break;
+            case "sendFriendMessage":
+                if (!me.friends.Contains(uid))
+                    state = -1;
+                else
+                    other.messages[form["message"]] = today;
                 break;
             case "getGift":
                 Reward[] rewards;

@@ -170,10 +170,11 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
     }
 
-    /// <summary>Unity's Random: a seeded generator, so runs repeat.</summary>
+    /// <summary>Unity's Random: seeded anew at each start (Engine.Reset), as Unity seeds it at each launch.</summary>
     public static class Random
     {
-        static System.Random rng = new System.Random(1);
+        static System.Random rng = new System.Random();
+        internal static void Reset() { rng = new System.Random(); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
     }

@@ -39,7 +39,7 @@ public class RunTests
     /// Frames of the run. The fly trigger, which the road puts where a level's ground ends, fires
     /// when the player reaches it.
     /// </summary>
-    static void Play(int frames, System.Func<bool> until = null)
+    internal static void Play(int frames, System.Func<bool> until = null)
     {
         Transform player = PlayerController_Fight.instance.transform;
         Transform fly = Field<Transform>(FightScene.instance, "FlyTrigger");
@@ -68,7 +68,7 @@ public class RunTests
     }
 
     /// <summary>Dies on a block; the death plays, then the revive page (or a race's wait) opens.</summary>
-    static Fight_Resurgence Die()
+    internal static Fight_Resurgence Die()
     {
         Hit(GameItemType.Block);
         Assert.Equal(GameState.Dead, FightState.instance.gameState);
