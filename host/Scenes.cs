@@ -16,7 +16,7 @@ public static class Scenes
                 Engine.Spawn(
                     "Check CheckScene",
                     "Login LoginScene",
-                    "TimeTick TimeTick enterNew=False LocalServer MissionManager",
+                    "TimeTick TimeTick LocalServer MissionManager",
                     "Umeng UmengManager",
                     "NetWait NetWait");
                 break;

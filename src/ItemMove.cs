@@ -48,12 +48,13 @@ public class ItemMove : MonoBehaviour
 
     /// <summary>
     /// Whether the runner is within distance before the part. A part the pool has just taken is
-    /// still where it was, behind the runner, until the pool puts it ahead.
+    /// still where it was, behind the runner, until the pool puts it ahead. A runner in flight
+    /// passes over the road, whatever lies at its z.
     /// </summary>
     bool Near()
     {
         float z = PlayerController_Fight.instance.transform.position.z;
-        return z >= transform.position.z - distance && z < transform.position.z;
+        return !FightState.instance.fly && z >= transform.position.z - distance && z < transform.position.z;
     }
 
     IEnumerator Move()

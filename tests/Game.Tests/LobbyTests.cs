@@ -11,12 +11,9 @@ public class LobbyTests
 {
     static void Login(string dir)
     {
-        Start.Fresh(dir);
-        Engine.SceneLoader = Scenes.Load;
-        Engine.LoadFirstScene(Scenes.Boot);
-        Engine.Run(400, () => LoginScene.instance.login.activeSelf);
-        LoginScene.instance.RandLogin();
-        Engine.Run(10);
+        Start.Boot(dir);
+        Start.Login();
+        Engine.Run(5);
         Assert.Equal("main", Application.loadedLevelName);
     }
 

@@ -142,23 +142,62 @@ public class RunTests
         Assert.Empty(Engine.Errors);
     }
 
-    [Fact]
-    public void J3_TheTutorialEndsWithNewguindSetAndTheLobby()
+    /// <summary>A finger put down on the tutorial's overlay and dragged that way.</summary>
+    static void Swipe(float x, float y)
     {
-        Start.Boot(Start.NewFolder());
-        TimeTick.instance.enterNew = true;
-        Start.Login();
+        Fight_Guind.instance.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Fight_Guind.instance.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(x, y) * 200 });
+    }
+
+    [Fact]
+    public void J3_ANewPlayerPlaysTheTutorialThenTheNextStartGoesToTheLobby()
+    {
+        string dir = Start.NewFolder();
+        Start.Boot(dir);
+        Start.Login(tutorial: true);
         Assert.Equal(5, GameCache.FightType);
         Ready();
-        Assert.NotNull(Fight_Guind.instance);
-        Hit(GameItemType.GuindOver);
-        Assert.Equal(1, GameCache.user.newguind);
+        Transform player = PlayerController_Fight.instance.transform;
+        // The road's obstacles prompt left, right, up, down: each prompt stops the run, the
+        // opposite swipe is ignored, the right one goes on with the runner doing the move.
+        foreach (var move in new[] { new { x = -1, y = 0, prompt = "left" }, new { x = 1, y = 0, prompt = "right" }, new { x = 0, y = 1, prompt = "up" }, new { x = 0, y = -1, prompt = "down" } })
+        {
+            Engine.Run(3000, () => Time.timeScale == 0);
+            GameObject prompt = Field<GameObject>(Fight_Guind.instance, move.prompt);
+            Vector3 at = player.position;
+            Engine.Run(10);
+            Assert.Equal(at, player.position);
+            Assert.True(prompt.activeSelf);
+            Swipe(-move.x, -move.y);
+            Assert.Equal(0, Time.timeScale);
+            Swipe(move.x, move.y);
+            Assert.Equal(1, Time.timeScale);
+            Assert.False(prompt.activeSelf);
+            Engine.Run(5);
+            if (move.y < 0)
+                Assert.Equal(PlayerState.Roll, FightState.instance.state_ver);
+            else
+                Assert.True(move.x * (player.position.x - at.x) + move.y * (player.position.y - at.y) > 0);
+        }
+        Hit(GameItemType.GuindFly);
+        // The flight's prompt, closed by its button; the tutorial ends where the flight does.
+        Engine.Run(300, () => Time.timeScale == 0);
+        Assert.True(Field<GameObject>(Fight_Guind.instance, "fly").activeSelf);
+        Fight_Guind.instance.CloseFly();
+        GameItem over = Object.FindObjectsOfType<GameItem>().Single(i => i.type == GameItemType.GuindOver);
+        Engine.Run(3000, () => player.position.z >= over.transform.position.z);
+        Engine.Call(PlayerController_Fight.instance, "OnTriggerEnter", over.GetComponent<Collider>());
         Assert.Equal(1, LocalServer.Instance.GetModel<User>("User").newguind);
         Field<AnimationCallBack>(Fight_Guind.instance, "acb").AnimotionCB();
         Engine.Run(3);
         Assert.Equal("main", Application.loadedLevelName);
         Assert.Equal(1, GameCache.FightType);
         Assert.Empty(Engine.Errors);
+
+        Application.Quit();
+        Start.Boot(dir);
+        Start.Login(tutorial: true);
+        Assert.Equal("main", Application.loadedLevelName);
     }
 
     [Fact]

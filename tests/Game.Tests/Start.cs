@@ -70,9 +70,13 @@ public static class Start
         Engine.Run(600, () => LoginScene.instance.login.activeSelf);
     }
 
-    /// <summary>The player's tap on the login button, then a few frames of the scene it opens.</summary>
-    public static void Login()
+    /// <summary>
+    /// The player's tap on the login button, then a few frames of the scene it opens. A new player's
+    /// first login goes to the tutorial run; tests that are not about it turn it off, and so go to the lobby.
+    /// </summary>
+    public static void Login(bool tutorial = false)
     {
+        TimeTick.instance.enterNew = tutorial;
         LoginScene.instance.RandLogin();
         Engine.Run(5);
     }

@@ -35,8 +35,7 @@ public class StartTests
         Application.Quit();
 
         Start.Boot(dir);
-        TimeTick.instance.enterNew = true;
-        Start.Login();
+        Start.Login(tutorial: true);
         Assert.Equal(id, GameCache.user.platformid);
         Assert.Equal(4321, GameCache.user.Note);
         Assert.Equal(3, GameCache.items.Count);
