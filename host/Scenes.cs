@@ -34,10 +34,10 @@ public static class Scenes
                 // rows), the player with its controller and animator, and the triggers the road
                 // moves to where a flight starts and where the ground music starts again.
                 Engine.Spawn(
-                    "GameSetting GameSetting",
+                    "GameSetting GameSetting leftPosition=15 turnSpeed=75 turnUpSpeed=20 Gravity=100 rolltime=0.5 DropAcc=300 TouchLimit=30",
                     "FightState FightState",
                     "FightScene FightScene FlyTrigger=FreshTrigger FlyTrigger.type=5 musicTrigger=FreshTrigger musicTrigger.type=4",
-                    "Player PlayerController_Fight CharacterController PlayerAnimator",
+                    "Player PlayerController_Fight JumpOne=0:0,0.25:1.5 JumpHigh=0:0,0.35:3 FlyUp=0:0,1.5:13.5 CharacterController PlayerAnimator",
                     "Speed SpeedScript",
                     "Record GameRecord",
                     "Sound Fight_SoundManger",
@@ -50,7 +50,7 @@ public static class Scenes
                     "Reward Fight_Reward",
                     "Friend Fight_Friend rankitems=2",
                     "World Fight_UIWorld grid=4 grid.colors=2",
-                    "Touch TouchInput",
+                    "Touch TouchInput uplimit=45 downlimit=135",
                     "Tip Fight_Tip",
                     "MissionTip Fight_MissionTip",
                     "GetItem Fight_GetItem",

@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine: the built-in components the scripts use. No rendering, physics,
 // animation or sound: an Animator keeps its parameters, audio plays nothing, rays hit nothing, a
-// CharacterController moves its transform. The Android bridge is a device: it records each call.
+// CharacterController moves its transform and stops on the road's ground. The Android bridge is a
+// device: it records each call.
 using System;
 using System.Collections.Generic;
 
@@ -77,12 +78,20 @@ namespace UnityEngine
     }
     public class CharacterController : Collider
     {
+        /// <summary>The road's ground level: the top of the run's floors, which the road lays at y 0.</summary>
+        const float Ground = 0;
         public bool isGrounded { get; private set; }
-        /// <summary>No physics: moves the transform by the whole motion.</summary>
+        /// <summary>
+        /// No physics: moves the transform by the whole motion, except that a move ending on or
+        /// below the ground stops on it and grounds the controller.
+        /// </summary>
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position += motion;
-            return CollisionFlags.None;
+            Vector3 p = transform.position + motion;
+            isGrounded = p.y <= Ground;
+            if (isGrounded) p.y = Ground;
+            transform.position = p;
+            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }

@@ -1,12 +1,14 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// Pickups, obstacles and music sections in a run started from the lobby: each taken from the run's
-/// preset pool (the shipped bundles and obstacle rows), put where the runner is, as the road puts
-/// them, and met through PlayerController_Fight.OnTriggerEnter, as the engine calls it on a contact.
+/// Swipes, pickups, obstacles and music sections in a run started from the lobby: swipes dragged on
+/// the run's TouchInput; items taken from the run's preset pool (the shipped bundles and obstacle
+/// rows), put where the runner is, as the road puts them, and met through
+/// PlayerController_Fight.OnTriggerEnter, as the engine calls it on a contact.
 /// </summary>
 public class RunItemTests
 {
@@ -42,6 +44,46 @@ public class RunItemTests
     static void Seconds(float s)
     {
         Engine.Run(Mathf.RoundToInt(s / Engine.FrameStep));
+    }
+
+    /// <summary>A finger pressed on the run's touch panel and dragged by (x, y) pixels, then a frame.</summary>
+    static void Drag(float x, float y)
+    {
+        TouchInput touch = Object.FindObjectOfType<TouchInput>();
+        var finger = new PointerEventData(null) { pointerId = 0, position = new Vector2(400, 300) };
+        touch.OnPointerDown(finger);
+        finger.position += new Vector2(x, y);
+        touch.OnDrag(finger);
+        touch.OnPointerUp(finger);
+        Engine.Frame();
+    }
+
+    [Fact]
+    public void SwipesChangeLaneOneAtATimeJumpAndLandAndRollUnderAHighBlock()
+    {
+        Run();
+        Transform runner = player.transform;
+        foreach (float lane in new[] { -15f, 0, 15 })
+        {
+            Drag(lane < runner.position.x ? -100 : 100, 10);
+            Seconds(0.5f);
+            Assert.Equal(lane, runner.position.x);
+            Assert.True(player.controller.isGrounded);
+        }
+
+        Drag(10, 100);
+        Assert.Equal(PlayerState.Jump, FightState.instance.state_ver);
+        float top = 0;
+        Engine.Run(60, () => (top = Mathf.Max(top, runner.position.y)) > 0 && player.controller.isGrounded);
+        Assert.True(top > 0);
+        Assert.Equal(0, runner.position.y);
+        Assert.Equal(PlayerState.None_ver, FightState.instance.state_ver);
+
+        Drag(-10, -100);
+        Assert.Equal(PlayerState.Roll, FightState.instance.state_ver);
+        Hit(32002);
+        Assert.Equal(GameState.Run, FightState.instance.gameState);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The HUD timers on screen.</summary>
