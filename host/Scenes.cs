@@ -45,7 +45,7 @@ public static class Scenes
                     "BackGround BackGroundObj",
                     "PresetPool PresetPool",
                     "ItemFly ItemFlyManager",
-                    "Fight_UI Fight_UI useitems=3 resurgencePage.activeSelf=False pausePage.activeSelf=False worldWait.activeSelf=False effectGridPreset=Fight_EffectGrid effectGridPreset.activeSelf=False",
+                    "Fight_UI Fight_UI useitems=3 useitems[0].id=30004 useitems[0].type=SuperShoe useitems[0].cooling=10 useitems[1].id=30005 useitems[1].type=Magnet useitems[1].cooling=10 useitems[2].id=30006 useitems[2].type=Wudi useitems[2].cooling=5 resurgencePage.activeSelf=False pausePage.activeSelf=False worldWait.activeSelf=False effectGridPreset=Fight_EffectGrid effectGridPreset.activeSelf=False",
                     "Win Fight_WinPage",
                     "Reward Fight_Reward",
                     "Friend Fight_Friend rankitems=2",

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -66,7 +67,7 @@ public class Fight_UseItem : MonoBehaviour {
         time = cooling;
         fileeImage.fillAmount = 1;
         check = true;
-        PlayerController_Fight.instance.itemeffect.Open(type,1);
+        PlayerController_Fight.instance.itemeffect.Open(type, GameData.obstacleMap.Values.First(o => o.iconId == id).number);
         MissionManager.instance.CheckTasks(TaskType.Use, 1, id);
         LocalServer.Instance.SetModel("Item_" + id, GameCache.items[id]);
         SDKUnityCore.DP_UseItem("跑酷消费", GameData.item[id].name, 1);

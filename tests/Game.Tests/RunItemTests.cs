@@ -86,6 +86,34 @@ public class RunItemTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void EachHudBoostButtonSpendsOneOwnedBoostThatLastsAsLongAsItsPickup()
+    {
+        Run();
+        FightState state = FightState.instance;
+        int[] boosts = { 30004, 30005, 30006 };
+        foreach (int id in boosts)
+            GameCache.AddItem(new RewardDTO { code = id, count = 2 });
+        // A second tap while the button cools down spends nothing.
+        foreach (Fight_UseItem button in RunTests.Field<Fight_UseItem[]>(Fight_UI.instance, "useitems"))
+        {
+            button.Use();
+            button.Use();
+        }
+        Assert.Equal(new[] { 1, 1, 1 }, boosts.Select(id => GameCache.items[id].Count));
+        // Invincible 5 s, super shoe and magnet 10 s, as their pickups.
+        Seconds(4.9f);
+        Assert.True(state.Invincible && state.JumpHigh && state.magnetTime > 0);
+        Seconds(0.2f);
+        Assert.False(state.Invincible);
+        Seconds(4.8f);
+        Assert.True(state.JumpHigh && state.magnetTime > 0);
+        Seconds(0.2f);
+        Assert.False(state.JumpHigh);
+        Assert.Equal(0, state.magnetTime);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The HUD timers on screen.</summary>
     static int Timers()
     {
