@@ -69,7 +69,7 @@ public class Fight_WinPage : MonoBehaviour
         notes = (int)state.GamePoint / 64;
         Add(30007, notes);
         Add(30008, state.candy);
-        Add(31015, state.tavern);
+        Add(30009, state.tavern);
         Add(30010, state.musicChip);
         if (GameCache.FightType == 3 || GameCache.FightType == 4)
         {

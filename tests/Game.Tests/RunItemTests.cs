@@ -114,6 +114,31 @@ public class RunItemTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void FourChestsOpenBeforeTheResultsAndARoadTicketAddsALotteryDraw()
+    {
+        Run();
+        int draws = GameCache.user.LotteryCount;
+        foreach (int id in new[] { 33008, 33008, 33008, 33008, 33009, 32001 })
+            Hit(id);
+        Engine.Run(25);
+        RunTests.Field<Fight_Resurgence>(Fight_UI.instance, "resurgencePage").dead();
+        Fight_Reward chests = Object.FindObjectOfType<Fight_Reward>();
+        for (int i = 0; i < 4; i++)
+        {
+            Seconds(1.1f);
+            chests.baoxiangClick();
+            RunTests.Field<AnimationCallBack>(chests, "itemCB").AnimotionCB();
+            chests.iconClick();
+        }
+        Assert.False(chests.gameObject.activeSelf);
+        Fight_WinPage results = RunTests.Field<Fight_WinPage>(Fight_UI.instance, "winPage");
+        Assert.True(results.gameObject.activeSelf);
+        Assert.Equal("X1", RunTests.Field<Text>(results, "tavern").text);
+        Assert.Equal(draws + 1, GameCache.user.LotteryCount);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>The HUD timers on screen.</summary>
     static int Timers()
     {
