@@ -87,6 +87,8 @@ public static class ABLoader
     public static void LoadSceneModel(this MonoBehaviour mono, string name)
     {
         AssetBundle ab = LoadWWW(path + "model/" + name + ".a_mod");
+        if (ab == null)
+            return;
         GameObject[] gs = ab.LoadAllAssets<GameObject>();
         for (int i = 0; i < gs.Length; i++)
         {

@@ -88,7 +88,7 @@ public class CheckScene : MonoBehaviour
                 platform = "http://203.0.113.10/kitty/GameAssetBundle/IOS/";
                 path = Application.persistentDataPath + "/VersionList.txt";
                 ABLoader.path = Application.persistentDataPath + "/";
-                steamfilepath = Application.streamingAssetsPath + "/";
+                steamfilepath = "file://" + Application.streamingAssetsPath + "/";
                 break;
             default:
                 platform = Application.dataPath.Replace("Assets", "Export/GameAssetBundle/Android/");
@@ -144,6 +144,7 @@ public class CheckScene : MonoBehaviour
         else
         {
             CheckOver();
+            yield break;
         }
        
         if (PlayerPrefs.HasKey("app_version"))
@@ -186,6 +187,7 @@ public class CheckScene : MonoBehaviour
             if (loader.error != null)
             {
                 loadrpros = true;
+                StartCoroutine(downNowVersion());
                 yield break;
             }
             processBar.fillAmount = (float)i / steamfiles.Length;

@@ -101,7 +101,7 @@ public class FightReadyBuy : MonoBehaviour {
 			Umeng.GA.Buy (GameData.item [shop.objId].name, 1, GameData.item [shop.objId].price);
 			count.text=Tool.GetString ("已拥有：{0}",GameCache.items [shop.objId].Count);
 			LocalServer.Instance.SetModel ("User", GameCache.user);
-			SDKUnityCore.DP_BuyCurrency ("金币",1,shop.name,shop.price);
+			SDKUnityCore.DP_BuyCurrency (shop.type == 1 ? "金币" : "蘑菇",1,shop.name,shop.price);
 		} else if (shop.type == 2) {
 			TimeTick.instance.PayOrder(shop.price, shop.id, shop.name, PayCallBacks);
 		}

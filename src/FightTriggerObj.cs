@@ -83,9 +83,9 @@ public class FightTriggerObj : MonoBehaviour
             else
             {
                 // The pooled object lost its transform during the wait; a second one is fetched
-                // but not placed.
+                // and placed instead.
                 obj = PresetPool.instance.GetObj(item.id, null);
-                yield break;
+                obj.transform.SetParent(transform);
             }
             // Positions are segment-relative, so the slice's start offset selfdis is subtracted.
             obj.transform.localPosition = item.position - Vector3.forward * selfdis;

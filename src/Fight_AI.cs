@@ -133,8 +133,7 @@ public class AIModel : IComparable<AIModel>
         this.dead = false;
     }
     /// <summary>
-    /// Sorts by descending gamePoint, with ties ordered by descending uid; it never returns 0, even
-    /// for the same object.
+    /// Sorts by descending gamePoint, with ties ordered by descending uid; 0 only for the same uid.
     /// </summary>
     public int CompareTo(AIModel other)
     {
@@ -144,7 +143,9 @@ public class AIModel : IComparable<AIModel>
             return -1;
         else if (other.uid > this.uid)
             return 1;
-        else
+        else if (other.uid < this.uid)
             return -1;
+        else
+            return 0;
     }
 }

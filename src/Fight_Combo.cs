@@ -51,7 +51,7 @@ public class Fight_Combo : MonoBehaviour {
     /// </summary>
     public void Close(bool reset = false)
     {
-        if (num > 0 && FightState.instance.lianji_shield > 0)
+        if (!reset && num > 0 && FightState.instance.lianji_shield > 0)
         {
             FightState.instance.lianji_shield--;
             Fight_Tip.instance.Open(5, string.Empty);

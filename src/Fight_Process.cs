@@ -24,7 +24,7 @@ public class Fight_Process : MonoBehaviour
 
     public void OpenNormal(string level, float StartPosition,int FullCount)
     {
-        PlayerController_Fight.instance.LastDis = 0;
+        PlayerController_Fight.instance.LastDis = PlayerController_Fight.instance.transform.position.z;
         fullCount = FullCount;
         startPosition = StartPosition;
         this.level.text = level;

@@ -24,6 +24,7 @@ public class Fight_Ray : MonoBehaviour {
     {
         r = new Ray(new Vector3(player.transform.position.x, 5, player.transform.position.z), Vector3.forward);
         hits = Physics.RaycastAll(r, rayDis, layBlock);
+        System.Array.Sort(hits, (a, b) => a.point.z.CompareTo(b.point.z));
         for (int i = 0; i < hits.Length; i++)
         {
             GameItem item = hits[i].collider.GetComponent<GameItem>();
@@ -103,6 +104,7 @@ public class Fight_Ray : MonoBehaviour {
         // Cast from below the floor at x = 0 so only down blocks are found.
         r = new Ray(new Vector3(0, -10, player.transform.position.z), Vector3.forward);
         hits = Physics.RaycastAll(r, rayDis, layBlock);
+        System.Array.Sort(hits, (a, b) => a.point.z.CompareTo(b.point.z));
         for (int i = 0; i < hits.Length; i++)
         {
             GameItem item = hits[i].collider.GetComponent<GameItem>();

@@ -36,7 +36,7 @@ public class Fight_Resurgence : MonoBehaviour {
             // 300.
             if (requirenum < maxNum)
             {
-                requirenum = (int)Mathf.Pow(2, count - 1) * 600;
+                requirenum = (int)(Mathf.Pow(2, count - 1) * 600);
                 if (requirenum > maxNum)
                     requirenum = maxNum;
             }

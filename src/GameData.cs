@@ -139,7 +139,8 @@ public class GameData
 
     public static void RoleChange()
     {
-        roleChange();
+        if (roleChange != null)
+            roleChange();
     }
 
 

@@ -584,7 +584,7 @@ public class GameItemRule
 					continue;
 				}
 				// Obstacles without a matching position are dropped.
-				if (rule.ObstaclePositions.Length == i)
+				if (rule.ObstaclePositions.Length <= i)
 				{
 					break;
 				}
@@ -620,7 +620,7 @@ public class GameItemRule
 			{
 				continue;
 			}
-			if (rule.ObstaclePositions.Length == i)
+			if (rule.ObstaclePositions.Length <= i)
 			{
 				break;
 			}

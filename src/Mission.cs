@@ -44,6 +44,7 @@ public class Mission : IComparable<Mission>
     public Mission(int id, bool IsComplete)
     {
         task = GameData.taskMap[id];
+        taskType = (TaskType)task.typeT;
         Complete = IsComplete;
         Count = task.num;
         CheckOwn();
@@ -172,7 +173,7 @@ public class Mission : IComparable<Mission>
                 }
                 break;
             // Friend and combo counts are absolute values, not increments; a smaller combo
-            // replaces a larger Count.
+            // leaves the larger Count.
             case TaskType.AddFirend: //添加好友
                 Count = number;
                 break;
@@ -193,7 +194,7 @@ public class Mission : IComparable<Mission>
                 }
                 break;
             case TaskType.Combo:
-                Count = number;
+                Count = Mathf.Max(Count, number);
                 break;
             default:
                 //只有conditionId(物品ID）匹配完成的任务才是要的任务
@@ -219,11 +220,12 @@ public class Mission : IComparable<Mission>
         }
     }
     /// <summary>
-    /// Orders by ascending task id. It never returns 0, so equal ids compare as less in both
-    /// directions.
+    /// Orders by ascending task id.
     /// </summary>
     public int CompareTo(Mission other)
     {
+        if (other.task.id == task.id)
+            return 0;
         if (other.task.id < task.id)
             return 1;
         else

@@ -75,6 +75,7 @@ public class PresetPool : MonoBehaviour {
 			if(!GameData.obstacleMap.ContainsKey(ids[i]))
 			{
 				Debug.Log(ids[i]);
+				continue;
 			}
 			Obstacle obj = GameData.obstacleMap [ids [i]];
 			GameObject item=ABLoader.LoadModel(this,obj.modelname);
@@ -88,7 +89,6 @@ public class PresetPool : MonoBehaviour {
                 FightState.instance.LoadProcess = (float)fc / (float)cc * 90;
                 PresetObjMap.Add(obj.id, new List<PresetObjet>());
                 PresetObjMap[obj.id].Add(CheckFirst(obj, gameObj));
-                fc++;
                 if (Createindex == 0)
                 {
                     FightState.instance.LoadProcess = (float)fc / (float)cc * 90;

@@ -30,6 +30,12 @@ public class TimeTick : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         instance = this;
         Application.logMessageReceived += Application_logMessageReceived;
+        tick.Elapsed += tick_Elapsed;
+    }
+
+    void OnDestroy()
+    {
+        tick.Stop();
     }
 
     void Application_logMessageReceived(string condition, string stackTrace, LogType type)
@@ -73,6 +79,7 @@ public class TimeTick : MonoBehaviour
     public void Init(string time)
     {
         gameTime = Convert.ToDateTime(time);
+        tick.Start();
         MissionManager.instance.Init();
         if (addmoney)
         {

@@ -652,7 +652,7 @@ public static class Tool
         {
             if (Screen.width > Screen.height)
             {
-                if (type == PORTRAIT)
+                if (type == LANDSCAPE)
                 {
                     Screen.orientation = ScreenOrientation.LandscapeLeft;
                     Screen.autorotateToPortrait = false;
@@ -768,7 +768,8 @@ public static class Tool
             }
         }
         GameCache.CheckGet(r, "世界排行");
-        SDKUnityCore.DP_GetItem("世界排行",GameData.item[r.code].name,r.count);
+        if (GameData.item.ContainsKey(r.code))
+            SDKUnityCore.DP_GetItem("世界排行",GameData.item[r.code].name,r.count);
         return r;
     }
 

@@ -82,6 +82,8 @@ public class RunTests
     public void J7_ARunFromThePreRunScreenScoresPausesDiesAndItsResultsCreditIt()
     {
         Lobby(500, 10);
+        // A road whose floor is missing from the obstacle table is left out of the run's pool.
+        GameData.createRuleMap.Add(999, new CreateRule { id = 999, obstacleid = "-1", floorid = "99999" });
         MainScene.Instance.PlayClick();
         Engine.Run(2);
         Object.FindObjectOfType<FightReadyChild>().EnterFight();
@@ -102,6 +104,17 @@ public class RunTests
         pause.Continue();
         Field<AnimationCallBack>(Fight_UI.instance, "acstart").AnimotionCB();
         Assert.Equal(GameState.Run, state.gameState);
+        // Through the level's flight and back to the ground, the score never goes down.
+        bool flown = false;
+        point = state.GamePoint;
+        Play(3000, () =>
+        {
+            Assert.True(state.GamePoint >= point);
+            point = state.GamePoint;
+            flown |= state.fly;
+            return flown && !state.fly && PlayerController_Fight.instance.transform.position.z > 0;
+        });
+        Assert.True(flown);
 
         Fight_Resurgence revive = Die();
         Assert.True(revive.gameObject.activeSelf);

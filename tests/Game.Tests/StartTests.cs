@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,44 @@ public class StartTests
         Assert.Equal(10000, GameData.lotteryYFMax);
         Assert.Equal(1, AssetBundleManager.LightMap["light1"]);
         Assert.True(AssetBundleManager.modelMap.ContainsKey("block"));
+        // A scene whose model bundle is missing registers nothing.
+        ABLoader.LoadSceneModel(LoginScene.instance, "scene_9");
+
+        // The boot scene loaded again in the same session shows the login without loading twice.
+        Application.LoadLevel(Scenes.Boot);
+        Engine.Run(100);
+        Assert.True(LoginScene.instance.login.activeSelf);
+        Assert.Empty(Engine.Errors);
+
+        // A first launch on iOS copies the bundled files from StreamingAssets, then loads; the
+        // list names one file the build lacks, which ends the copy and goes on to loading.
+        string dir = Start.NewFolder(), data = Path.Combine(dir, "Assets"), from = Path.Combine(Start.Repo, "Export/GameAssetBundle/Android");
+        var names = new List<string>();
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string name = Path.GetRelativePath(from, file).Replace('\\', '/');
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, "StreamingAssets", name)));
+            File.Copy(file, Path.Combine(data, "StreamingAssets", name));
+            names.Add(name);
+        }
+        names.Add("xml/missing.a_xml");
+        File.WriteAllText(Path.Combine(data, "StreamingAssets/VersionList.txt"), JsonProcess.encode(names.ConvertAll(n => new VersionData { name = n, version = "1" })));
+        Directory.CreateSymbolicLink(Path.Combine(data, "Resources"), Path.Combine(Start.Repo, "Assets/Resources"));
+        bool landscape = Screen.width > Screen.height;
+        Screen.orientation = ScreenOrientation.Portrait;
+
+        Start.Fresh(Path.Combine(dir, "player"), RuntimePlatform.IPhonePlayer);
+        Engine.Configure(data, Path.Combine(dir, "player"), RuntimePlatform.IPhonePlayer);
+        Engine.SceneLoader = Scenes.Load;
+        Engine.LoadFirstScene(Scenes.Boot);
+        TimeTick.instance.checkPack = false; // no update check against the download server
+        Engine.Run(600, () => LoginScene.instance.login.activeSelf);
+        Assert.True(LoginScene.instance.login.activeSelf);
+        Assert.True(File.Exists(Path.Combine(dir, "player/xml/shop.a_xml")));
+        Assert.True(GameData.shop.ContainsKey(20201));
+        // A device that reports portrait while wider than high is asked to turn to portrait.
+        Assert.True(landscape && Screen.autorotateToPortrait && !Screen.autorotateToLandscapeLeft);
+        Screen.orientation = ScreenOrientation.LandscapeLeft;
     }
 
     [Fact]
@@ -28,7 +68,12 @@ public class StartTests
         Assert.Equal(101, GameCache.user.role);
         Assert.Equal(11001, GameCache.roles[101].suit);
         Assert.Equal(new[] { 10001, 11001 }, GameCache.suitWing.ToArray());
-        Assert.Equal(new[] { 30004, 30005, 30006 }, new System.Collections.Generic.List<int>(GameCache.items.Keys).ToArray());
+        Assert.Equal(new[] { 30004, 30005, 30006 }, new List<int>(GameCache.items.Keys).ToArray());
+        // The game's clock goes on from the time the login set.
+        System.DateTime time = TimeTick.GameTime;
+        for (int i = 0; i < 50 && TimeTick.GameTime == time; i++)
+            System.Threading.Thread.Sleep(100);
+        Assert.True(TimeTick.GameTime > time);
         string id = GameCache.user.platformid;
         GameCache.user.Note = 4321;
         LocalServer.Instance.SetModel("User", GameCache.user);
