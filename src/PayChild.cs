@@ -76,11 +76,13 @@ public class PayChild: UIChild
         for (int i = 0; i < list.Count; i++){
             Destroy(list[i].gameObject);
         }
+        list.Clear();
     }
     private void ClearSpecialList() {
         for (int i = 0; i < tejiaList.Count; i++) {
             Destroy(tejiaList[i].gameObject);
         }
+        tejiaList.Clear();
     }
     public void YFClick(){
         YF.interactable = false;

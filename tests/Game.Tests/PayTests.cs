@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UCPay;
 using UnityEngine;
@@ -81,6 +82,11 @@ public class PayTests
         Assert.Equal(candy + 15, Saved.Candy);
         Assert.Equal(42, Saved.payCount);
         Assert.Equal(8, Open<SpecialPayGrid>(shop.LBClick).Length);
+        // The shop keeps only the rows on show, whatever the tabs switched before.
+        Assert.Equal(8, RunTests.Field<List<GameObject>>(shop, "tejiaList").Count);
+        shop.YFClick();
+        shop.YBClick();
+        Assert.Equal(GameData.pay.Values.Count(p => p.type == 2), RunTests.Field<List<GameObject>>(shop, "list").Count);
         Assert.Empty(Engine.Errors);
 
         Application.Quit();
