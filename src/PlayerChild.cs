@@ -237,10 +237,9 @@ public class PlayerChild : UIChild
         w.transform.localRotation = Quaternion.identity;
         // The wing starts hidden. WingShowState or a wing click turns it on.
         roleModel.GetComponent<ModelInit>().flyNormal.gameObject.SetActive(false); 
-        // Rebuilds the outfit grid for the new character. That grid calls BuyGrid.set for the
-        // focused suit, and the line below then overwrites it with the default clothes.
+        // Rebuilds the outfit grid for the new character, and the buy panel shows the suit on show.
         YFClick();
-        BuyGrid.instance.set(index, p.clothesId, new GridClick(IcoClick));
+        BuyGrid.instance.set(index, suit, new GridClick(IcoClick));
         choose.gameObject.SetActive(false);
     }
     /// <summary>
@@ -448,7 +447,7 @@ public class PlayerChild : UIChild
                 list1.Add(go);
                 ItemGrid i = go.GetComponent<ItemGrid>();
                 i.set(index, item, new GridClick(IcoClick));
-                i.draw(suit == item);
+                i.draw(wing == item);
             }
         }
         GameObject[] a = new GameObject[list1.Count];

@@ -57,8 +57,8 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
         {
             self = GetComponent<RectTransform>();
         }
-        //如果没有子元素则话单独创建一个
-        if (gos.Length == 0)
+        //只有一个子元素则单独放在中心
+        if (gos.Length == 1)
         {
             REChild re = new REChild();
             re.rt = gos[0].GetComponent<RectTransform>();
@@ -135,13 +135,12 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
     /// <param name="eventData"></param>
     public void OnDrag(UnityEngine.EventSystems.PointerEventData eventData)
     {
-        //屏蔽主角换衣3D小人换衣服动画
-        PlayerChild.instance.choose.SetActive(false);
-
         if (!CheckCicle)
         {
             return;
         }
+        //屏蔽主角换衣3D小人换衣服动画
+        PlayerChild.instance.choose.SetActive(false);
         // Only the horizontal part of the pointer movement is applied; y is zeroed.
         moveV = eventData.position - lastV;
         moveV.y = 0;
@@ -297,6 +296,8 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
                 break;
             }
         }
+        // Ends as a user's drag ends, which shows the character again.
+        OnEndDrag(eventdata);
         yield return 0;
         control = true;
     }

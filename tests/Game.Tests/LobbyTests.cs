@@ -74,6 +74,37 @@ public class LobbyTests
         Assert.Equal(11003, GameCache.roles[101].suit);
         Assert.Contains(Object.FindObjectsOfType<ModelInit>(), m => m.name.StartsWith("act_101_11003"));
         Assert.Equal(10, GameCache.user.Note);
+        // The wardrobe opens on the suit worn, its price panel too.
+        MainScene.Instance.PlayerClick();
+        Engine.Run(2);
+        Assert.Equal(11003, BuyGrid.instance.code);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void J10_ShortScrollsNeitherCrashNorHideTheChooseMarkAFocusShowsIt()
+    {
+        Login(Start.NewFolder());
+        // Role 102 owned and worn: the wardrobe's first scroll holds its one suit.
+        GameCache.roles.Add(102, new Role { roleId = 102, suit = 12001 });
+        GameCache.user.role = 102;
+        MainScene.Instance.PlayerClick();
+        Engine.Run(2);
+        PlayerChild wardrobe = PlayerChild.instance;
+        Assert.Equal(12001, wardrobe.suit);
+        Assert.Empty(Engine.Errors);
+        wardrobe.LeftClick(); // role 101, five suits
+        Engine.Run(1);
+        wardrobe.rs.Focus(2); // ends as a drag ends: the choose mark shows
+        Engine.Run(1);
+        Assert.True(wardrobe.choose.activeSelf);
+        wardrobe.CBClick(); // two wings: nothing scrolls, and a drag changes nothing
+        var drag = new UnityEngine.EventSystems.PointerEventData(null);
+        wardrobe.rs.OnBeginDrag(drag);
+        wardrobe.rs.OnDrag(drag);
+        wardrobe.rs.OnEndDrag(drag);
+        Assert.True(wardrobe.choose.activeSelf);
+        wardrobe.rs.Open(new GameObject[0], null); // an empty list
         Assert.Empty(Engine.Errors);
     }
 
