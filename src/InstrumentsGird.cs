@@ -55,6 +55,7 @@ public class InstrumentsGird : MonoBehaviour
         ui.itemId = 30010;
         ui.Count = 0;
         GameCache.items.Add(ui.itemId, ui);
+        number.text = ui.Count + "";
       }
     }
   }

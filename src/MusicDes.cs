@@ -70,6 +70,7 @@ public class MusicDes : MonoBehaviour, IPointerClickHandler {
 				suiPian.text = instruments.number.ToString();
 				hechenganniu.gameObject.SetActive(false);
 				yihecheng.gameObject.SetActive(true);
+				break;
 			} else {
 				hechenganniu.gameObject.SetActive(true);
 				yihecheng.gameObject.SetActive(false);
@@ -124,6 +125,7 @@ public class MusicDes : MonoBehaviour, IPointerClickHandler {
 			int index = 0;
 			foreach (int key in GameCache.items.Keys) {
 				sb.Append(key);
+				index++;
 				if (index < GameCache.items.Count) {
 					sb.Append(",");
 				}
@@ -136,13 +138,9 @@ public class MusicDes : MonoBehaviour, IPointerClickHandler {
 			LocalServer.Instance.SetModel("Item_" + 30010, GameCache.items[30010]);
 			LocalServer.Instance.SetModel("Item_" + instruments.id, GameCache.items[instruments.id]);
 			SDKUnityCore.DP_UseItem("Music", GameData.item[30010].name, instruments.number);
-			SDKUnityCore.DP_GetItem("Music", GameData.item[30010].name, instruments.number);
+			SDKUnityCore.DP_GetItem("Music", instruments.name, 1);
 		} else {
 			ImageShow.instance.Open(8);
-		}
-		if (GameCache.items[30010].Count >= instruments.number) {
-			LocalServer.Instance.SetModel("Item_" + instruments.id, GameCache.items[instruments.id]);
-			SDKUnityCore.DP_GetItem("Music", instruments.name, 1);
 		}
 	}
 	/// <summary>

@@ -151,6 +151,33 @@ public class LobbyTests
     }
 
     [Fact]
+    public void J11_AMadeInstrumentIsReportedOnceAndShowsMadeAfterAnother()
+    {
+        Login(Start.NewFolder());
+        Start.Platform(RuntimePlatform.Android);
+        GameCache.user.Candy = 50;
+        MainScene.Instance.MusicClick();
+        Engine.Run(2);
+        InstrumentsChild music = InstrumentsChild.instance;
+        music.OpenBuy();
+        for (int i = 1; i < 25; i++) InstrumentsBuyGird.instance.Add();
+        InstrumentsBuyGird.instance.BuySuiPian();
+        // 25 fragments: the violin (10) leaves enough for another, then the flute (15).
+        InstrumentsGird violin = music.pageimages[0].GetComponent<InstrumentsGird>(), flute = music.pageimages[2].GetComponent<InstrumentsGird>();
+        MusicDes panel = violin.musicParent.GetComponent<MusicDes>();
+        violin.Click();
+        AndroidJavaObject.Calls.Clear();
+        panel.TogetherItem();
+        Assert.Single(AndroidJavaObject.Calls, c => c.Contains(".gainItems("));
+        flute.Click();
+        panel.TogetherItem();
+        Assert.Equal(0, GameCache.items[30010].Count);
+        violin.Click();
+        Assert.True(panel.transform.FindChild("yihecheng").gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void J12_DrawSpendsTheTicketThenCandyAddsAPrizeFromTheTableNoCandyNoDraw()
     {
         Login(Start.NewFolder());
