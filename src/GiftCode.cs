@@ -61,7 +61,7 @@ public class GiftCode : UIChild, IPointerClickHandler
   }
   public void Test()
   {
-    if (inputText.text.Trim() == string.Empty)
+    if (inputText.text.Trim() == string.Empty || inputText.text == Tool.GetString("输入礼品码", null))
     {
       return;
     }

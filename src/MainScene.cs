@@ -275,7 +275,7 @@ public class MainScene : MonoBehaviour
         fly.transform.localScale = Vector3.one;
 
         fly.transform.localRotation = Quaternion.identity;
-        model.GetComponent<ModelInit>().flyNormal.gameObject.SetActive(false);
+        model.GetComponent<ModelInit>().flyNormal.gameObject.SetActive(wingShow);
     }
     void GameData_moneyRefresh()
     {

@@ -56,14 +56,14 @@ public class PVPChild : UIChild
 		for (int i = 0; i < iconnotes.Length; i++) {
 			iconnotes [i].gameObject.SetActive (true);
 			iconnotes[i].sprite = ABLoader.LoadSprite(this, spriteType.Head, 
-                Random.Range(1, 3).ToString());
+                fights.noteFights[i].head.ToString());
 			name [i].text = Tool.GetString(fights.noteFights [i].name);
             fenshu1[i].text = string.Empty;
 		}
 		for (int i = 0; i < iconcandys.Length; i++) {
 			iconcandys [i].gameObject.SetActive (true);
 			iconcandys[i].sprite = ABLoader.LoadSprite(this, spriteType.Head, 
-                Random.Range(1, 3).ToString());
+                fights.candyFights[i].head.ToString());
             name1[i].text = Tool.GetString(fights.candyFights[i].name);
             fenshu2[i].text = string.Empty;
 		}
