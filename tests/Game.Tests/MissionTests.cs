@@ -84,5 +84,15 @@ public class MissionTests
         Assert.True(Get(mm, 41004).Complete);
         Assert.Equal(1, Get(mm, 41006).Count);
         Assert.Empty(Engine.Errors);
+
+        // Every achievement claimed: the mission screen still opens.
+        LocalServer.Instance.SetModel(StringConst.Over_Achieve, GameData.taskMap.Values.Where(t => t.typeO != 1).Select(t => t.id).ToArray());
+        Application.Quit();
+        mm = Login(dir);
+        Assert.Empty(mm.AchievementMissions);
+        MainScene.Instance.MissionClick();
+        Engine.Run(2);
+        Assert.True(MissionChild.instance.gameObject.activeSelf);
+        Assert.Empty(Engine.Errors);
     }
 }
