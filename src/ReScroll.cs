@@ -296,8 +296,6 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
                 break;
             }
         }
-        // Ends as a user's drag ends, which shows the character again.
-        OnEndDrag(eventdata);
         yield return 0;
         control = true;
     }

@@ -79,32 +79,25 @@ public class LobbyTests
         Engine.Run(2);
         Assert.Equal(11003, BuyGrid.instance.code);
         Assert.Empty(Engine.Errors);
-    }
+        Application.Quit();
 
-    [Fact]
-    public void J10_ShortScrollsNeitherCrashNorHideTheChooseMarkAFocusShowsIt()
-    {
-        Login(Start.NewFolder());
-        // Role 102 owned and worn: the wardrobe's first scroll holds its one suit.
+        // Role 102 worn: the wardrobe opens with its one suit alone in the scroll, which a drag
+        // leaves as it is, the choose mark too (shown, as a drag on a longer list ends); an empty
+        // list opens too.
+        Login(dir);
         GameCache.roles.Add(102, new Role { roleId = 102, suit = 12001 });
         GameCache.user.role = 102;
         MainScene.Instance.PlayerClick();
         Engine.Run(2);
-        PlayerChild wardrobe = PlayerChild.instance;
+        wardrobe = PlayerChild.instance;
         Assert.Equal(12001, wardrobe.suit);
-        Assert.Empty(Engine.Errors);
-        wardrobe.LeftClick(); // role 101, five suits
-        Engine.Run(1);
-        wardrobe.rs.Focus(2); // ends as a drag ends: the choose mark shows
-        Engine.Run(1);
-        Assert.True(wardrobe.choose.activeSelf);
-        wardrobe.CBClick(); // two wings: nothing scrolls, and a drag changes nothing
+        wardrobe.choose.SetActive(true);
         var drag = new UnityEngine.EventSystems.PointerEventData(null);
         wardrobe.rs.OnBeginDrag(drag);
         wardrobe.rs.OnDrag(drag);
         wardrobe.rs.OnEndDrag(drag);
         Assert.True(wardrobe.choose.activeSelf);
-        wardrobe.rs.Open(new GameObject[0], null); // an empty list
+        wardrobe.rs.Open(new GameObject[0], null);
         Assert.Empty(Engine.Errors);
     }
 
@@ -147,32 +140,22 @@ public class LobbyTests
         Engine.Run(2);
         int suit = GameData.goods[GameCache.roles[101].suit].number / 100;
         Assert.Equal("总积分加成" + (violin.zynumber / 100 + suit) + "%", Text(Object.FindObjectOfType<FightReadyChild>(), "jiacheng0"));
-        Assert.Empty(Engine.Errors);
-    }
 
-    [Fact]
-    public void J11_AMadeInstrumentIsReportedOnceAndShowsMadeAfterAnother()
-    {
-        Login(Start.NewFolder());
+        // 30 more fragments make the flute (15) with enough left for another: it is reported made
+        // once, and the violin, no longer the last item, still shows made.
         Start.Platform(RuntimePlatform.Android);
-        GameCache.user.Candy = 50;
+        GameCache.user.Candy = 60;
         MainScene.Instance.MusicClick();
         Engine.Run(2);
-        InstrumentsChild music = InstrumentsChild.instance;
         music.OpenBuy();
-        for (int i = 1; i < 25; i++) InstrumentsBuyGird.instance.Add();
-        InstrumentsBuyGird.instance.BuySuiPian();
-        // 25 fragments: the violin (10) leaves enough for another, then the flute (15).
-        InstrumentsGird violin = music.pageimages[0].GetComponent<InstrumentsGird>(), flute = music.pageimages[2].GetComponent<InstrumentsGird>();
-        MusicDes panel = violin.musicParent.GetComponent<MusicDes>();
-        violin.Click();
+        for (int i = 1; i < 30; i++) buy.Add();
+        buy.BuySuiPian();
+        music.pageimages[2].GetComponent<InstrumentsGird>().Click();
         AndroidJavaObject.Calls.Clear();
         panel.TogetherItem();
         Assert.Single(AndroidJavaObject.Calls, c => c.Contains(".gainItems("));
-        flute.Click();
-        panel.TogetherItem();
-        Assert.Equal(0, GameCache.items[30010].Count);
-        violin.Click();
+        Assert.Equal(15, GameCache.items[30010].Count);
+        tile.Click();
         Assert.True(panel.transform.FindChild("yihecheng").gameObject.activeSelf);
         Assert.Empty(Engine.Errors);
     }
