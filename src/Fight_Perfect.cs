@@ -36,9 +36,9 @@ public class Fight_Perfect : MonoBehaviour {
             list.Insert(0,go.GetComponent<Fight_PerfectChild>());
             list[0].CB(null);
         }
-        Fight_PerfectChild fl = list[0];
+        Fight_PerfectChild child = list[0];
         list.RemoveAt(0);
-        list.Add(fl);
-        fl.Open(index, ver);
+        list.Add(child);
+        child.Open(index, ver);
     }
 }

@@ -15,13 +15,13 @@ public class Fight_PerfectChild : MonoBehaviour {
     /// <summary>
     /// The animation callback hides the child and frees it for reuse.
     /// </summary>
-    public void Open(int index, float dic)
+    public void Open(int index, float ver)
     {
         use = true;
         acCB.Open(CB, null);
         image.sprite = sps[index];
         gameObject.SetActive(true);
-        at.SetFloat("ver",dic);
+        at.SetFloat("ver",ver);
     }
     public void CB(object value)
     {
