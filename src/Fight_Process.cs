@@ -44,7 +44,6 @@ public class Fight_Process : MonoBehaviour
         float dis = PlayerController_Fight.instance.transform.position.z - startPosition;
         // Progress is distance along z over FullCount; it is not clamped, and FullCount 0 gives an
         // infinite or NaN fill.
-        float scale = dis / fullCount;
-        targetFill.fillAmount = scale;
+        targetFill.fillAmount = dis / fullCount;
     }
 }
