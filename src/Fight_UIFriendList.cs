@@ -78,18 +78,18 @@ public class Fight_UIFriendList : MonoBehaviour {
 		{
             return;
 		}
-		int i=(int)FightState.instance.GamePoint;
-		if(i == lastShowGamePoint){
+		int point=(int)FightState.instance.GamePoint;
+		if(point == lastShowGamePoint){
             return;
 		}
-		lastShowGamePoint=i;
-		int length = friends[index].HighScore-lastShowGamePoint;
+		lastShowGamePoint=point;
+		int gap = friends[index].HighScore-lastShowGamePoint;
 		// A negative gap means the current target's score was passed, so step to the next one.
-		if(length < 0){
+		if(gap < 0){
             refreshFriend();
             return;
         }
-		friendDis.text=length.ToString();
+		friendDis.text=gap.ToString();
 	}
 
     public void refreshFriend()
