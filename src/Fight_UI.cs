@@ -368,9 +368,9 @@ public class Fight_UI : MonoBehaviour {
         }
         else
         {
-            Fight_EffectGrid temp = effectGridList[index];
+            Fight_EffectGrid grid = effectGridList[index];
             effectGridList.RemoveAt(index);
-            effectGridList.Add(temp);
+            effectGridList.Add(grid);
         }
         return effectGridList[effectGridList.Count - 1];
     }
