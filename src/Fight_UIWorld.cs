@@ -15,16 +15,16 @@ public class Fight_UIWorld : MonoBehaviour {
     public void Open()
     {
         AICurve curve = ABLoader.LoadModel(this, "ai").GetComponent<AICurve>();
-        List<AnimationCurve> pp = curve.GetCurvers();
+        List<AnimationCurve> curves = curve.GetCurvers();
         instance = this;
         users = new List<AIModel>();
         // AI rivals get fixed negative ids so they can never equal a player id.
         GameCache.PVP_Users[0].id = -10;
         GameCache.PVP_Users[1].id = -11;
         GameCache.PVP_Users[2].id = -12;
-        users.Add(new AIModel(-10, GameCache.PVP_Users[0].name,pp[0], Time.time));
-        users.Add(new AIModel(-11, GameCache.PVP_Users[1].name, pp[1], Time.time));
-        users.Add(new AIModel(-12, GameCache.PVP_Users[2].name, pp[2], Time.time));
+        users.Add(new AIModel(-10, GameCache.PVP_Users[0].name,curves[0], Time.time));
+        users.Add(new AIModel(-11, GameCache.PVP_Users[1].name, curves[1], Time.time));
+        users.Add(new AIModel(-12, GameCache.PVP_Users[2].name, curves[2], Time.time));
 
         users.Add(new AIModel(GameCache.user.id, GameCache.user.name, null, Time.time));
         // The player starts in fourth place.
