@@ -57,10 +57,10 @@ public class GameItem : MonoBehaviour {
 		// Brings a pooled item back to a hittable state: the magnet pull component and the hit
 		// reaction are removed.
 		IsMove = false;
-		var gim = GetComponent<ItemMoveToPlayer>();
-		if (gim != null)
+		var moveToPlayer = GetComponent<ItemMoveToPlayer>();
+		if (moveToPlayer != null)
 		{
-			Destroy(gim);
+			Destroy(moveToPlayer);
 		}
 		if (itemhit)
 		{
@@ -308,10 +308,10 @@ public class GameItem : MonoBehaviour {
 
 				DeadItem = this;
 				FightScene.instance.GameOver();
-				Transform ani = transform.FindChild("move");
-				if(ani)
+				Transform moveChild = transform.FindChild("move");
+				if(moveChild)
 				{
-					ani.GetComponent<ItemMove>().StopAllCoroutines();
+					moveChild.GetComponent<ItemMove>().StopAllCoroutines();
 				}
 			}
 		}
@@ -485,8 +485,8 @@ public class GameItemRule
                     // LastLeght, so the run never runs out of levels.
                     if (RewardRoadIndex == GameData.roadLevels.Count)
                     {
-                        Level olev = GameData.roadLevels[GameData.roadLevels.Count - 1];
-                        GameData.roadLevels.Add(new Level() { id = olev.id, speed = olev.speed, rewardCont = olev.rewardCont, rewardId = olev.rewardId, hard = olev.hard, createCount = olev.createCount + LastLeght});
+                        Level lastLevel = GameData.roadLevels[GameData.roadLevels.Count - 1];
+                        GameData.roadLevels.Add(new Level() { id = lastLevel.id, speed = lastLevel.speed, rewardCont = lastLevel.rewardCont, rewardId = lastLevel.rewardId, hard = lastLevel.hard, createCount = lastLevel.createCount + LastLeght});
                     }
 
                     // When every scene has been used, the queue is refilled and the next pick is
