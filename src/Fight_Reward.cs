@@ -84,7 +84,7 @@ public class Fight_Reward : MonoBehaviour {
 
         // This local is never read; this.index here only picks a road level, so it must stay below
         // GameData.roadLevels length.
-        int index = GameData.roadLevels[this.index].Hards[0];
+        int hard = GameData.roadLevels[this.index].Hards[0];
         // Weighted roll over 0..9999: each entry's gailv is subtracted until the key reaches zero
         // or below. With weights 6000 and 4000, a key of 6500 drops to 500, then -3500, so the
         // second entry wins.
