@@ -32,7 +32,7 @@ public class LoginScene : MonoBehaviour
         loginCount = 0;
         check.SetActive(true);
         login.SetActive(false);
-        Tool.ReOrientation(this, 1);
+        Tool.ReOrientation(this, Tool.PORTRAIT);
     }
 
 
@@ -50,19 +50,19 @@ public class LoginScene : MonoBehaviour
     public void RandLogin()
     {
        
-        User p = LocalServer.Instance.GetModel<User>("User");
-        if (p == null)
+        User user = LocalServer.Instance.GetModel<User>("User");
+        if (user == null)
         {
             randId = Guid.NewGuid().ToString("N");
-            p = new User();
-            p.name = Tool.xing[UnityEngine.Random.Range(0, Tool.xing.Length)] + Tool.ming[UnityEngine.Random.Range(0, Tool.ming.Length)];
-            p.head = new System.Random().Next(1, 3);
-            p.nextSignTime = DateTime.Now.ToString();
-            p.platformid = randId;
-            p.role = 101;
-            p.wing = 10001;
-            p.nextrankTime = DateTime.Now.ToString();
-            LocalServer.Instance.SetModel("User", p);
+            user = new User();
+            user.name = Tool.xing[UnityEngine.Random.Range(0, Tool.xing.Length)] + Tool.ming[UnityEngine.Random.Range(0, Tool.ming.Length)];
+            user.head = new System.Random().Next(1, 3);
+            user.nextSignTime = DateTime.Now.ToString();
+            user.platformid = randId;
+            user.role = 101;
+            user.wing = 10001;
+            user.nextrankTime = DateTime.Now.ToString();
+            LocalServer.Instance.SetModel("User", user);
 
             LocalServer.Instance.SetString("RoleIDS", "101");
             GameCache.roles = new Dictionary<int, Role>();
@@ -93,7 +93,7 @@ public class LoginScene : MonoBehaviour
             LocalServer.Instance.SetString("Items", "30004,30005,30006");
             GameCache.onceBuy = new List<int>();
             LocalServer.Instance.SetModel("onceBuy_new", GameCache.onceBuy.ToArray());
-            GameCache.user = p;
+            GameCache.user = user;
             SDKUnityCore.DP_Create_User();
             SDKUnityCore.DP_Create_Role();
             SDKUnityCore.DP_UpLevel();
@@ -142,7 +142,7 @@ public class LoginScene : MonoBehaviour
                 GameCache.onceBuy.Add(onceBuy[i]);
             }
         }
-        GameCache.user = p;
+        GameCache.user = user;
         TimeTick.instance.Init(DateTime.Now.ToString());
 
         SDKUnityCore.DP_Login_User();
