@@ -4,17 +4,17 @@ public class LightMapCheck : MonoBehaviour
 {
     private void Start()
     {
-        LightmapData[] tempDatas = new LightmapData[AssetBundleManager.LightMap.Count + 1];
-        tempDatas[0] = LightmapSettings.lightmaps[0];
+        LightmapData[] lightmaps = new LightmapData[AssetBundleManager.LightMap.Count + 1];
+        lightmaps[0] = LightmapSettings.lightmaps[0];
         
         foreach (var item in AssetBundleManager.LightMap)
         {
-            LightmapData temp = new LightmapData();
-            temp.lightmapFar = ABLoader.LoadTexure2D(this, item.Key + "far");
-            temp.lightmapNear = ABLoader.LoadTexure2D(this, item.Key + "near");
-            tempDatas[item.Value] = temp;
+            LightmapData lightmap = new LightmapData();
+            lightmap.lightmapFar = ABLoader.LoadTexure2D(this, item.Key + "far");
+            lightmap.lightmapNear = ABLoader.LoadTexure2D(this, item.Key + "near");
+            lightmaps[item.Value] = lightmap;
         }
-        LightmapSettings.lightmaps = tempDatas;
+        LightmapSettings.lightmaps = lightmaps;
         GameObject go = Instantiate(ABLoader.LoadModel(this,string.Empty));
         go.transform.position = Vector3.zero;
         go.transform.localScale = Vector3.one;
