@@ -9,9 +9,9 @@ class LoadModels :MonoBehaviour {
     }
     IEnumerator load()
     {
-        foreach (var VARIABLE in GameData.goods.Values)
+        foreach (var goods in GameData.goods.Values)
         {
-            this.LoadModel(VARIABLE.id.ToString());
+            this.LoadModel(goods.id.ToString());
         }
         // The models load synchronously in the loop above. The two yields wait two frames before
         // NetWait is hidden.
