@@ -9,15 +9,15 @@ public class UIDepth : MonoBehaviour
     {
         if (isUI)
         {
-            Canvas component = GetComponent<Canvas>();
-            if (component == null)
+            Canvas canvas = GetComponent<Canvas>();
+            if (canvas == null)
             {
-                component = gameObject.AddComponent<Canvas>();
+                canvas = gameObject.AddComponent<Canvas>();
                 gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
             }
             // overrideSorting lets this canvas use its own order instead of the parent's.
-            component.overrideSorting = true;
-            component.sortingOrder = order;
+            canvas.overrideSorting = true;
+            canvas.sortingOrder = order;
         }
         else
         {
