@@ -97,7 +97,7 @@ public class TimeTick : MonoBehaviour
     private bool Tick;
     private CallBack cb;
     private CallBack fallback;
-    private bool Check;
+    private bool saving;
 
     private CallBack PayCB;
     public bool checkPack = true;
@@ -151,7 +151,7 @@ public class TimeTick : MonoBehaviour
             }
             return;
         }
-        if (Check)
+        if (saving)
         {
             if (fallback != null)
             {
@@ -159,7 +159,7 @@ public class TimeTick : MonoBehaviour
             }
             return;
         }
-        Check = true;
+        saving = true;
         cb = callback;
         this.fallback = fallback;
         Dictionary<string, string> post = new Dictionary<string, string>();
@@ -170,7 +170,7 @@ public class TimeTick : MonoBehaviour
     }
     private void saveCB(ResultDTO<int> data)
     {
-        Check = false;
+        saving = false;
         if (data.state == 0)
         {
             GameCache.user.id = data.result;
@@ -190,7 +190,7 @@ public class TimeTick : MonoBehaviour
     }
     private void saveErrorCB(string s)
     {
-        Check = false;
+        saving = false;
         if (fallback != null)
         {
             fallback();
@@ -210,9 +210,9 @@ public class TimeTick : MonoBehaviour
 
     public void LoadAllModel()
     {
-        foreach (Clothesandwing fs in GameData.goods.Values)
+        foreach (Clothesandwing goods in GameData.goods.Values)
         {
-            ABLoader.LoadModel(this, Tool.getHomeResoucePath(fs.pic));
+            ABLoader.LoadModel(this, Tool.getHomeResoucePath(goods.pic));
         }
     }
     IEnumerator laterLoadModel()
@@ -360,11 +360,11 @@ public class LocalServer : MonoBehaviour
         Instance = this;
     }
 
-    static System.Random ran = new System.Random();
+    static System.Random random = new System.Random();
 
     public static int randomKEY()
     {
-        return ran.Next(0, 100);
+        return random.Next(0, 100);
     }
 
 
@@ -410,13 +410,11 @@ public class LocalServer : MonoBehaviour
         {
             return default(T);
         }
-        string temp = PlayerPrefs.GetString(name);
-        return JsonProcess.decode<T>(temp);
+        return JsonProcess.decode<T>(PlayerPrefs.GetString(name));
     }
     public void SetModel<T>(string name, T value)
     {
-        string temp = JsonProcess.encode(value);
-        PlayerPrefs.SetString(name, temp);
+        PlayerPrefs.SetString(name, JsonProcess.encode(value));
     }
 
     public bool HasKey(string name)
