@@ -755,9 +755,9 @@ public static class Tool
         GameCache.AddItem(r);
         // The next claim opens at the coming local midnight, e.g. a claim at 15:30 allows the next
         // one at 00:00 tomorrow.
-        DateTime now = DateTime.Now.AddDays(1);
-        now = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-        GameCache.user.nextrankTime = now.ToString();
+        DateTime tomorrow = DateTime.Now.AddDays(1);
+        tomorrow = new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 0, 0, 0);
+        GameCache.user.nextrankTime = tomorrow.ToString();
 
         LocalServer.Instance.SetModel("User", GameCache.user);
         if (GetCode(r.code) == ItemCode.Item)
@@ -781,51 +781,51 @@ public static class Tool
     {
         if (count <= 0)
             return null;
-        RewardDTO[] r = new RewardDTO[count];
-        for (int tt = 0; tt < count; tt++)
+        RewardDTO[] rewards = new RewardDTO[count];
+        for (int i = 0; i < count; i++)
         {
-            RewardDTO rr = null;
+            RewardDTO reward = null;
             // Rolls 0..10000 inclusive and walks the weights: with gailv 5000, 3000, 2000 a roll
             // of 6000 leaves 1000 then -2000, selecting the second entry.
-            int i = random.Next(0, 10001);
-            for (int ii = 0; ii < GameData.lotteryYF.Count; ii++)
+            int roll = random.Next(0, 10001);
+            for (int j = 0; j < GameData.lotteryYF.Count; j++)
             {
-                i -= GameData.lotteryYF[ii].gailv;
-                if (i < 0)
+                roll -= GameData.lotteryYF[j].gailv;
+                if (roll < 0)
                 {
-                    rr = new RewardDTO();
-                    rr.code = GameData.lotteryYF[ii].itemId;
-                    rr.count = GameData.lotteryYF[ii].count;
+                    reward = new RewardDTO();
+                    reward.code = GameData.lotteryYF[j].itemId;
+                    reward.count = GameData.lotteryYF[j].count;
                     break;
                 }
             }
             // A roll not covered by the summed weights falls back to the first entry.
-            if (rr == null)
+            if (reward == null)
             {
-                rr = new RewardDTO();
-                rr.code = GameData.lotteryYF[0].itemId;
-                rr.count = GameData.lotteryYF[0].count;
+                reward = new RewardDTO();
+                reward.code = GameData.lotteryYF[0].itemId;
+                reward.count = GameData.lotteryYF[0].count;
             }
-            MissionManager.instance.CheckTasks(TaskType.TavernGetItem, rr.count, rr.code);
-            if (rr.code == 30007)
-                Umeng.GA.Bonus(rr.count, Umeng.GA.BonusSource.抽奖);
-            GameCache.AddItem(rr);
-            if (GetCode(rr.code) == ItemCode.Item)
+            MissionManager.instance.CheckTasks(TaskType.TavernGetItem, reward.count, reward.code);
+            if (reward.code == 30007)
+                Umeng.GA.Bonus(reward.count, Umeng.GA.BonusSource.抽奖);
+            GameCache.AddItem(reward);
+            if (GetCode(reward.code) == ItemCode.Item)
             {
-                if (GameData.item.ContainsKey(rr.code))
+                if (GameData.item.ContainsKey(reward.code))
                 {
-                    Umeng.GA.Bonus(GameData.item[rr.code].name, rr.count, 300, Umeng.GA.BonusSource.抽奖);
+                    Umeng.GA.Bonus(GameData.item[reward.code].name, reward.count, 300, Umeng.GA.BonusSource.抽奖);
                 }
             }
-            r[tt] = rr;
-            GameCache.CheckGet(rr, "抽奖");
-            TimeTick.instance.DEBUG("抽奖：" + rr.code + "," + rr.count);
+            rewards[i] = reward;
+            GameCache.CheckGet(reward, "抽奖");
+            TimeTick.instance.DEBUG("抽奖：" + reward.code + "," + reward.count);
         }
         // Reported once per batch with the number of draws, separately from the per-item checks.
         MissionManager.instance.CheckTasks(TaskType.Tarven, count, -1);
         // Kept so the result screen can read the latest batch.
-        nowData = r;
-        return r;
+        nowData = rewards;
+        return rewards;
     }
 
     public static string GetTimeStamp()
