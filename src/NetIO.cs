@@ -13,7 +13,7 @@ public class NetIO
     /// platformId.
     /// </summary>
     public static IEnumerator Post<T>(string path, Dictionary<string, string> value,
-        CallBack<ResultDTO<T>> callback, CallBack over, ErrorCallBack errorCallBack = null, string s = null)
+        CallBack<ResultDTO<T>> callback, CallBack over, ErrorCallBack errorCallBack = null, string errorText = null)
     {
         WWWForm form = new WWWForm();
         if(GameCache.user != null)
@@ -38,8 +38,8 @@ public class NetIO
         {
             if(errorCallBack != null)
             {
-                // A non-null s replaces the transport error text passed to errorCallBack.
-                if (s != null) errorCallBack(s);
+                // A non-null errorText replaces the transport error text passed to errorCallBack.
+                if (errorText != null) errorCallBack(errorText);
                 else errorCallBack(www.error);
             }
             yield break;
