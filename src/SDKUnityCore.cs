@@ -99,13 +99,13 @@ public class SDKUnityCore : MonoBehaviour
 				if (Application.platform != RuntimePlatform.Android) {
 						return;
 				}
-				// Exceptions are swallowed here, and only the message is kept in pte.s3. The same
+				// Exceptions are swallowed here, and only the message is kept in pte.sdkError. The same
 				// pattern is used by every reporting method below.
 				try {
 						DP_Class.CallStatic ("appActivation");
 
 				} catch (System.Exception e) {
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		 
 			
@@ -124,7 +124,7 @@ public class SDKUnityCore : MonoBehaviour
 						DP_Class.CallStatic ("appStartup");
 
 				} catch (System.Exception e) {
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 
 		}
@@ -138,7 +138,7 @@ public class SDKUnityCore : MonoBehaviour
 				try {
 						DP_Class.CallStatic<string> ("appCrash", s);
 				} catch (System.Exception e) {
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 		//3.1角色创建
@@ -152,13 +152,13 @@ public class SDKUnityCore : MonoBehaviour
 
 				try {
 				
-                     // GameCache.user is read inside the try, so a missing user ends up in pte.s3
+                     // GameCache.user is read inside the try, so a missing user ends up in pte.sdkError
                      // rather than being thrown.
                      DP_Class.CallStatic("createUser", GameCache.user.platformid); 
 
 			   } catch (System.Exception e) {
 						
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 		//3.2角色登录
@@ -171,7 +171,7 @@ public class SDKUnityCore : MonoBehaviour
 				try {
 						DP_Class.CallStatic ("onlineUser",GameCache.user.platformid); 
 				} catch (System.Exception e) {
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 		
@@ -185,7 +185,7 @@ public class SDKUnityCore : MonoBehaviour
 				try {
 						DP_Class.CallStatic ("offlineUser"); 
 				} catch (System.Exception e) {
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 		
@@ -224,7 +224,7 @@ public class SDKUnityCore : MonoBehaviour
 				}
 				// Java argument order is name, pay type, amount.
 				try {DP_Class.CallStatic ("chargeOk", GameCache.user.name, paytype, amount);	 } catch (System.Exception e) {			
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		 
 		 	}
@@ -238,7 +238,7 @@ public class SDKUnityCore : MonoBehaviour
 				// The Java order (name, payment, amount, reason) differs from this method's
 				// parameter order.
 				try {DP_Class.CallStatic ("chargeFailed", GameCache.user.name, payment, amount, reason);	 } catch (System.Exception e) {			
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		 
 		 	}
@@ -254,7 +254,7 @@ public class SDKUnityCore : MonoBehaviour
 				}
 				// Passes coinType before source, the reverse of this method's parameters.
 				try {DP_Class.CallStatic ("gainCoins", GameCache.user.name, coinType, source, number);	 } catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		 
 		}
@@ -267,7 +267,7 @@ public class SDKUnityCore : MonoBehaviour
 				}
 				// Passes destination before coinType, the opposite of the order used by gainCoins.
 				try {	DP_Class.CallStatic ("consumeCoins", GameCache.user.name, destination, coinType, number);		 } catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 		
@@ -283,7 +283,7 @@ public class SDKUnityCore : MonoBehaviour
 						// Java order is name, coin type, coin count, item name, item amount.
 						DP_Class.CallStatic ("consumeForItems", GameCache.user.name, coinType, number, itemname, amount);	
 				} catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}		 
 		}
 
@@ -296,7 +296,7 @@ public class SDKUnityCore : MonoBehaviour
 				}
 				try {	DP_Class.CallStatic ("gainItems", GameCache.user.name, source, itemname, number);	
 				} catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}		 
 		}
 
@@ -309,7 +309,7 @@ public class SDKUnityCore : MonoBehaviour
 				}
 				try {	DP_Class.CallStatic ("useItems", GameCache.user.name, destination, itemname, number);	
 				} catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				} 
 
 		}
@@ -324,7 +324,7 @@ public class SDKUnityCore : MonoBehaviour
 				try {
 						DP_Class.CallStatic ("startActivity", GameCache.user.name, mission); 	
 				} catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				} 
 
 		}
@@ -338,7 +338,7 @@ public class SDKUnityCore : MonoBehaviour
 						// The duration is passed through unchanged, with no unit conversion.
 						DP_Class.CallStatic ("finishActivity", GameCache.user.name, mission, duration);
 				} catch (System.Exception e) {	
-						pte.s3 = e.Message;
+						pte.sdkError = e.Message;
 				}
 		}
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class pte : MonoBehaviour {
     public static string s1 = "整除";
     public static string s2;
-    public static string s3;
+    public static string sdkError;
     public static string s4;
     public static string s5;
     private int i;
