@@ -9,11 +9,11 @@ public class testfloor : MonoBehaviour {
     void Start()
     {
    
-        var d = new LightmapData();
-        d.lightmapFar = far;
-        d.lightmapNear = near;
+        var lightmap = new LightmapData();
+        lightmap.lightmapFar = far;
+        lightmap.lightmapNear = near;
         // Replaces the scene's lightmaps with one entry, so index 0 means this far/near pair.
-        LightmapSettings.lightmaps = new LightmapData[] { d };
+        LightmapSettings.lightmaps = new LightmapData[] { lightmap };
 
              // Two tiles are placed 600 units apart along z, both rotated -90° about x.
              goInstance = Instantiate(go);
