@@ -17,10 +17,10 @@ public class FriendsAddPanel : MonoBehaviour {
 		clear ();
 		searchIF.text = Tool.GetString ("玩家ID");
 		gameObject.SetActive (true);
-		TimeTick.instance.SaveToServer (NewMethod, null);
+		TimeTick.instance.SaveToServer (postRecommend, null);
 
 	}
-	private void NewMethod(){
+	private void postRecommend(){
 		Ex.Post<User[]>(this,Mapping.RECOMMEND,null,recommend,null,true);
 	}
 	private void clear ()
