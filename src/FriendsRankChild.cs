@@ -105,12 +105,12 @@ public class FriendsRankChild : UIChild {
   }
   void friendResult(ResultDTO<User[]> value)
   {
-    StartCoroutine(fR(value));
+    StartCoroutine(buildRows(value));
   }
   /// <summary>
   /// Builds one row per frame, so a long list does not stall a single frame.
   /// </summary>
-  IEnumerator fR(ResultDTO<User[]> value)
+  IEnumerator buildRows(ResultDTO<User[]> value)
   {
     // The server list includes the player, so one entry or fewer counts as having no friends.
     if(value.result.Length<=1)
@@ -181,9 +181,9 @@ public class FriendsRankChild : UIChild {
   }
   void clear()
   {
-    foreach (FriendsRankGird go in list.Values)
+    foreach (FriendsRankGird grid in list.Values)
     {
-      pool.Destory(go.gameObject);
+      pool.Destory(grid.gameObject);
     }
     list.Clear();
   }
