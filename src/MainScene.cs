@@ -137,15 +137,14 @@ public class MainScene : MonoBehaviour
         if (!this.GetComponent<AudioSource>())
         {
 
-            var temp = gameObject.AddComponent<AudioSource>();
-            temp.loop = true;
-            temp.clip = ABLoader.LoadFx(this, "background");
-            temp.Play();
+            var bgm = gameObject.AddComponent<AudioSource>();
+            bgm.loop = true;
+            bgm.clip = ABLoader.LoadFx(this, "background");
+            bgm.Play();
         }
         if (!GameCache.MusicOn)
         {
-            AudioSource temp = gameObject.GetComponent<AudioSource>();
-            temp.Pause();
+            gameObject.GetComponent<AudioSource>().Pause();
         }
         GameData.moneyRefresh += GameData_moneyRefresh;
         GameData.roleChange += RoleChange;
@@ -232,10 +231,10 @@ public class MainScene : MonoBehaviour
     private void applys(ResultDTO<FriendMessage> value)
     {
         
-        StartCoroutine(ap(value));
+        StartCoroutine(showFriendTips(value));
   
     }
-    private IEnumerator ap(ResultDTO<FriendMessage> value)
+    private IEnumerator showFriendTips(ResultDTO<FriendMessage> value)
     {
         if (value.result.applys.Length > 0 || value.result.rewards.Length > 0 || value.result.messages.Length > 0)
         {
