@@ -13,8 +13,7 @@ public class ButtonSound : MonoBehaviour, IPointerClickHandler
             return;
         if(UIRoot.Instance != null)
         {
-            AudioClip _audio = ABLoader.LoadFx(this, "70004");
-            GameUI.PlaySound(_audio);
+            GameUI.PlaySound(ABLoader.LoadFx(this, "70004"));
         }
         else if(FightScene.instance != null)
         {
