@@ -76,9 +76,9 @@ public class CJCol : MonoBehaviour {
 				// result lines up exactly.
 				if(stopGrid.transform.localPosition.y<=stopY){
 					if(stopGrid.transform.localPosition.y<stopY){
-						float temp=stopY-stopGrid.transform.localPosition.y;
+						float overshoot=stopY-stopGrid.transform.localPosition.y;
 						for(int i=0;i<icos.Count;i++){
-							icos[i].transform.localPosition+=Vector3.up*temp;
+							icos[i].transform.localPosition+=Vector3.up*overshoot;
 						}
 						state=0;
 						playSound();
@@ -118,7 +118,7 @@ public class CJCol : MonoBehaviour {
 	/// <summary>
 	/// Resets all per-spin state; play starts after delay seconds through Invoke.
 	/// </summary>
-	public void Run(float delay,float stopy,ColStop s,CallBack play)
+	public void Run(float delay,float stopy,ColStop colStop,CallBack play)
 	{
 		datas.Clear ();
 		playSound = play;
@@ -126,7 +126,7 @@ public class CJCol : MonoBehaviour {
 		speed = minSpeed;
 		stopY = stopy;
 		stopGrid = null;
-		stopBack = s;
+		stopBack = colStop;
 		quick = false;
 		Invoke("play",delay);
 	}
