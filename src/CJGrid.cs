@@ -10,8 +10,8 @@ public class CJGrid : MonoBehaviour {
 	/// <summary>
 	/// code is also the sprite name under the Item type.
 	/// </summary>
-	public void set (int code,int c) {
+	public void set (int code,int num) {
 		img.sprite = ABLoader.LoadSprite(this,spriteType.Item,code.ToString());
-		count.text = c.ToString();
+		count.text = num.ToString();
 	}
 }
