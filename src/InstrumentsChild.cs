@@ -39,11 +39,11 @@ public class InstrumentsChild : UIChild
     }
     for (int i = 0; i < btnCount; i++)
     {
-      GameObject Gird = Instantiate(Resources.Load("UIPrefab/MusicSelectBtn")) as GameObject;
-      Gird.transform.SetParent(buttonParent);
-      Gird.transform.localPosition = Vector3.zero;
-      Gird.transform.localScale = Vector3.one;
-      btnlist.Add(Gird.GetComponent<Button>());
+      GameObject pageBtn = Instantiate(Resources.Load("UIPrefab/MusicSelectBtn")) as GameObject;
+      pageBtn.transform.SetParent(buttonParent);
+      pageBtn.transform.localPosition = Vector3.zero;
+      pageBtn.transform.localScale = Vector3.one;
+      btnlist.Add(pageBtn.GetComponent<Button>());
     }
     indexChange();
   }
@@ -56,10 +56,10 @@ public class InstrumentsChild : UIChild
     // owns.
     for (int i = 0; i < pageimages.Length; i++)
     {
-      InstrumentsGird go = pageimages[i].GetComponent<InstrumentsGird>();
-      go.sprite1.material = musicMat;
-      go.tallNumber.gameObject.SetActive(true);
-      go.number.gameObject.SetActive(true);
+      InstrumentsGird ig = pageimages[i].GetComponent<InstrumentsGird>();
+      ig.sprite1.material = musicMat;
+      ig.tallNumber.gameObject.SetActive(true);
+      ig.number.gameObject.SetActive(true);
     }
   }
   void OnDestroy()
@@ -68,12 +68,12 @@ public class InstrumentsChild : UIChild
   }
   void Update()
   {
-    int i = 0;
-    int j = 0;
+    int jifen = 0;
+    int run = 0;
     // Read every frame. Both values are cut to whole numbers before they are shown.
-    GameCache.RefreshInstrumentsChild(ref i, ref j);
-    pointRate = (int)i;
-    startTime = (int)j;
+    GameCache.RefreshInstrumentsChild(ref jifen, ref run);
+    pointRate = jifen;
+    startTime = run;
     jifenText.text = pointRate + "%";
     runText.text = startTime + "S";
   }
@@ -160,8 +160,8 @@ public class InstrumentsChild : UIChild
     {
       // Recomputed here so it holds even if Start has not run.
       btnCount = GameData.musicMap.Count / 6 + 1;
-      // i is the number of tiles on the last page. For example, 13 instruments leave 1.
-      int i = GameData.musicMap.Count % 6;
+      // lastPageCount is the number of tiles on the last page. For example, 13 instruments leave 1.
+      int lastPageCount = GameData.musicMap.Count % 6;
       if (index < btnCount - 1)
       {
         InstrumentsGird ig;
@@ -197,12 +197,12 @@ public class InstrumentsChild : UIChild
       else
       {
         // Unused slots on the last page are hidden. Earlier pages turn them back on.
-        for (int j = i; j < pageimages.Length; j++)
+        for (int j = lastPageCount; j < pageimages.Length; j++)
         {
           pageimages[j].gameObject.SetActive(false);
         }
         InstrumentsGird ig;
-        for (int j = 0; j < i; j++)
+        for (int j = 0; j < lastPageCount; j++)
         {
           ig = pageimages[j].GetComponent<InstrumentsGird>();
 
