@@ -12,8 +12,8 @@ public class InstrumentsBuyGird : MonoBehaviour, IPointerClickHandler
   public int t;
   public Text haveSuiPianNumber;
   public Text buySuiPianPrice;
-  private float time;
-  private float times;
+  private float addTime;
+  private float reduceTime;
   void Awake()
   {
     instance = this;
@@ -64,11 +64,11 @@ public class InstrumentsBuyGird : MonoBehaviour, IPointerClickHandler
   /// </summary>
   private IEnumerator ForAdd()
   {
-    time = 0;
+    addTime = 0;
     while (true)
     {
-      time += Time.deltaTime;
-      if (time > 0.5f)
+      addTime += Time.deltaTime;
+      if (addTime > 0.5f)
       {
         t++;
         buySuiPianNumer.text = t + "";
@@ -87,11 +87,11 @@ public class InstrumentsBuyGird : MonoBehaviour, IPointerClickHandler
   }
   private IEnumerator ForReduce()
   {
-    times = 0;
+    reduceTime = 0;
     while (true)
     {
-      times += Time.deltaTime;
-      if (times > 0.5f)
+      reduceTime += Time.deltaTime;
+      if (reduceTime > 0.5f)
       {
 
         t--;
