@@ -36,7 +36,7 @@ public class FirstPayChild : UIChild
 	}
 	public void PayClick()
 	{
-		UIRoot.Instance.Open(5,1);
+		UIRoot.Instance.Open((int)UIType.PAY,1);
 		CloseClick ();
 	}
 	public void RewardClick(){

@@ -27,7 +27,7 @@ public class FirstPayPanel : UIChild {
 	public void PayClick()
 	{
 		// 去充值
-		UIRoot.Instance.Open(5,1);
+		UIRoot.Instance.Open((int)UIType.PAY,1);
 		CloseClick ();
 	}
 	public void RewardClick(){

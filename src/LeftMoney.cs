@@ -29,10 +29,10 @@ public class LeftMoney : MonoBehaviour {
     /// candy.
     /// </summary>
     public void AddYinfu() {
-        UIRoot.Instance.Open(5, 1);
+        UIRoot.Instance.Open((int)UIType.PAY, 1);
     }
 
     public void AddCandy() {
-        UIRoot.Instance.Open(5, 2);
+        UIRoot.Instance.Open((int)UIType.PAY, 2);
     }
 }
