@@ -185,20 +185,20 @@ public class BuyGrid : MonoBehaviour
         if (!instance.price.gameObject.activeSelf)
         {
             Clothesandwing c = GameData.goods[code];
-            float po = 0f;
-            float hi = 0f;
-            int p = 0;
-            int h = 0;
-            GameCache.RefreshInstrumentsChild(ref p, ref h);
-            po += p;
-            hi = h;
+            float pointRate = 0f;
+            float startTime = 0f;
+            int jifen = 0;
+            int run = 0;
+            GameCache.RefreshInstrumentsChild(ref jifen, ref run);
+            pointRate += jifen;
+            startTime = run;
             if (c.type == 1)
             {
-                PlayerChild.instance.jifen1.text = po + c.number / 100 + "%";
+                PlayerChild.instance.jifen1.text = pointRate + c.number / 100 + "%";
             }
             else
             {
-                PlayerChild.instance.jiacheng.text = (hi + c.number) + "S";
+                PlayerChild.instance.jiacheng.text = (startTime + c.number) + "S";
             }
         }
         MissionManager.instance.CheckTasks(TaskType.OwnWing, 1, -1);
