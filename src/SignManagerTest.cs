@@ -17,7 +17,7 @@ public class SignManagerTest : UIChild
     List<signGirds> list = new List<signGirds>();
     [SerializeField]
     bool canclick = true;
-    int m;
+    int signCount;
     Sign sign;
     void Awake()
     {
@@ -90,7 +90,7 @@ public class SignManagerTest : UIChild
     /// </summary>
     public void Init()
     {
-        m = GameCache.user.signCount;
+        signCount = GameCache.user.signCount;
         
         // Days 1–6 are laid out in two rows of three, 137 units apart; day 7 uses its own prefab
         // and position.
@@ -228,7 +228,7 @@ public class SignManagerTest : UIChild
         {
             GameCache.user.signCount = 0;
         }
-        m++;
+        signCount++;
          // The reward slot is chosen by the count before this sign-in, so signCount 3 claims
          // list[3], the fourth day.
          GameData.signMap.TryGetValue(list[GameCache.user.signCount % 7].id, out sign);
@@ -278,8 +278,8 @@ public class SignManagerTest : UIChild
         DateTime endTime = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
 
         GameCache.user.nextSignTime =endTime.ToString();
-        // m was increased above, so the stored count goes up by exactly one for each claim.
-        GameCache.user.signCount = m;
+        // signCount was increased above, so the stored count goes up by exactly one for each claim.
+        GameCache.user.signCount = signCount;
         LocalServer.Instance.SetModel<User>("User", GameCache.user);
     }
 
