@@ -137,9 +137,9 @@ public class PlayerChild : UIChild
         choose.gameObject.SetActive(false);
         // Focuses the grid on the equipped suit of the current role. This needs GameCache.roles to
         // hold GameCache.user.role, or the indexer throws.
-        for (int i = 0; i < list2.Count; i++)
+        for (int i = 0; i < grids.Count; i++)
         {
-            if (list2[i].code == GameCache.roles[GameCache.user.role].suit)
+            if (grids[i].code == GameCache.roles[GameCache.user.role].suit)
             {
                 rs.Focus(i);
             }
@@ -161,20 +161,20 @@ public class PlayerChild : UIChild
     /// </summary>
     public void NewMethod()
     {
-        Clothesandwing clothesandwing1 = GameData.goods[GameCache.user.wing];
-        Clothesandwing clothesandwing2 = GameData.goods[GameCache.roles[GameCache.user.role].suit];
-        float f = 0;//积分
-        float ffff = 0;
-        int Integral1 = 0;
-        int Integral2 = 0;
+        Clothesandwing wingItem = GameData.goods[GameCache.user.wing];
+        Clothesandwing suitItem = GameData.goods[GameCache.roles[GameCache.user.role].suit];
+        float pointBonus = 0;//积分
+        float flyBonus = 0;
+        int instrumentPoint = 0;
+        int instrumentFly = 0;
         // Fills the two instrument bonuses by ref, so they must start at zero.
-        GameCache.RefreshInstrumentsChild(ref Integral1, ref Integral2);
-        f = Integral1;
-        ffff = Integral2;
+        GameCache.RefreshInstrumentsChild(ref instrumentPoint, ref instrumentFly);
+        pointBonus = instrumentPoint;
+        flyBonus = instrumentFly;
         // String concatenation goes left to right, but the float and the int are added first. So
-        // f=5 and number=300 give "8%".
-        jifen1.text = f + clothesandwing2.number / 100 + "%";
-        jiacheng.text = ffff + clothesandwing1.number + "S";
+        // pointBonus=5 and number=300 give "8%".
+        jifen1.text = pointBonus + suitItem.number / 100 + "%";
+        jiacheng.text = flyBonus + wingItem.number + "S";
     }
 
     /// <summary>
@@ -312,9 +312,9 @@ public class PlayerChild : UIChild
         SetIndex();
       NewMethod();
         choose.gameObject.SetActive(false);
-        for (int i = 0; i < list2.Count; i++)
+        for (int i = 0; i < grids.Count; i++)
         {
-            if (list2[i].code == GameCache.roles[GameCache.user.role].suit)
+            if (grids[i].code == GameCache.roles[GameCache.user.role].suit)
             {
                 rs.Focus(i);
             }
@@ -377,55 +377,55 @@ public class PlayerChild : UIChild
             if (GameData.goods[item].roleId == GameData.player[index].id && GameData.goods[item].type == 1)
             {
                 GameObject go = pool.Create((GameObject)Resources.Load("UIPrefab/ItemGrid"), null);
-                list1.Add(go);
-                ItemGrid i = go.GetComponent<ItemGrid>();
-                i.set(index, item, new GridClick(IcoClick));
-                i.draw(suit == item);
+                gridObjects.Add(go);
+                ItemGrid grid = go.GetComponent<ItemGrid>();
+                grid.set(index, item, new GridClick(IcoClick));
+                grid.draw(suit == item);
             }
         }
-        GameObject[] a = new GameObject[list1.Count];
-        for (int i = 0; i < list1.Count; i++)
+        GameObject[] gos = new GameObject[gridObjects.Count];
+        for (int i = 0; i < gridObjects.Count; i++)
         {
-            a[i] = list1[i];
-            list2.Add(list1[i].GetComponent<ItemGrid>());
+            gos[i] = gridObjects[i];
+            grids.Add(gridObjects[i].GetComponent<ItemGrid>());
         }
-        // list1 and list2 are filled in the same order, so the index the scroll returns matches
-        // list2.
-        rs.Open(a, Back);
-        for (int i = 0; i < list1.Count; i++)
+        // gridObjects and grids are filled in the same order, so the index the scroll returns matches
+        // grids.
+        rs.Open(gos, Back);
+        for (int i = 0; i < gridObjects.Count; i++)
         {
-            if (list1[i].GetComponent<ItemGrid>().code == suit)
+            if (gridObjects[i].GetComponent<ItemGrid>().code == suit)
             {
                 rs.Focus(i);
-                BuyGrid.instance.set(index, list1[i].GetComponent<ItemGrid>().code, new GridClick(IcoClick));
+                BuyGrid.instance.set(index, gridObjects[i].GetComponent<ItemGrid>().code, new GridClick(IcoClick));
                 break;
             }
         }
-        // Only list1 is cleared. list2 must keep the items for the Back/YQBack lookups by index.
-        list1.Clear();
+        // Only gridObjects is cleared. grids must keep the items for the Back/YQBack lookups by index.
+        gridObjects.Clear();
     }
     /// <summary>
-    /// Scroll callback. i indexes list2. It shows the selection, then works out the bonus texts
+    /// Scroll callback. i indexes grids. It shows the selection, then works out the bonus texts
     /// again from the current wing and suit.
     /// </summary>
     private void Back(int i)
     {
-        t = list2[i].code;
-        BuyGrid.instance.set(index, t, new GridClick(IcoClick));
-        list2[i].IcoClick();
-        Clothesandwing clothesandwing1 = GameData.goods[wing];
+        selectedCode = grids[i].code;
+        BuyGrid.instance.set(index, selectedCode, new GridClick(IcoClick));
+        grids[i].IcoClick();
+        Clothesandwing wingItem = GameData.goods[wing];
         // Uses the suit and wing fields as IcoClick leaves them. The previewed, unsaved choice is
         // what gets shown.
-        Clothesandwing clothesandwing2 = GameData.goods[suit];
-        float f = 0;//积分
-        float ffff = 0;
-        int Integral1 = 0;
-        int Integral2 = 0;
-        GameCache.RefreshInstrumentsChild(ref Integral1, ref Integral2);
-        f = Integral1;
-        ffff = Integral2;
-        jifen1.text = f + clothesandwing2.number / 100 + "%";
-        jiacheng.text = ffff + clothesandwing1.number + "S";
+        Clothesandwing suitItem = GameData.goods[suit];
+        float pointBonus = 0;//积分
+        float flyBonus = 0;
+        int instrumentPoint = 0;
+        int instrumentFly = 0;
+        GameCache.RefreshInstrumentsChild(ref instrumentPoint, ref instrumentFly);
+        pointBonus = instrumentPoint;
+        flyBonus = instrumentFly;
+        jifen1.text = pointBonus + suitItem.number / 100 + "%";
+        jiacheng.text = flyBonus + wingItem.number + "S";
     }
 
     public void CBClick()
@@ -444,30 +444,30 @@ public class PlayerChild : UIChild
             if ((GameData.goods[item].roleId == GameData.player[index].id || GameData.goods[item].roleId == -1) && GameData.goods[item].type == 2)
             {
                 GameObject go = pool.Create((GameObject)Resources.Load("UIPrefab/ItemGrid"), null);
-                list1.Add(go);
-                ItemGrid i = go.GetComponent<ItemGrid>();
-                i.set(index, item, new GridClick(IcoClick));
-                i.draw(wing == item);
+                gridObjects.Add(go);
+                ItemGrid grid = go.GetComponent<ItemGrid>();
+                grid.set(index, item, new GridClick(IcoClick));
+                grid.draw(wing == item);
             }
         }
-        GameObject[] a = new GameObject[list1.Count];
-        for (int i = 0; i < list1.Count; i++)
+        GameObject[] gos = new GameObject[gridObjects.Count];
+        for (int i = 0; i < gridObjects.Count; i++)
         {
-            a[i] = list1[i];
-            list2.Add(list1[i].GetComponent<ItemGrid>());
+            gos[i] = gridObjects[i];
+            grids.Add(gridObjects[i].GetComponent<ItemGrid>());
         }
-        rs.Open(a, Back);
-        for (int i = 0; i < list1.Count; i++)
+        rs.Open(gos, Back);
+        for (int i = 0; i < gridObjects.Count; i++)
         {
             // Focuses on the current wing, whereas YFClick focuses on the suit.
-            if (list1[i].GetComponent<ItemGrid>().code == wing)
+            if (gridObjects[i].GetComponent<ItemGrid>().code == wing)
             {
                 rs.Focus(i);
-                BuyGrid.instance.set(index, list1[i].GetComponent<ItemGrid>().code, new GridClick(IcoClick));
+                BuyGrid.instance.set(index, gridObjects[i].GetComponent<ItemGrid>().code, new GridClick(IcoClick));
                 break;
             }
         }
-        list1.Clear();
+        gridObjects.Clear();
     }
 
     public void YQClick()
@@ -484,39 +484,39 @@ public class PlayerChild : UIChild
         foreach (var item in GameData.musicMap.Keys)
         {
             GameObject go = pool.Create((GameObject)Resources.Load("UIPrefab/ItemGrid"), null);
-            list1.Add(go);
-            ItemGrid i = go.GetComponent<ItemGrid>();
-            i.musicSet(index, item, new GridClick(IcoClick));
+            gridObjects.Add(go);
+            ItemGrid grid = go.GetComponent<ItemGrid>();
+            grid.musicSet(index, item, new GridClick(IcoClick));
         }
-        GameObject[] a = new GameObject[list1.Count];
-        for (int i = 0; i < list1.Count; i++)
+        GameObject[] gos = new GameObject[gridObjects.Count];
+        for (int i = 0; i < gridObjects.Count; i++)
         {
-            a[i] = list1[i];
-            list2.Add(list1[i].GetComponent<ItemGrid>());
+            gos[i] = gridObjects[i];
+            grids.Add(gridObjects[i].GetComponent<ItemGrid>());
         }
-        rs.Open(a, YQBack);
-        list1.Clear();
+        rs.Open(gos, YQBack);
+        gridObjects.Clear();
     }
 
 
     private void YQBack(int i)
     {
-        int k = 0;
-        k = list2[i].code;
+        int musicId = 0;
+        musicId = grids[i].code;
         hecheng.gameObject.SetActive(true);
         goumai.gameObject.SetActive(false);
-        Clothesandwing clothesandwing1 = GameData.goods[wing];
-        Clothesandwing clothesandwing2 = GameData.goods[suit];
-        GameData.musicMap.TryGetValue(k, out instruments);
+        Clothesandwing wingItem = GameData.goods[wing];
+        Clothesandwing suitItem = GameData.goods[suit];
+        GameData.musicMap.TryGetValue(musicId, out instruments);
         // A type 1 instrument changes only the percent text, and any other type changes only the
         // seconds text. The other text keeps its last value.
         if (instruments.type == 1)
         {
-            jifen1.text = instruments.zynumber / 100 + clothesandwing2.number / 100 + "%";
+            jifen1.text = instruments.zynumber / 100 + suitItem.number / 100 + "%";
         }
         else
         {
-            jiacheng.text = instruments.zynumber + clothesandwing1.number + "S";
+            jiacheng.text = instruments.zynumber + wingItem.number + "S";
         }
     }
 
@@ -528,12 +528,12 @@ public class PlayerChild : UIChild
         }
         list.Clear();
 
-        for (int i = list1.Count - 1; i >= 0; i--)
+        for (int i = gridObjects.Count - 1; i >= 0; i--)
         {
-            pool.Destory(list1[i]);
+            pool.Destory(gridObjects[i]);
         }
-        list1.Clear();
-        list2.Clear();
+        gridObjects.Clear();
+        grids.Clear();
     }
 
     public void LeftClick(){
@@ -688,10 +688,10 @@ public class PlayerChild : UIChild
         instance = null;
 
     }
-    int t;
-    List<ItemGrid> list2 = new List<ItemGrid>();
+    int selectedCode;
+    List<ItemGrid> grids = new List<ItemGrid>();
     public ReScroll rs;
-    List<GameObject> list1 = new List<GameObject>();
+    List<GameObject> gridObjects = new List<GameObject>();
     List<Button> btnlist = new List<Button>();
     public Instruments instruments;
 
