@@ -678,7 +678,7 @@ public class PlayerChild : UIChild
     }
     public void Hecehng()
     {
-        UIRoot.Instance.Open(7);
+        UIRoot.Instance.Open((int)UIType.HouseMusic);
         // Opens screen 7 first and then closes this one, so the UI stack never sits empty.
         UIRoot.Instance.Close(Code, CloseType.OTHER);
     }

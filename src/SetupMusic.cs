@@ -89,7 +89,7 @@ public class SetupMusic :AceUnityTool.engineEx.UI.layout.UIChild
     }
     public void OpenTip()
     {
-        UIRoot.Instance.Open(14);
+        UIRoot.Instance.Open((int)UIType.TITLE_LOGIN);
         UIRoot.Instance.Close(Code);
     }
     private void OnDestroy()
