@@ -38,14 +38,14 @@ public class PVPChild : UIChild
 		fights.candyFights = new User[3];
         for (int i = 0; i < 3; i++)
         {
-            User user = new User ();
-			user.name = Tool.GetString(Tool.xing [Random.Range (0, Tool.xing.Length)] + Tool.ming [Random.Range (0, Tool.ming.Length)]);
-            user.head = Random.Range(1, 3);
-			fights.noteFights [i] = user;
-			User user1 = new User ();
-			user1.name = Tool.GetString(Tool.xing [Random.Range (0, Tool.xing.Length)] + Tool.ming [Random.Range (0, Tool.ming.Length)]);
-            user1.head = Random.Range(1, 3);
-			fights.candyFights [i] = user1;
+            User noteRival = new User ();
+			noteRival.name = Tool.GetString(Tool.xing [Random.Range (0, Tool.xing.Length)] + Tool.ming [Random.Range (0, Tool.ming.Length)]);
+            noteRival.head = Random.Range(1, 3);
+			fights.noteFights [i] = noteRival;
+			User candyRival = new User ();
+			candyRival.name = Tool.GetString(Tool.xing [Random.Range (0, Tool.xing.Length)] + Tool.ming [Random.Range (0, Tool.ming.Length)]);
+            candyRival.head = Random.Range(1, 3);
+			fights.candyFights [i] = candyRival;
         }
 		return fights;
 	}
@@ -110,8 +110,7 @@ public class PVPChild : UIChild
 	/// </summary>
 	private void ComitCB(ResultDTO<int> model)
 	{
-		int result = model.state;
-		if (result != 0) {
+		if (model.state != 0) {
 			TipMessage.Instance.SyncWarrning("申请挑战失败");
 			return;
 		}
