@@ -87,25 +87,25 @@ public class RankGrid : MonoBehaviour {
         {
             // Disabled before the reward is looked up, so a double tap cannot claim twice.
             lingqu.interactable = false;
-            RewardDTO reon = Tool.getWorldReward(int.Parse(idTxt.text));
+            RewardDTO reward = Tool.getWorldReward(int.Parse(idTxt.text));
             // 30007 and 30008 are the two currency rewards, as BackResult shows. Any other code
             // opens no panel.
-            if (reon.code == 30007)
+            if (reward.code == 30007)
             {
                 RankChild.instance.OpenPaihang();// 打开领取排行奖励界面
-                RewardPanel.instance.num.text = reon.count + string.Empty;
+                RewardPanel.instance.num.text = reward.count + string.Empty;
                 GameData.MoneyRefresh();
-                RewardPanel.instance.Head.sprite = ABLoader.LoadSprite(this, spriteType.Item, reon.code.ToString());
+                RewardPanel.instance.Head.sprite = ABLoader.LoadSprite(this, spriteType.Item, reward.code.ToString());
                 RewardPanel.instance.jingbi.gameObject.SetActive(true);
                 RewardPanel.instance.mogu.gameObject.SetActive(false);
             }
-            if (reon.code == 30008)
+            if (reward.code == 30008)
             {
                 RankChild.instance.OpenPaihang();// 打开领取排行奖励界面
-                RewardPanel.instance.num.text = reon.count + string.Empty;
+                RewardPanel.instance.num.text = reward.count + string.Empty;
 
                 GameData.MoneyRefresh();
-                RewardPanel.instance.Head.sprite = ABLoader.LoadSprite(this, spriteType.Item, reon.code.ToString());
+                RewardPanel.instance.Head.sprite = ABLoader.LoadSprite(this, spriteType.Item, reward.code.ToString());
                 RewardPanel.instance.mogu.gameObject.SetActive(true);
                 RewardPanel.instance.jingbi.gameObject.SetActive(false);
             }
