@@ -80,13 +80,13 @@ public class Messgerpanel : MonoBehaviour
     }
 
     private void applys(ResultDTO<FriendMessage> value) {
-        StartCoroutine(ap(value));
+        StartCoroutine(buildRows(value));
     }
 
     /// <summary>
     /// Builds one row per frame in three passes: requests, then gifts, then challenge messages.
     /// </summary>
-    IEnumerator ap(ResultDTO<FriendMessage> value) {
+    IEnumerator buildRows(ResultDTO<FriendMessage> value) {
         for (int i = 0; i < value.result.applys.Length; i++) {
             GameObject go = Messgerpool.Create(Resources.Load("UIPrefab/MessgerGird") as GameObject, listParent);
             go.transform.localScale = Vector3.one;
