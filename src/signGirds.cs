@@ -23,9 +23,9 @@ public class signGirds : MonoBehaviour
 
     }
 
-    public void Open(int i)
+    public void Open(int signId)
     {
-        GameData.signMap.TryGetValue(i, out sign);
+        GameData.signMap.TryGetValue(signId, out sign);
         iconImage.sprite = ABLoader.LoadSprite(this, spriteType.Item, sign.reward.ToString());
         iconNumber.text = sign.number + "";
         // Compares the loaded sprites; items 11004 and 10002 show no count.
