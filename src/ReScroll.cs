@@ -96,7 +96,7 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
             if (childs.Count > 1)
             {
                 // Bar value is indxe / (Count - 1); with five items childs[1] gives 1 / 4 = 0.25.
-                sb.value = (float)childs[1].indxe / ((float)childs.Count - 1);
+                sb.value = (float)childs[1].indxe / (childs.Count - 1);
             }
             else
             {
@@ -193,7 +193,7 @@ public class ReScroll : MonoBehaviour, UnityEngine.EventSystems.IDragHandler, Un
                 value = Mathf.Abs(childs[i].rt.localPosition.x);
             }
         }
-        sb.value = (float)childs[index].indxe / ((float)childs.Count - 1);//滚动条跟随
+        sb.value = (float)childs[index].indxe / (childs.Count - 1);//滚动条跟随
 
         // The callback fires only when the centred item changes, not on every drag frame.
         if (childs[index] != lastFocus)//大小的检查
