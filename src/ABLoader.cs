@@ -108,8 +108,7 @@ public static class ABLoader
             AssetBundle ab = LoadWWW(path + "fx/" + name + ".a_fx");
             if (ab == null)
                 return null;
-            AudioClip clip = ab.LoadAllAssets<AudioClip>()[0];
-            AssetBundleManager.audioMap.Add(name, clip);
+            AssetBundleManager.audioMap.Add(name, ab.LoadAllAssets<AudioClip>()[0]);
             ab.Unload(false);
         }
 
@@ -165,8 +164,7 @@ public static class ABLoader
     {
         if (!FileUtils.Ex(url))
             return null;
-        AssetBundle ab = AssetBundle.CreateFromMemoryImmediate(FileUtils.ReadAllBytes(url)) ;
-        return ab;
+        return AssetBundle.CreateFromMemoryImmediate(FileUtils.ReadAllBytes(url)) ;
     }
 
 
@@ -178,8 +176,7 @@ public static class ABLoader
     {
         if (ab == null)
             return;
-        Sprite[] sps = ab.LoadAllAssets<Sprite>();
-        foreach (Sprite s in sps)
+        foreach (Sprite s in ab.LoadAllAssets<Sprite>())
         {
             AssetBundleManager.spriteMap[type].Add(s.name, s);
 
