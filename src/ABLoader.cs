@@ -162,7 +162,7 @@ public static class ABLoader
     /// </summary>
     public static AssetBundle LoadWWW(string url)
     {
-        if (!FileUtils.Ex(url))
+        if (!FileUtils.Exists(url))
             return null;
         return AssetBundle.CreateFromMemoryImmediate(FileUtils.ReadAllBytes(url)) ;
     }

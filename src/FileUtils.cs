@@ -5,7 +5,7 @@ public static class FileUtils
     /// <summary>
     /// Whether the file exists.
     /// </summary>
-    public static bool Ex(string path)
+    public static bool Exists(string path)
     {
         return File.Exists(path);
     }
