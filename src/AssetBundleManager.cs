@@ -70,10 +70,10 @@ public class AssetBundleManager{
                         continue;
                     // Suits are keyed "act_{roleId}_{id}", e.g. role 2 with suit 4000 gives
                     // "act_2_4000".
-                    string roleid = "act_" + model.roleId + "_" + model.id;
-                    if (!modelMap.ContainsKey(roleid))
+                    string suitKey = "act_" + model.roleId + "_" + model.id;
+                    if (!modelMap.ContainsKey(suitKey))
                         continue;
-                    modelMap.Remove(roleid);
+                    modelMap.Remove(suitKey);
                 }
             }
         }
