@@ -210,18 +210,18 @@ public class CheckScene : MonoBehaviour
 
     IEnumerator readStreamtxtios()
     {
-        byte[] bts1 = File.ReadAllBytes(steamfilepath + "VersionList.txt");
-        string steamJson = System.Text.Encoding.UTF8.GetString(bts1);
+        byte[] bytes = File.ReadAllBytes(steamfilepath + "VersionList.txt");
+        string steamJson = System.Text.Encoding.UTF8.GetString(bytes);
         steamfiles = JsonProcess.decode<VersionData[]>(steamJson);
 
         loadrpros = false;
         for (int i = 0; i < steamfiles.Length; i++)
         {
-            bts1 = File.ReadAllBytes(steamfilepath + steamfiles[i].name);
+            bytes = File.ReadAllBytes(steamfilepath + steamfiles[i].name);
             processBar.fillAmount = (float)i / steamfiles.Length;
 
             infoText.text = Tool.GetString("本地资源加载中：（{0}/{1})", new object[] { i, steamfiles.Length });
-            FileUtils.CreateFile(bts1, ABLoader.path + steamfiles[i].name);
+            FileUtils.CreateFile(bytes, ABLoader.path + steamfiles[i].name);
             yield return 0;
         }
         FileUtils.CreateFile(steamJson, path);
@@ -499,10 +499,10 @@ public class CheckScene : MonoBehaviour
             yield return 0;
             ABLoader.LoadTexure2D(this, "scene_" + senceIds[i]);
             yield return 0;
-            float temp = 0.5f + i / 10.0f;
-            if (temp < 0.8)
+            float progress = 0.5f + i / 10.0f;
+            if (progress < 0.8)
             {
-                processBar.fillAmount = temp;
+                processBar.fillAmount = progress;
             }
         }
 
@@ -573,9 +573,9 @@ public class CheckScene : MonoBehaviour
     void CheckOver()
     {
         UnityEngine.Screen.sleepTimeout = -2;
-        var n = new GameObject();
-        n.name = "checkserver";
-        n.AddComponent<DownLoad>();
+        var go = new GameObject();
+        go.name = "checkserver";
+        go.AddComponent<DownLoad>();
         LoginScene.instance.laterShow();
         check.SetActive(false);
         UmengManager.instance.Init();
