@@ -334,8 +334,7 @@ public class CheckScene : MonoBehaviour
 
 
         yield return StartCoroutine(LoadXml("xml/player.a_xml"));
-        var PLAYERS = XmlProcess.DeserializeObject<Player[]>(datatext.text);
-        GameData.player.AddRange(PLAYERS);
+        GameData.player.AddRange(XmlProcess.DeserializeObject<Player[]>(datatext.text));
 
 
         yield return StartCoroutine(LoadXml("xml/level.a_xml"));
@@ -391,7 +390,7 @@ public class CheckScene : MonoBehaviour
 
         for (int i = 0; i < GameData.disMap.Length; i++)
         {
-            GameData.disMap[i].limit = (float)GameData.disMap[i].distance / (float)GameData.disMap[GameData.disMap.Length - 1].distance;
+            GameData.disMap[i].limit = (float)GameData.disMap[i].distance / GameData.disMap[GameData.disMap.Length - 1].distance;
         }
 
 
