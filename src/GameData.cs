@@ -151,7 +151,6 @@ public class GameData
     public static T GetXml<T>(string path)
     {
         Object data = Resources.Load(path);
-        string xml = (data as TextAsset).text;
         return XmlProcess.DeserializeObject<T>((data as TextAsset).text);
     }
 
