@@ -118,9 +118,9 @@ public class DownLoad : MonoBehaviour
             yield return 0;
         }
 
-        VersionData[] temp = new VersionData[localdatas.Count];
-        localdatas.Values.CopyTo(temp, 0);
-        FileUtils.CreateFile(JsonProcess.encode(temp), path);
+        VersionData[] versionList = new VersionData[localdatas.Count];
+        localdatas.Values.CopyTo(versionList, 0);
+        FileUtils.CreateFile(JsonProcess.encode(versionList), path);
         over(0, null);
     }
 
