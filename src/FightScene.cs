@@ -171,14 +171,14 @@ public class FightScene : MonoBehaviour
     }
     IEnumerator checkStarObj()
     {
-        List<RuleObject> List = new List<RuleObject>();
+        List<RuleObject> startFloor = new List<RuleObject>();
         // One floor piece centred 300 into a 600-long segment opened at z = -599, covering the
         // runner's spawn.
-        List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+        startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
         GameObject go = new GameObject("startobj");
         go.transform.position = Vector3.back * 599;
         triggerlist.Add(go.AddComponent<FightTriggerObj>());
-        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
         triggerlist[triggerlist.Count - 1].isfly = false;
         yield return 0;
     }
@@ -292,12 +292,12 @@ public class FightScene : MonoBehaviour
             }
             flyeff2.gameObject.SetActive(true);
             FlyTrigger.position = nextposition;
-            List<RuleObject> List = new List<RuleObject>();
-            List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+            List<RuleObject> startFloor = new List<RuleObject>();
+            startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
             GameObject go = new GameObject("startobj");
             go.transform.position = nextposition;
             triggerlist.Add(go.AddComponent<FightTriggerObj>());
-            triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+            triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
             triggerlist[triggerlist.Count - 1].isfly = false;
             nextposition = new Vector3(0, 1000, 0);
             yield return 0;
@@ -390,12 +390,12 @@ public class FightScene : MonoBehaviour
         Vector3 v = new Vector3(0, 0, 0);
         nextposition = v;
         yield return StartCoroutine(CreateFloor());
-        List<RuleObject> List = new List<RuleObject>();
-        List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+        List<RuleObject> startFloor = new List<RuleObject>();
+        startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
         GameObject go = new GameObject("startobj");
         go.transform.position = new Vector3(0, 0, -599);
         triggerlist.Add(go.AddComponent<FightTriggerObj>());
-        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
         triggerlist[triggerlist.Count - 1].isfly = false;
     }
     public void FlyStart()
