@@ -162,7 +162,7 @@ public class FightScene : MonoBehaviour
             currcount++;
             // Load progress covers only the last 10 percent here: with 4 presets, each floor adds
             // 2.5, ending at 100.
-            FightState.instance.LoadProcess = ((float)currcount) / (float)createcount * 10 + 90;
+            FightState.instance.LoadProcess = ((float)currcount) / createcount * 10 + 90;
         }
         BackGroundObj.instance.Change(GameItemRule.senceid);
         System.GC.Collect();
@@ -387,8 +387,7 @@ public class FightScene : MonoBehaviour
         objs.Clear();
         floorobjs.Clear();
         leghtDis.Clear();
-        Vector3 v = new Vector3(0, 0, 0);
-        nextposition = v;
+        nextposition = new Vector3(0, 0, 0);
         yield return StartCoroutine(CreateFloor());
         List<RuleObject> startFloor = new List<RuleObject>();
         startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
