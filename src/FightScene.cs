@@ -648,15 +648,15 @@ public class FightState : MonoBehaviour
     }
 
     /// <summary>
-    /// pointRate = 1 (2 with double gold) + add1/100 + role number/10000 + suit number/10000; e.g.
-    /// double gold, add1 = 20, role 500, suit 0 gives 2.25.
+    /// pointRate = 1 (2 with double gold) + scoreBonus/100 + role number/10000 + suit number/10000; e.g.
+    /// double gold, scoreBonus = 20, role 500, suit 0 gives 2.25.
     /// </summary>
     public void Reset()
     {
         try
         {
-            int add1 = 0, add2 = 0;
-            GameCache.RefreshInstrumentsChild(ref add1, ref add2);
+            int scoreBonus = 0, flyBonus = 0;
+            GameCache.RefreshInstrumentsChild(ref scoreBonus, ref flyBonus);
             if (GameCache.user.doubleGold == 1)
             {
                 pointRate = 2;
@@ -665,22 +665,22 @@ public class FightState : MonoBehaviour
             {
                 pointRate = 1;
             }
-            pointRate += (add1 / 100f);
-            startTime = add2;
-            float pr = 0;
+            pointRate += (scoreBonus / 100f);
+            startTime = flyBonus;
+            float roleNumber = 0;
             for (int i = 0; i < GameData.player.Count; i++)
             {
                 if (GameData.player[i].id == GameCache.user.role)
                 {
-                    pr = GameData.player[i].number;
+                    roleNumber = GameData.player[i].number;
                     break;
                 }
             }
-            pointRate += pr / 10000f + GameData.goods[GameCache.roles[GameCache.user.role].suit].number / 10000f;
+            pointRate += roleNumber / 10000f + GameData.goods[GameCache.roles[GameCache.user.role].suit].number / 10000f;
 
-            // Fly time is the wing's number plus add2; flydis is that times fly speed, or 2000 for
+            // Fly time is the wing's number plus flyBonus; flydis is that times fly speed, or 2000 for
             // fight type 5.
-            FlyTime = GameData.goods[GameCache.user.wing].number + add2;
+            FlyTime = GameData.goods[GameCache.user.wing].number + flyBonus;
             if (GameCache.FightType == 5)
             {
                 flydis = 2000;
