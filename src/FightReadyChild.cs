@@ -75,13 +75,13 @@ public class FightReadyChild : UIChild
 		//时装的加成
 		Clothesandwing suit= GameData.goods[GameCache.roles[GameCache.user.role].suit];
 		float Score = 0;
-		float Time=0;
-		int i = 0;
-		int j = 0;
-		// Fills i with the score bonus and j with the flight seconds.
-		GameCache.RefreshInstrumentsChild(ref i, ref j);
-		Score +=  i;
-		Time=j;
+		float flyTime=0;
+		int scoreBonus = 0;
+		int flyBonus = 0;
+		// Fills scoreBonus with the score bonus and flyBonus with the flight seconds.
+		GameCache.RefreshInstrumentsChild(ref scoreBonus, ref flyBonus);
+		Score +=  scoreBonus;
+		flyTime=flyBonus;
 		if (GameCache.user.doubleGold == 0) {
 			jiacheng[2].text = Tool.GetString ("无双倍积分");
 		} else {
@@ -89,7 +89,7 @@ public class FightReadyChild : UIChild
 			Score += 100;
 		}
 		jiacheng[0].text=Tool.GetString("总积分加成{0}%",Score + suit.number/100+ MissionManager.instance.GetAchiRate()*100);
-		jiacheng[1].text=Tool.GetString("持续飞行{0}秒", Time+wing.number);
+		jiacheng[1].text=Tool.GetString("持续飞行{0}秒", flyTime+wing.number);
 	}
 
 	public override void Open(object data)
