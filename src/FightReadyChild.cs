@@ -117,8 +117,7 @@ public class FightReadyChild : UIChild
 			item.transform.SetParent(itemParent);
 			item.transform.localScale=Vector3.one;
 			item.transform.localPosition=Vector3.zero;
-			FightReadyBuy s=item.GetComponent <FightReadyBuy>();
-			s.set(key,this);
+			item.GetComponent <FightReadyBuy>().set(key,this);
 			list.Add(item);
 		}
 	}
