@@ -24,7 +24,7 @@ public class CameraMove : MonoBehaviour
     [SerializeField]
     AnimationCallBack AniCB;
 
-    public bool LockVertical1
+    public bool LockVertical
     {
         set
         {
@@ -41,10 +41,10 @@ public class CameraMove : MonoBehaviour
                 v = new Vector3(Mathf.Clamp(target.position.x, -10f, 10f), 30f, target.position.z - 60);
             }
             transform.position = v;
-            LockVertical = value;
+            lockVertical = value;
         }
     }
-    bool LockVertical = false;//打开相机第三维度的锁
+    bool lockVertical = false;//打开相机第三维度的锁
     // Use this for initialization
     void Awake()
     {
@@ -81,7 +81,7 @@ public class CameraMove : MonoBehaviour
         if (target)
         {
             float x;
-            if (!LockVertical)
+            if (!lockVertical)
             {
                 x = Mathf.Clamp(target.position.x, -10f, 10f);
             }

@@ -60,7 +60,7 @@ public class Motion_Fly : MotionBase
                     // Jumps the player to a fixed height of 1000 at z 20, where the flight stage
                     // plays; the vertical camera lock is set right after.
                     player.transform.position = new Vector3(player.transform.position.x, 1000, 20);
-                    CameraMove.instance.LockVertical1 = true;
+                    CameraMove.instance.LockVertical = true;
                     type = 2;
                     // Cancels the rise already written this frame so the player stays at the
                     // teleport height.

@@ -180,7 +180,7 @@ public class PlayerController_Fight : MonoBehaviour {
 		BackGroundObj.instance.Change(GameItemRule.senceid);
 		wingeffect.SetActive (false);
 		transform.position = new Vector3 (transform.position.x, 0, -100);
-		CameraMove.instance.LockVertical1 = false;
+		CameraMove.instance.LockVertical = false;
 	}
 	/// <summary>
 	/// Alternates between two effect objects so a quick second pickup restarts a fresh effect
