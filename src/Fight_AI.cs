@@ -69,10 +69,10 @@ public class Fight_AI : MonoBehaviour
                 value = (((Time.time - user.startTime) / 30) - 1) * 2;
             else
                 value = (((Time.time - user.startTime) / 30) - 1) * 1.5f;
-            int ran = this.ran.Next(0, 100);
-            TimeTick.instance.DEBUG("死亡随机：" + ran + "   死亡概率：" + (int)value, false);
+            int roll = this.ran.Next(0, 100);
+            TimeTick.instance.DEBUG("死亡随机：" + roll + "   死亡概率：" + (int)value, false);
             // The chance is truncated to int, so a value of 1.9 drops out only on a roll of 0.
-            if (ran < (int)value)
+            if (roll < (int)value)
             {
                 user.dead = true;
             }

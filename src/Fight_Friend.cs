@@ -57,11 +57,11 @@ class Fight_Friend : MonoBehaviour {
                 // The draw is in 0..10000; each probability is subtracted in order until it
                 // reaches zero or below, and if the weights sum below the roll the first entry is
                 // used.
-                int ran = new System.Random().Next(0, 10001 );
+                int roll = new System.Random().Next(0, 10001 );
                 for (int i = 0; i < GameData.Pkbonuss.Length; i++)
                 {
-                    ran -= GameData.Pkbonuss[i].probability;
-                    if (ran <= 0)
+                    roll -= GameData.Pkbonuss[i].probability;
+                    if (roll <= 0)
                     {
                         dto = new RewardDTO();
                         dto.code = GameData.Pkbonuss[i].PkbonusID;
