@@ -162,7 +162,7 @@ public class FightScene : MonoBehaviour
             currcount++;
             // Load progress covers only the last 10 percent here: with 4 presets, each floor adds
             // 2.5, ending at 100.
-            FightState.instance.LoadProcess = ((float)currcount) / (float)createcount * 10 + 90;
+            FightState.instance.LoadProcess = ((float)currcount) / createcount * 10 + 90;
         }
         BackGroundObj.instance.Change(GameItemRule.senceid);
         System.GC.Collect();
@@ -171,14 +171,14 @@ public class FightScene : MonoBehaviour
     }
     IEnumerator checkStarObj()
     {
-        List<RuleObject> List = new List<RuleObject>();
+        List<RuleObject> startFloor = new List<RuleObject>();
         // One floor piece centred 300 into a 600-long segment opened at z = -599, covering the
         // runner's spawn.
-        List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+        startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
         GameObject go = new GameObject("startobj");
         go.transform.position = Vector3.back * 599;
         triggerlist.Add(go.AddComponent<FightTriggerObj>());
-        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
         triggerlist[triggerlist.Count - 1].isfly = false;
         yield return 0;
     }
@@ -292,12 +292,12 @@ public class FightScene : MonoBehaviour
             }
             flyeff2.gameObject.SetActive(true);
             FlyTrigger.position = nextposition;
-            List<RuleObject> List = new List<RuleObject>();
-            List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+            List<RuleObject> startFloor = new List<RuleObject>();
+            startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
             GameObject go = new GameObject("startobj");
             go.transform.position = nextposition;
             triggerlist.Add(go.AddComponent<FightTriggerObj>());
-            triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+            triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
             triggerlist[triggerlist.Count - 1].isfly = false;
             nextposition = new Vector3(0, 1000, 0);
             yield return 0;
@@ -387,15 +387,14 @@ public class FightScene : MonoBehaviour
         objs.Clear();
         floorobjs.Clear();
         leghtDis.Clear();
-        Vector3 v = new Vector3(0, 0, 0);
-        nextposition = v;
+        nextposition = new Vector3(0, 0, 0);
         yield return StartCoroutine(CreateFloor());
-        List<RuleObject> List = new List<RuleObject>();
-        List.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
+        List<RuleObject> startFloor = new List<RuleObject>();
+        startFloor.Add(new RuleObject(GameData.FloorFirst[GameItemRule.senceid], Vector3.forward * 300));
         GameObject go = new GameObject("startobj");
         go.transform.position = new Vector3(0, 0, -599);
         triggerlist.Add(go.AddComponent<FightTriggerObj>());
-        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), List, 0);
+        triggerlist[triggerlist.Count - 1].Open(player.transform, 600, new List<RuleObject>(), startFloor, 0);
         triggerlist[triggerlist.Count - 1].isfly = false;
     }
     public void FlyStart()
@@ -473,22 +472,22 @@ public class FightScene : MonoBehaviour
             GameItem.DeadItem.gameObject.SetActive(false);
             GameItem.DeadItem = null;
         }
-        int tav = FightState.instance.tavern;
+        int tavern = FightState.instance.tavern;
         int rank = FightState.instance.rank;
         float point = FightState.instance.GamePoint;
-        int can = FightState.instance.candy;
-        int mus = FightState.instance.musicChip;
-        int re = FightState.instance.rewardIndex;
+        int candy = FightState.instance.candy;
+        int musicChip = FightState.instance.musicChip;
+        int rewardIndex = FightState.instance.rewardIndex;
         CameraMove.instance.enabled = true;
         GameObject instanceGameObj = FightState.instance.gameObject;
         Object.Destroy(FightState.instance);
         FightState.instance = instanceGameObj.AddComponent<FightState>();
-        FightState.instance.tavern = tav;
+        FightState.instance.tavern = tavern;
         FightState.instance.GamePoint = point;
-        FightState.instance.candy = can;
-        FightState.instance.rewardIndex = re;
+        FightState.instance.candy = candy;
+        FightState.instance.rewardIndex = rewardIndex;
         FightState.instance.Reset();
-        FightState.instance.musicChip = mus;
+        FightState.instance.musicChip = musicChip;
         FightState.instance.rank = rank;
         Wudi.isresur = true;
         player.itemeffect.init();
@@ -649,15 +648,15 @@ public class FightState : MonoBehaviour
     }
 
     /// <summary>
-    /// pointRate = 1 (2 with double gold) + add1/100 + role number/10000 + suit number/10000; e.g.
-    /// double gold, add1 = 20, role 500, suit 0 gives 2.25.
+    /// pointRate = 1 (2 with double gold) + scoreBonus/100 + role number/10000 + suit number/10000; e.g.
+    /// double gold, scoreBonus = 20, role 500, suit 0 gives 2.25.
     /// </summary>
     public void Reset()
     {
         try
         {
-            int add1 = 0, add2 = 0;
-            GameCache.RefreshInstrumentsChild(ref add1, ref add2);
+            int scoreBonus = 0, flyBonus = 0;
+            GameCache.RefreshInstrumentsChild(ref scoreBonus, ref flyBonus);
             if (GameCache.user.doubleGold == 1)
             {
                 pointRate = 2;
@@ -666,22 +665,22 @@ public class FightState : MonoBehaviour
             {
                 pointRate = 1;
             }
-            pointRate += (add1 / 100f);
-            startTime = add2;
-            float pr = 0;
+            pointRate += (scoreBonus / 100f);
+            startTime = flyBonus;
+            float roleNumber = 0;
             for (int i = 0; i < GameData.player.Count; i++)
             {
                 if (GameData.player[i].id == GameCache.user.role)
                 {
-                    pr = GameData.player[i].number;
+                    roleNumber = GameData.player[i].number;
                     break;
                 }
             }
-            pointRate += pr / 10000f + GameData.goods[GameCache.roles[GameCache.user.role].suit].number / 10000f;
+            pointRate += roleNumber / 10000f + GameData.goods[GameCache.roles[GameCache.user.role].suit].number / 10000f;
 
-            // Fly time is the wing's number plus add2; flydis is that times fly speed, or 2000 for
+            // Fly time is the wing's number plus flyBonus; flydis is that times fly speed, or 2000 for
             // fight type 5.
-            FlyTime = GameData.goods[GameCache.user.wing].number + add2;
+            FlyTime = GameData.goods[GameCache.user.wing].number + flyBonus;
             if (GameCache.FightType == 5)
             {
                 flydis = 2000;
