@@ -55,7 +55,7 @@ public class PlayerAnimator : MonoBehaviour
     public void Fly()
     {
         // 8 equals ActionState.Fly.
-        animator.SetInteger(state, 8);
+        animator.SetInteger(state, (int)ActionState.Fly);
         animator.SetFloat(vertical, 1);
     }
     public void FlyDown()
@@ -65,7 +65,7 @@ public class PlayerAnimator : MonoBehaviour
     public void VerticalOver()
     {
         // 1 is ActionState.Run, so ending any vertical move returns to running.
-        animator.SetInteger(state, 1);
+        animator.SetInteger(state, (int)ActionState.Run);
     }
     public void SetHorizontal(float value)
     {

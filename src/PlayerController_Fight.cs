@@ -98,7 +98,7 @@ public class PlayerController_Fight : MonoBehaviour {
             wing.gameObject.SetActive(false);
             itemeffect.init();
             animator.Setidle(4f);
-            animator.SetState(0);
+            animator.SetState((int)PlayerAnimator.ActionState.Normal);
         }
         catch(Exception ex){
             global::TimeTick.instance.DEBUG(ex.Message, false);
@@ -133,7 +133,7 @@ public class PlayerController_Fight : MonoBehaviour {
 		VerticalMotion.Open (this);
 	}
 	public void Dead(){
-		animator.SetState (0);
+		animator.SetState ((int)PlayerAnimator.ActionState.Normal);
 		animator.Dead ();
 		if (gomusic) {
 			gomusic.gameObject.SetActive (false);
@@ -165,7 +165,7 @@ public class PlayerController_Fight : MonoBehaviour {
 
 	public void GameStart(bool resu){
 		controller.enabled = true;
-		animator.SetState(1);
+		animator.SetState((int)PlayerAnimator.ActionState.Run);
 		animator.RunSppeed (0);
 	}
 	public void Fly(){

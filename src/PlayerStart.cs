@@ -29,7 +29,7 @@ public class PlayerStart : MonoBehaviour {
 		// Toggling the player object off and on restarts its components before the run-in.
 		PlayerController_Fight.instance.gameObject.SetActive (false);
 		PlayerController_Fight.instance.gameObject.SetActive (true);
-		PlayerController_Fight.instance.animator.SetState (1);
+		PlayerController_Fight.instance.animator.SetState ((int)PlayerAnimator.ActionState.Run);
 		PlayerController_Fight.instance.animator.hidelater (3);
 		StartCoroutine (laterHide());
 	}
