@@ -81,9 +81,7 @@ public class NoteGet : MonoBehaviour {
         if (PlayerController_Fight.instance!=null)
         {
             // Converts the player's world position to a screen point for this overlay.
-            var pos = CameraMove.instance.camera.WorldToScreenPoint(PlayerController_Fight.instance.transform.position);
-
-            transform.position = pos;
+            transform.position = CameraMove.instance.camera.WorldToScreenPoint(PlayerController_Fight.instance.transform.position);
 
         }
     }

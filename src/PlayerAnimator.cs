@@ -114,8 +114,7 @@ public class PlayerAnimator : MonoBehaviour
 
          animator.SetTrigger(roll);
         // Next(0, 2) returns 0 or 1, picking one of two roll variants at random.
-        var r = random.Next(0, 2);
-        animator.SetFloat(rollvalue, r);
+        animator.SetFloat(rollvalue, random.Next(0, 2));
         SetState((int)ActionState.Roll);
     }
     public void get()
