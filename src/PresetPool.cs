@@ -61,16 +61,15 @@ public class PresetPool : MonoBehaviour {
         renders = new List<Renderer>();
 		List<int> ids = GameData.GetPresetIDs (GameData.scencId);
 		yield return 0;
-		int cc = 0;
-		int fc = 0;
+		int total = 0;
+		int created = 0;
 		for(int j = 0;j<ids.Count;j++)
 		{
 			// Expected instance count per type: 2 gives 1, 5 gives 30, 3 gives 4, others 2; this
 			// is the denominator for progress.
 			if (GameData.obstacleMap.ContainsKey(ids[j]))
-				cc += GameData.obstacleMap [ids [j]].type == 2 ? 1 : GameData.obstacleMap [ids [j]].type ==5?30:GameData.obstacleMap[ids[j]].type == 3 ? 4 : 2;
+				total += GameData.obstacleMap [ids [j]].type == 2 ? 1 : GameData.obstacleMap [ids [j]].type ==5?30:GameData.obstacleMap[ids[j]].type == 3 ? 4 : 2;
 		}
-		List<string> ccc= new List<string>();
 		for (int i = 0; i < ids.Count; i++) {
 			if(!GameData.obstacleMap.ContainsKey(ids[i]))
 			{
@@ -83,15 +82,15 @@ public class PresetPool : MonoBehaviour {
 			GameObject gameObj = (GameObject)Instantiate(item);
             if (gameObj)
             {
-                fc++;
+                created++;
                 // Progress is scaled to 90 percent, e.g. 15 of 60 created gives 22.5; the rest is
                 // left for later loading steps.
-                FightState.instance.LoadProcess = (float)fc / (float)cc * 90;
+                FightState.instance.LoadProcess = (float)created / total * 90;
                 PresetObjMap.Add(obj.id, new List<PresetObjet>());
                 PresetObjMap[obj.id].Add(CheckFirst(obj, gameObj));
                 if (Createindex == 0)
                 {
-                    FightState.instance.LoadProcess = (float)fc / (float)cc * 90;
+                    FightState.instance.LoadProcess = (float)created / total * 90;
                     yield return 0;
                 }
                 int num = 0;
@@ -100,10 +99,10 @@ public class PresetPool : MonoBehaviour {
                 {
                     GameObject gameObj2 = (GameObject)Instantiate(item);
                     PresetObjMap[obj.id].Add(CheckFirst(obj, gameObj2));
-                    fc++;
+                    created++;
                     if (Createindex == 0)
                     {
-                        FightState.instance.LoadProcess =(float)fc / (float)cc * 90;
+                        FightState.instance.LoadProcess =(float)created / total * 90;
                         yield return 0;
                     }
                 }
@@ -188,7 +187,7 @@ public class PresetPool : MonoBehaviour {
         string str = string.Empty;
         foreach (PresetObjet item in PresetObjMap[32051])
         {
-            str=str+ ((LightMapSet)item.transform.GetComponent<LightMapSet>()).renders[0].sharedMaterial.name+"   ";
+            str=str+ item.transform.GetComponent<LightMapSet>().renders[0].sharedMaterial.name+"   ";
         }
         return str;
     }
