@@ -78,16 +78,16 @@ public class PlayerController_Fight : MonoBehaviour {
                 regit();
                 controller = GetComponent<CharacterController>();
                 animator = GetComponent<PlayerAnimator>();
-                PlayeModel = (GameObject)UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, "act_" + GameCache.user.role + "_" + GameCache.roles[GameCache.user.role].suit));
+                PlayeModel = UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, "act_" + GameCache.user.role + "_" + GameCache.roles[GameCache.user.role].suit));
                 PlayeModel.transform.SetParent(transform);
                 PlayeModel.transform.localScale = Vector3.one;
                 PlayeModel.transform.localPosition = Vector3.zero;
-                model = (ModelInit)this.PlayeModel.GetComponent<ModelInit>();
+                model = this.PlayeModel.GetComponent<ModelInit>();
                 animator.Init(model.at);
                 wingeffect.SetActive(false);
                 if (!wing)
                 {
-                    wing = ((GameObject)UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, GameCache.user.wing.ToString()))).transform;
+                    wing = UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, GameCache.user.wing.ToString())).transform;
                     wing.parent = PlayeModel.GetComponent<ModelInit>().fly;
                     wing.localScale = Vector3.one;
                     wing.localPosition = Vector3.zero;
