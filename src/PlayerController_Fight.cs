@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// single CharacterController move.
 /// </summary>
 public class PlayerController_Fight : MonoBehaviour {
-	private int coin;
+	private int nextCoinEffect;
 	public static PlayerController_Fight instance;
     [SerializeField]
     public CharacterController controller;
@@ -187,14 +187,14 @@ public class PlayerController_Fight : MonoBehaviour {
 	/// instead of cutting off the one still playing; toggling off then on restarts it.
 	/// </summary>
 	public void PlayCoinEffct(){
-		if (coin == 1) {
+		if (nextCoinEffect == 1) {
 			coineffect.SetActive (false);
 			coineffect.SetActive (true);
-			coin = 2;
+			nextCoinEffect = 2;
 		} else {
 			coineffect2.SetActive (false);
 			coineffect2.SetActive (true);
-			coin = 1;
+			nextCoinEffect = 1;
 		}
 	}
 	/// <summary>
@@ -325,7 +325,7 @@ public class PlayerController_Fight : MonoBehaviour {
 		if (FightState.instance.gameState != GameState.Run) {
 			return;
 		}
-		int i;
+		int hitCode;
 		if (collider.gameObject.layer == leftLayer.value) {
 			Fight_SoundManger.instance.SubFx ("70008");
 			if (FightState.instance.Invincible) {
@@ -349,8 +349,8 @@ public class PlayerController_Fight : MonoBehaviour {
 		} else if (collider.gameObject.layer == musicClipLayer.value) {
 			return;
 		} else {
-			i = collider.GetComponent<GameItem> ().hit (this);
-			if (i == 1) {
+			hitCode = collider.GetComponent<GameItem> ().hit (this);
+			if (hitCode == 1) {
 				PlayCoinEffct ();
 			}
 		}
