@@ -9,7 +9,7 @@ public class NoteGet : MonoBehaviour {
     public static NoteGet instance;
     [SerializeField]
     private RectTransform content;
-    private GameObject goinstance;
+    private GameObject notePrefab;
     private float closeTime;
     private int count;
     private bool enable;
@@ -17,12 +17,12 @@ public class NoteGet : MonoBehaviour {
     void Start()
     {
         instance = this;
-        goinstance = Resources.Load<GameObject>("UIPrefab/note_get");
+        notePrefab = Resources.Load<GameObject>("UIPrefab/note_get");
         // Ten hidden notices are built up front. SetAsFirstSibling puts each new one behind the
         // earlier ones.
         for (int i=0;i<10;i++)
         {
-            var go = Instantiate(goinstance);
+            var go = Instantiate(notePrefab);
             go.transform.SetParent(content);
             go.transform.localScale = Vector3.one;
             go.transform.SetAsFirstSibling();
@@ -45,7 +45,7 @@ public class NoteGet : MonoBehaviour {
         // is still playing, the pool grows by one.
         if (noteList[0].Use)
         {
-            var go = Instantiate(goinstance);
+            var go = Instantiate(notePrefab);
             go.transform.SetParent(content);
             go.transform.localScale = Vector3.one;
             go.transform.SetAsFirstSibling();
