@@ -7,24 +7,24 @@ public class Motion_Drop : MotionBase
 {
     public Motion_Drop() { }
 
-    float JumpSpeed;
-    float JumpTime;
-    float JumpAcc;
+    float DropSpeed;
+    float DropTime;
+    float DropAcc;
 
     public override void Open(PlayerController_Fight player, CallBack<object> overCB = null)
     {
         base.Open(player, overCB);
-        JumpTime = 0;
-        JumpAcc = GameSetting.instance.DropAcc;
-        JumpSpeed = 0;
+        DropTime = 0;
+        DropAcc = GameSetting.instance.DropAcc;
+        DropSpeed = 0;
         player.animator.VerticalOver();
     }
     public override void SetMove(ref Vector3 moveV)
     {
         base.SetMove(ref moveV);
         // Speed is applied before it grows, so the first frame moves nothing.
-        moveV.y -= JumpSpeed * Time.deltaTime;
-        JumpSpeed += JumpAcc * Time.deltaTime;
+        moveV.y -= DropSpeed * Time.deltaTime;
+        DropSpeed += DropAcc * Time.deltaTime;
     }
 
     public override PlayerState CheckOver()
