@@ -41,16 +41,16 @@ public class ItemEffect : MonoBehaviour {
 		}
 
 	}
-	public void Set(effcettype type,Transform self=null)
+	public void Set(effcettype type,Transform target=null)
 	{
 		this.type = type;
-		if (self == null)
+		if (target == null)
 		{
 			child = transform;
 		}
 		else
 		{
-			child = self;
+			child = target;
 		}
 	}
 	void OnEnable()
