@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// single CharacterController move.
 /// </summary>
 public class PlayerController_Fight : MonoBehaviour {
-	private int coin;
+	private int nextCoinEffect;
 	public static PlayerController_Fight instance;
     [SerializeField]
     public CharacterController controller;
@@ -78,16 +78,16 @@ public class PlayerController_Fight : MonoBehaviour {
                 regit();
                 controller = GetComponent<CharacterController>();
                 animator = GetComponent<PlayerAnimator>();
-                PlayeModel = (GameObject)UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, "act_" + GameCache.user.role + "_" + GameCache.roles[GameCache.user.role].suit));
+                PlayeModel = UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, "act_" + GameCache.user.role + "_" + GameCache.roles[GameCache.user.role].suit));
                 PlayeModel.transform.SetParent(transform);
                 PlayeModel.transform.localScale = Vector3.one;
                 PlayeModel.transform.localPosition = Vector3.zero;
-                model = (ModelInit)this.PlayeModel.GetComponent<ModelInit>();
+                model = this.PlayeModel.GetComponent<ModelInit>();
                 animator.Init(model.at);
                 wingeffect.SetActive(false);
                 if (!wing)
                 {
-                    wing = ((GameObject)UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, GameCache.user.wing.ToString()))).transform;
+                    wing = UnityEngine.Object.Instantiate<GameObject>(ABLoader.LoadModel(this, GameCache.user.wing.ToString())).transform;
                     wing.parent = PlayeModel.GetComponent<ModelInit>().fly;
                     wing.localScale = Vector3.one;
                     wing.localPosition = Vector3.zero;
@@ -98,7 +98,7 @@ public class PlayerController_Fight : MonoBehaviour {
             wing.gameObject.SetActive(false);
             itemeffect.init();
             animator.Setidle(4f);
-            animator.SetState(0);
+            animator.SetState((int)PlayerAnimator.ActionState.Normal);
         }
         catch(Exception ex){
             global::TimeTick.instance.DEBUG(ex.Message, false);
@@ -133,7 +133,7 @@ public class PlayerController_Fight : MonoBehaviour {
 		VerticalMotion.Open (this);
 	}
 	public void Dead(){
-		animator.SetState (0);
+		animator.SetState ((int)PlayerAnimator.ActionState.Normal);
 		animator.Dead ();
 		if (gomusic) {
 			gomusic.gameObject.SetActive (false);
@@ -165,7 +165,7 @@ public class PlayerController_Fight : MonoBehaviour {
 
 	public void GameStart(bool resu){
 		controller.enabled = true;
-		animator.SetState(1);
+		animator.SetState((int)PlayerAnimator.ActionState.Run);
 		animator.RunSppeed (0);
 	}
 	public void Fly(){
@@ -187,14 +187,14 @@ public class PlayerController_Fight : MonoBehaviour {
 	/// instead of cutting off the one still playing; toggling off then on restarts it.
 	/// </summary>
 	public void PlayCoinEffct(){
-		if (coin == 1) {
+		if (nextCoinEffect == 1) {
 			coineffect.SetActive (false);
 			coineffect.SetActive (true);
-			coin = 2;
+			nextCoinEffect = 2;
 		} else {
 			coineffect2.SetActive (false);
 			coineffect2.SetActive (true);
-			coin = 1;
+			nextCoinEffect = 1;
 		}
 	}
 	/// <summary>
@@ -325,7 +325,7 @@ public class PlayerController_Fight : MonoBehaviour {
 		if (FightState.instance.gameState != GameState.Run) {
 			return;
 		}
-		int i;
+		int hitCode;
 		if (collider.gameObject.layer == leftLayer.value) {
 			Fight_SoundManger.instance.SubFx ("70008");
 			if (FightState.instance.Invincible) {
@@ -349,8 +349,8 @@ public class PlayerController_Fight : MonoBehaviour {
 		} else if (collider.gameObject.layer == musicClipLayer.value) {
 			return;
 		} else {
-			i = collider.GetComponent<GameItem> ().hit (this);
-			if (i == 1) {
+			hitCode = collider.GetComponent<GameItem> ().hit (this);
+			if (hitCode == 1) {
 				PlayCoinEffct ();
 			}
 		}
