@@ -144,15 +144,15 @@ public class MusicDes : MonoBehaviour, IPointerClickHandler {
 		}
 	}
 	/// <summary>
-	/// Recomputes bonus totals from the owned instruments. The returned time is added to the
-	/// running score rate, while speed replaces the start time.
+	/// Recomputes bonus totals from the owned instruments. The returned jifen is added to the
+	/// running score rate, while run replaces the start time.
 	/// </summary>
 	public void time() {
-		int time = 0;
-		int speed = 0;
-		GameCache.RefreshInstrumentsChild(ref time, ref speed);
-        pointRate += time;
-        startTime = speed;
+		int jifen = 0;
+		int run = 0;
+		GameCache.RefreshInstrumentsChild(ref jifen, ref run);
+        pointRate += jifen;
+        startTime = run;
         InstrumentsChild.instance.jifenText.text = pointRate + "%";
         InstrumentsChild.instance.runText.text = startTime + "S";
 	}

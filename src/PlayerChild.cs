@@ -119,7 +119,7 @@ public class PlayerChild : UIChild
     void Start()
     {
         // Fills the bonus texts first, so they show before the character list is built.
-        NewMethod();
+        ShowBonus();
         // This loop has no break, so if role ids repeat, the last match wins. Open stops at the
         // first match.
         for (int i = 0; i < GameData.player.Count; i++)
@@ -159,7 +159,7 @@ public class PlayerChild : UIChild
     /// Writes the score bonus (suit) and the time bonus (wing) into the two texts. The suit number
     /// is split by 100 in integer math, so a number of 250 adds 2, not 2.5.
     /// </summary>
-    public void NewMethod()
+    public void ShowBonus()
     {
         Clothesandwing wingItem = GameData.goods[GameCache.user.wing];
         Clothesandwing suitItem = GameData.goods[GameCache.roles[GameCache.user.role].suit];
@@ -310,7 +310,7 @@ public class PlayerChild : UIChild
         // Open, unlike Start, runs on every reopen. It snaps back to the equipped role and drops
         // any unsaved preview.
         SetIndex();
-      NewMethod();
+      ShowBonus();
         choose.gameObject.SetActive(false);
         for (int i = 0; i < grids.Count; i++)
         {
