@@ -54,7 +54,6 @@ public class PlayerAnimator : MonoBehaviour
     }
     public void Fly()
     {
-        // 8 equals ActionState.Fly.
         animator.SetInteger(state, (int)ActionState.Fly);
         animator.SetFloat(vertical, 1);
     }
@@ -64,7 +63,7 @@ public class PlayerAnimator : MonoBehaviour
     }
     public void VerticalOver()
     {
-        // 1 is ActionState.Run, so ending any vertical move returns to running.
+        // Ending any vertical move returns to running.
         animator.SetInteger(state, (int)ActionState.Run);
     }
     public void SetHorizontal(float value)
